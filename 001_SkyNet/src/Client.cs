@@ -19,17 +19,18 @@ namespace SkyNet {
         public delegate void DelegateProtocolCallback<T>(T p);
         public delegate void DelegateSocketEvent(Event e, string info);
 
+        // The numbers are those the native library reports; the callers' names for one event are aliases.
         public enum Event
         {
-            kConnectSucceed = 0,
-            kConnectFailure, 
-            kConnectClosed,
-            kReConnect,
-            kUnknownProtocol
+            CONNECT_SUCCESS = 0, ConnectSuccess = 0,
+            CONNECT_FAIL = 1, ConnectFaile = 1, Connect_Error = 1, event_net_disconnect = 1,
+            SOCKET_CLOSE = 2, SessionClosed = 2, event_net_timeout = 2,
+            TIMEOUT = 3,
+            HandleProtocolError = 4
         };
 
         [DllImport("SkyNet")]
-        static extern ulong SkyNet_CreateClient(int obj, string host, uint port, uint timeout, DispatchProtocolCallback callback1, DispatchSocketEventCallback callback2);
+        static extern ulong SkyNet_CreateClient(IntPtr obj, string host, uint port, uint timeout, DispatchProtocolCallback callback1, DispatchSocketEventCallback callback2);
         [DllImport("SkyNet")]
         static extern void SkyNet_DestoryClient(ulong clientHandle);
         [DllImport("SkyNet")]
@@ -52,8 +53,12 @@ namespace SkyNet {
         public unsafe Client(string host, uint port, uint timeout)
         {
             m_gcHandle = GCHandle.Alloc(m_clientCallback);
-            m_clientHandle = SkyNet_CreateClient(((IntPtr)m_gcHandle).ToInt32(), host, port, timeout,s_dispatchProtocol,s_dispatchSocketEvent);
+            m_clientHandle = SkyNet_CreateClient((IntPtr)m_gcHandle, host, port, timeout, s_protocolCallback, s_socketEventCallback);
         }
+
+        // Native code keeps these for the client's whole life, so they must stay alive.
+        private static readonly unsafe DispatchProtocolCallback s_protocolCallback = s_dispatchProtocol;
+        private static readonly unsafe DispatchSocketEventCallback s_socketEventCallback = s_dispatchSocketEvent;
 
         public ulong sessionId
         {
@@ -148,6 +153,31 @@ namespace SkyNet {
         public uint serverId()
         {
             return SkyNet_ServerId(m_clientHandle);
+        }
+
+        public unsafe void sendServerMessage<T>(T msg, uint serverType = 0) where T : Message
+        {
+            byte[] buffer = serializeMessage(msg);
+            fixed (byte* p = buffer)
+            {
+                SkyNet_SendServerMessage(m_clientHandle, msg.messageId, serverType, p, (uint)buffer.Length);
+            }
+        }
+
+        public unsafe void sendGroupMessage<T>(T msg, ulong groupId) where T : Message
+        {
+            byte[] buffer = serializeMessage(msg);
+            fixed (byte* p = buffer)
+            {
+                SkyNet_SendGroupMessage(m_clientHandle, msg.messageId, groupId, p, (uint)buffer.Length);
+            }
+        }
+
+        private static byte[] serializeMessage(Message msg)
+        {
+            MemoryStream ms = new MemoryStream();
+            msg.serialize(new BinaryWriter(ms));
+            return ms.ToArray();
         }
 
         [MonoPInvokeCallback(typeof(DispatchSocketEventCallback))]

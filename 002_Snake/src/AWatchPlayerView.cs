@@ -2,7 +2,6 @@ using uTools;
 using UnityEngine;
 using UnityEngine.UI;
 using Snake.WatchSystem;
-using maskWord;
 
 /// <summary>
 /// Spectator-channel card for one recommended live player. It offers watching that player or

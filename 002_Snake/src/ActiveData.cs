@@ -26,24 +26,10 @@ public class ActiveData : GameDataBase
     {
         temples = new List<PictureNoticeTemple>();
         var temple = new Dictionary<string, MyWndJumpTemple>();
-        temple.Add("1", new MyWndJumpTemple((int)MyWndID.BottomUI, (int)EMainBottomTab.Play));
-        temple.Add("2", new MyWndJumpTemple((int)MyWndID.BottomUI, (int)EMainBottomTab.Play));
-        temple.Add("3", new MyWndJumpTemple((int)MyWndID.BottomUI, (int)EMainBottomTab.Play));
-        temple.Add("4", new MyWndJumpTemple((int)MyWndID.BottomUI, 1));
-        temple.Add("5", new MyWndJumpTemple((int)MyWndID.BottomUI, 3));
-        temple.Add("6", new MyWndJumpTemple((int)MyWndID.BottomUI, 4));
         temple.Add("7", new MyWndJumpTemple((int)MyWndID.FriendUI, null));
         temple.Add("8", new MyWndJumpTemple(-1, 0));
         temple.Add("9", new MyWndJumpTemple(-1, 1));
         temple.Add("10", new MyWndJumpTemple(-1, 2));
-        temple.Add("11", new MyWndJumpTemple((int)MyWndID.ShopHallUI, 0));
-        temple.Add("12", new MyWndJumpTemple((int)MyWndID.ShopHallUI, 1));
-        temple.Add("13", new MyWndJumpTemple((int)MyWndID.ShopHallUI, 2));
-        temple.Add("14", new MyWndJumpTemple((int)MyWndID.DailyMiniGameHallUI, 4));
-        temple.Add("15", new MyWndJumpTemple((int)MyWndID.DailyMiniGameHallUI, 2));
-        temple.Add("16", new MyWndJumpTemple((int)MyWndID.DailyMiniGameHallUI, 3));
-        temple.Add("17", new MyWndJumpTemple((int)MyWndID.DailyMiniGameHallUI, 1));
-        temple.Add("18", new MyWndJumpTemple((int)MyWndID.ChoseCarUI, null));
 
         myWndJumpConfig = temple;
     }

@@ -1,8 +1,6 @@
 using uTools;
 using UnityEngine;
 using UnityEngine.UI;
-using Snake.MessageSystem;
-using Snake.MessageSystem.MemberMsg;
 
 
 /// <summary>

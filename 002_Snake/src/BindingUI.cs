@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Snake.GameData;
-using CSProtocol;
 
 /// <summary>
 /// Window for binding a guest account to a social login; SDK login results and binding-check events

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CSProtocol;
 
 /// <summary>
 /// Player profile window with info, history and photo tabs for the given player ID.

@@ -28,7 +28,7 @@ public class ColorContent : MonoBehaviour {
     /// <summary>
     /// Only the first call takes effect, and later calls with different data are ignored.
     /// </summary>
-    public void Init(int id, ColorEntry data, Transform parent, bool isRandomColor)
+    public void Init(int id, ColorEntry data, Transform parent, bool isRandomColor = false)
     {
         if (m_hadInit)
         {

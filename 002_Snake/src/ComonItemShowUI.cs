@@ -155,7 +155,7 @@ public class ComonItemShowUI : MyWndBase
 
             // Types that none of these branches match leave the previous title in place and play
             // no sound.
-            if (item.type == (int)eItemShowType.first_share)
+            if (item.type == (int)eItemShowType.fristShare)
             {
                 m_title.text = LanguageTextManager.GetString("IDS_SHAREGETITEM_FIRSTTITLE");
 
@@ -167,19 +167,19 @@ public class ComonItemShowUI : MyWndBase
 
                 SoundManager.Instance.PlaySoundEffect("Getitem");
             }
-			else if(item.type == (int)eItemShowType.ad)
+			else if(item.type == (int)eItemShowType.advertisementMain)
 			{
 				m_title.text = LanguageTextManager.GetString("IDS_WATCHAD_REWARD");
 				
 				SoundManager.Instance.PlaySoundEffect("Getitem");
 			}
-            else if (item.type == (int)eItemShowType.miroto_share)
+            else if (item.type == (int)eItemShowType.advertisementDouble)
             {
 				m_title.text = LanguageTextManager.GetString("IDS_SHAREAD_REWARD");
 
                 SoundManager.Instance.PlaySoundEffect("Getitem");
             }
-            else if(item.type == (int)eItemShowType.questionnaire)
+            else if(item.type == (int)eItemShowType.quesion)
             {
                 m_title.text = LanguageTextManager.GetString("IDS_QUESTIONNAIRE_REWARD");
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using MyLitJson;
+using LitJson;
 using UnityEngine;
 
 public class DeepLinkKeyConfig

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SkyNet.Patterns;
 using System.Security.Cryptography;
 using System.Text;
 using System.Collections.Generic;

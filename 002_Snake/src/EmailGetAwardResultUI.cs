@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SDK;
 using System.Collections.Generic;
 using Snake.Email;
 using Snake.GameData;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Snake.Email;
-using SDK;
 using System.Collections.Generic;
 
 /// <summary>

@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using SDK;
-using Snake.Spine;
-using SkyNet_CSharp;
 
 /// <summary>
 /// Main mail list. Rows are rebuilt from EmailData on every open and on each EmailUpdateEmailUI

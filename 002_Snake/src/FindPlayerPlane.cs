@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Snake.Friend;
-using SDK;
 
 /// <summary>
 /// Panel to look up a player by numeric ID, or to share one's own ID by copying it, sharing a link

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Msdk;
-using MyLitJson;
+using LitJson;
 using Snake.Friend;
 
 /// <summary>
@@ -255,9 +255,9 @@ public class FriendData : GameDataBase
     {
         byte type = 0;
         LoginData vLoginData = GlobalData.playerData.GetLoginData(GlobalData.playerData.mLonginMode);
-        // Guest maps to 2 and wx maps to 1, the same values the server push uses; any other mode
+        // Guest (yk) maps to 2 and wx maps to 1, the same values the server push uses; any other mode
         // gives 0, which turns off platform sync.
-        if (GlobalData.playerData.mLonginMode== LoginMode.guest)
+        if (GlobalData.playerData.mLonginMode== LoginMode.yk)
         {
             type = 2;
         }

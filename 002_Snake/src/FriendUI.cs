@@ -252,11 +252,11 @@ public class FriendUI : MyWndBase
 
         var friendData = GameDataMgr.Instance.GetGameData<FriendData>(eGameDataType.friendData);
         var msdkFriendType = friendData.GetCurrentMsdkFriendType();
-        if (msdkFriendType == (byte)eThirdPlatType.QQ)
+        if (msdkFriendType == (byte)eMsdkFriendType.qqFriend)
         {
             mMsdkFriend_text.text = LanguageTextManager.GetString("IDS_FRIEND_QQ");
         }
-        else if(msdkFriendType == (byte)eThirdPlatType.WX)
+        else if(msdkFriendType == (byte)eMsdkFriendType.wxFriend)
         {
             mMsdkFriend_text.text = LanguageTextManager.GetString("IDS_FRIEND_WX");
         }

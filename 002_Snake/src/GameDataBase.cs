@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using MyLitJson;
+using LitJson;
 
 public abstract class GameDataBase {
     public string mSavePath = string.Empty;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using SkyNet.Utils;
+using UnityEngine.SceneManagement;
 
 public class GameManager : MonoBehaviour {
 
@@ -347,9 +347,9 @@ public class GameManager : MonoBehaviour {
     {
         InGameUI inGameUI = MyWndManager.Instance.Get<InGameUI>(MyWndID.InGameUI);
         InGameUI.InGameUIState state = inGameUI.GetState();
-        // Back is honoured only while the joystick or revive screen is showing, so other in-match
+        // Back is honoured only while the play (joystick) or revive screen is showing, so other in-match
         // panels are not skipped past.
-        bool canExit = state == InGameUI.InGameUIState.JoyStick || state == InGameUI.InGameUIState.ReviveUI;
+        bool canExit = state == InGameUI.InGameUIState.GamePlay || state == InGameUI.InGameUIState.ReviveUI;
         return canExit;
     }
 

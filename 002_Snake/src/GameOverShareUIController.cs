@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using uTools;
+using Snake.GameLogic;
 
 /// <summary>
 /// Drives the two end-of-match share screens: a small rank, kill and area summary, then a set of
@@ -127,7 +128,7 @@ public class GameOverShareUIController : MonoBehaviour
         gameOverTreasureUI.mCloseAction = () =>
         {
             // Any mode other than solo goes to the team result window with the team data.
-            if (m_gameMode == GameMode.SnakeSceneMode)
+            if (m_gameMode == GameMode.FreeMode)
             {
                 {
                     InGameUI inGameUI = MyWndManager.Instance.Get<InGameUI>(MyWndID.InGameUI);
@@ -204,7 +205,7 @@ public class GameOverShareUIController : MonoBehaviour
                 case eKill.godly:
                     MySkyNet.OnDlogCustomEvent("supergod-share-click", string.Empty, string.Empty, string.Empty);
                     type = eShareType.godly;
-                    if (m_gameMode == GameMode.SnakeSceneMode)
+                    if (m_gameMode == GameMode.FreeMode)
                     {
                         num = mSelfInfo.godlyNum;
                     }
@@ -216,7 +217,7 @@ public class GameOverShareUIController : MonoBehaviour
                 case eKill.penta:
                     MySkyNet.OnDlogCustomEvent("fivekill-share-click", string.Empty, string.Empty, string.Empty);
                     type = eShareType.pentakill;
-                    if (m_gameMode == GameMode.SnakeSceneMode)
+                    if (m_gameMode == GameMode.FreeMode)
                     {
                         num = mSelfInfo.pentaKillNum;
                     }
@@ -228,7 +229,7 @@ public class GameOverShareUIController : MonoBehaviour
                 case eKill.occur:
                     MySkyNet.OnDlogCustomEvent("fourkill-share-click", string.Empty, string.Empty, string.Empty);
                     type = eShareType.occurkill;
-                    if (m_gameMode == GameMode.SnakeSceneMode)
+                    if (m_gameMode == GameMode.FreeMode)
                     {
                         num = mSelfInfo.occurkillNum;
                     }
@@ -240,7 +241,7 @@ public class GameOverShareUIController : MonoBehaviour
                 case eKill.moti:
                     MySkyNet.OnDlogCustomEvent("threekill-share-click", string.Empty, string.Empty, string.Empty);
                     type = eShareType.motikill;
-                    if (m_gameMode == GameMode.SnakeSceneMode)
+                    if (m_gameMode == GameMode.FreeMode)
                     {
                         num = mSelfInfo.motikillNum;
                     }
@@ -315,7 +316,7 @@ public class GameOverShareUIController : MonoBehaviour
         uint rank = 0;
         uint killNum = 0;
         uint area = 0;
-        if (m_gameMode == GameMode.SnakeSceneMode)
+        if (m_gameMode == GameMode.FreeMode)
         {
             // In solo mode the rank is the player's position in the infos list plus one; if the
             // local user is not found, rank, kills and area stay 0 and the solo info is left
@@ -439,7 +440,7 @@ public class GameOverShareUIController : MonoBehaviour
         uint motikillCount = 0;
         uint area = 0;
         uint killNum = 0;
-        if (m_gameMode == GameMode.SnakeSceneMode)
+        if (m_gameMode == GameMode.FreeMode)
         {
             godlyCount = mSelfInfo.godlyNum;
             pentakillCount = mSelfInfo.pentaKillNum;
@@ -544,7 +545,7 @@ public class GameOverShareUIController : MonoBehaviour
     {
         mSamllTitle_Text.text = LanguageTextManager.GetString("IDS_SUMUI_TITLE");
         mSamllClose_Text.text = LanguageTextManager.GetString("IDS_SUMUI_CONTINUE");
-        if (m_gameMode == GameMode.SnakeSceneMode)
+        if (m_gameMode == GameMode.FreeMode)
         {
             mSamllRank_Text.text = LanguageTextManager.GetString("IDS_SUMUI_RANK");
         }

@@ -154,7 +154,7 @@ public class GameOverUIController : MonoBehaviour
                                  info.playerId);
             // As a player, the own row is matched by user id. The rank index is kept for the share
             // call and handed to the screenshot with a 0-based index.
-            if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Player)
+            if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Normal)
             {
                 if (info.userId == NetWorkManager.onlyUserName)
                 {
@@ -233,7 +233,7 @@ public class GameOverUIController : MonoBehaviour
             m_restartGameButton.gameObject.SetActive(false);
             m_backToLobbyButton.gameObject.SetActive(true);
         }
-        else if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Player)
+        else if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Normal)
         {
             m_shareButton.gameObject.SetActive(true);
             m_restartGameButton.gameObject.SetActive(true);
@@ -255,7 +255,7 @@ public class GameOverUIController : MonoBehaviour
     /// <param name="obj"></param>
     private void RefreshButtonSwitch(object obj)
     {
-        if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Player)
+        if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Normal)
         {
             MiroToActivityData  miroToActivityData =  GameDataMgr.Instance.GetGameData<MiroToActivityData>(eGameDataType.mirotoActivity);
             // The share button is visible only while activity 10007 is available.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LITJson;
 using UnityEngine.UI;
 
 

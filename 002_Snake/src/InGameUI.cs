@@ -2,12 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
-using Snake.MultiMode;
-using Snake.Message;
 using Snake.GameLogic;
-using Snake.Bonus;
-using Snake.RemoteConfig;
 using Snake.WatchSystem;
 
 public class InGameUI : MyWndBase
@@ -377,7 +372,7 @@ public class InGameUI : MyWndBase
             m_delayRoot.transform.localPosition = Vector3.zero;
         }
 
-        if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Player)
+        if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Normal)
         {
             m_obUIController.gameObject.SetActive(false);
             m_joyStick.SetActive(true);
@@ -494,7 +489,7 @@ public class InGameUI : MyWndBase
             m_joyStick.SetActive(true);
             m_joyStick.GetComponent<FourDirectionJoyStick>().SetMode(FourDirectionJoyStick.JoyStickMode.FixedAnologStick);
         }
-        else if (handleType == PlayerHandleType.dPad || handleType == PlayerHandleType.analogStick)
+        else if (handleType == PlayerHandleType.virtualKeyboard || handleType == PlayerHandleType.analogStick)
         {
             
             
@@ -503,7 +498,7 @@ public class InGameUI : MyWndBase
                 m_fingerEvent.enabled = false;
             }
             m_joyStick.SetActive(true);
-            if (handleType == PlayerHandleType.dPad)
+            if (handleType == PlayerHandleType.virtualKeyboard)
             {
                 m_joyStick.GetComponent<FourDirectionJoyStick>().SetMode(FourDirectionJoyStick.JoyStickMode.DPad);
             }

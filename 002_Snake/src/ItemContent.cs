@@ -86,25 +86,25 @@ public class ItemContent : MonoBehaviour
         // Fans rows show follow and fan counts, and rival rows show the state and beat count.
         if (state == eFriendType.care || state == eFriendType.eachOtherCare || state == eFriendType.msdkFriend)
         {
-            if (data.type == (int)eFriendState.outGame)
+            if (data.type == (int)eFriendOnlineType.offline)
             {
                 mText1.text = LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_OFFLINE");
             }
-            else if (data.type == (int)eFriendState.free)
+            else if (data.type == (int)eFriendOnlineType.leisure)
             {
                 mText1.text = LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_LEISURE");
             }
-            else if (data.type == (int)eFriendState.free_gaming)
+            else if (data.type == (int)eFriendOnlineType.freedomFight)
             {
 				// The format string receives the player id, which the text can embed as a join
 				// link handled by JoinGame.
 				mText1.text = string.Format(LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_FREEMODE"), data.playerId);
             }
-            else if (data.type == (int)eFriendState.team_gaming)
+            else if (data.type == (int)eFriendOnlineType.tameFight)
             {
                 mText1.text = string.Format(LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_TEAMMODE"), data.playerId);
             }
-            else if (data.type == (int)eFriendState.team_matching)
+            else if (data.type == (int)eFriendOnlineType.inTeam)
             {
                 mText1.text = LanguageTextManager.GetString("IDS_TEAMUI_INTEAM");
             }
@@ -117,23 +117,23 @@ public class ItemContent : MonoBehaviour
         }
         else if (state == eFriendType.rival)
         {
-            if (data.type == (int)eFriendState.outGame)
+            if (data.type == (int)eFriendOnlineType.offline)
             {
                 mText1.text = LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_OFFLINE");
             }
-            else if (data.type == (int)eFriendState.free)
+            else if (data.type == (int)eFriendOnlineType.leisure)
             {
                 mText1.text = LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_LEISURE");
             }
-            else if (data.type == (int)eFriendState.free_gaming)
+            else if (data.type == (int)eFriendOnlineType.freedomFight)
             {
 				mText1.text = string.Format(LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_FREEMODE"), data.playerId);
             }
-            else if (data.type == (int)eFriendState.team_gaming)
+            else if (data.type == (int)eFriendOnlineType.tameFight)
             {
                 mText1.text = string.Format(LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_TEAMMODE"), data.playerId);
             }
-            else if (data.type == (int)eFriendState.team_matching)
+            else if (data.type == (int)eFriendOnlineType.inTeam)
             {
                 mText1.text = LanguageTextManager.GetString("IDS_TEAMUI_INTEAM");
             }
@@ -178,7 +178,7 @@ public class ItemContent : MonoBehaviour
 
     private string GetRecordDes(eCareGameRecord state, uint historyStandingsTime)
     {
-        if (state == eCareGameRecord.none)
+        if (state == eCareGameRecord.nor)
         {
             return string.Format(LanguageTextManager.GetString("IDS_FRIEND_LOGEVENT_STARTGAME"), GetFightingTimeDes((int)historyStandingsTime));
         }

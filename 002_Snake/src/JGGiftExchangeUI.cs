@@ -55,7 +55,7 @@ public class JGGiftExchangeUI : MyWndBase
         //播放特效
         if (m_icon != null)
         {
-            m_icon.Play("Static");
+            m_icon.Play("Static", null);
         }
     }
 

@@ -1,5 +1,4 @@
 using LitJson;
-using SkyNet.Client;
 using UnityEngine;
 
 /// <summary>

@@ -66,7 +66,7 @@ public class LoadingService : Service
         {
             message.subLoginType = 3;
         }
-        else if (mode == LoginMode.ak_uu)
+        else if (mode == LoginMode.qq)
         {
             message.subLoginType = 1;
         }

@@ -1,6 +1,5 @@
 using LitJson;
 using Msdk;
-using SkyNet.Client;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Snake.BasicTypes;
 using System;
-using Logic;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
 
 public class MapController : MonoBehaviour
 {

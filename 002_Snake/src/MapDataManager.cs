@@ -189,7 +189,7 @@ public class MapDataManager
         m_currentGameMode = mode;
         m_width = width;
         m_height = height;
-        if (m_currentGameMode == GameMode.Models_FreeMode)
+        if (m_currentGameMode == GameMode.FreeMode)
         {
             InitFreeModeMap();
         }
@@ -324,7 +324,7 @@ public class MapDataManager
             {
                 // The mode check sits inside the loop, so in team mode the whole grid is scanned
                 // and nothing changes.
-                if (m_currentGameMode == GameMode.Models_FreeMode)
+                if (m_currentGameMode == GameMode.FreeMode)
                 {
                     MapBlock block = m_blocks[x, y];
                     if (block.m_hasOwner && block.m_regionOwnerId == userId)
@@ -488,7 +488,7 @@ public class MapDataManager
     /// </summary>
     public Color32 GetMapColor32(int x, int y)
     {
-        if (m_currentGameMode == GameMode.Models_FreeMode)
+        if (m_currentGameMode == GameMode.FreeMode)
         {
             if (m_blocks[x, y].m_hasOwner)
             {
@@ -544,7 +544,7 @@ public class MapDataManager
         {
             for (int j = 0; j < m_height; ++j)
             {
-                if (m_currentGameMode == GameMode.Models_FreeMode)
+                if (m_currentGameMode == GameMode.FreeMode)
                 {
                     m_recordBlocks[i, j].Copy(m_blocks[i, j]);
                 }

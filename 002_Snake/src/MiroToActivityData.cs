@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MyLitJson;
+using LitJson;
 
 /// <summary>
 /// Switches activity buttons on or off. Config defaults are loaded first, then server JSON for this

@@ -18,11 +18,11 @@ public class MsdkFriendPlane : PlaneContenBase
 		base.Refresh(page);
         FriendData data = GameDataMgr.Instance.GetGameData<FriendData>(eGameDataType.friendData);
         var msdkFriendType = data.GetCurrentMsdkFriendType();
-        if (msdkFriendType == (byte)eThirdPlatType.QQ)
+        if (msdkFriendType == (byte)eMsdkFriendType.qqFriend)
         {
             mNotData_text.text = LanguageTextManager.GetString("IDS_FRIEND_NOQQFRIEND");
         }
-        else if (msdkFriendType == (byte)eThirdPlatType.WX)
+        else if (msdkFriendType == (byte)eMsdkFriendType.wxFriend)
         {
             mNotData_text.text = LanguageTextManager.GetString("IDS_FRIEND_NOWXFRIEND");
         }

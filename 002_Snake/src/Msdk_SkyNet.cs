@@ -148,7 +148,7 @@ public class Msdk_SkyNet
 
             // The game gets two calls in this order: first the whole hashtable as JSON, then the
             // mode number alone as a decimal string.
-            SkyNetSDKController.SharedInstance().LoginCallback(MyLitJson.JsonMapper.ToJson(loginType));
+            SkyNetSDKController.SharedInstance().LoginCallback(LitJson.JsonMapper.ToJson(loginType));
             SkyNetSDKController.SharedInstance().LoginSuccess(((int)currentType).ToString());
 		}
 		else if (mPlayerRelationState == ePlayerRelationState.friendInfo)

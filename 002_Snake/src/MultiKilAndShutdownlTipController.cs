@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Snake.GameLogic;
 using UnityEngine.UI;
-using LPGameCfg;
 
 /// <summary>
 /// Kill announcements. Another player's kill is only broadcast past the thresholds below, while
@@ -252,7 +251,7 @@ public class MultiKilAndShutdownlTipController : MonoBehaviour
                 {
                     TeamID teamID = player.SelfTeamID;
                     SoundManager.Instance.PlaySoundEffect("Shutdown");
-                    if (teamID == TeamID.team_origion)
+                    if (teamID == TeamID.team_none)
                     {
                         onlyShutDownText = string.Format(LanguageTextManager.GetString("IDS_TEAMMATCH_KILLHVTPUSH01"), pdcstc.murdererTempNickName, deadPlayerNickName);  // "%s 中立玩家 抢夺 %s 的快报"
                     }

@@ -10,7 +10,7 @@
  */
 using UnityEngine;
 using System.Collections;
-using MyLitJson;
+using LitJson;
 using System.Collections.Generic;
 using System.IO;
 using System;

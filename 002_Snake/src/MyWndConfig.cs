@@ -110,9 +110,6 @@ public class MyWndConfig
 
         templeDic.Add(MyWndID.ReconnectionGameResultUI, new MyWndTemple("UI/ReconnectionGameResultUI", WndLevel.popup, MyWndID.ReconnectionGameResultUI));
 
-        //工会页面;
-        templeDic.Add(MyWndID.FactionUI, new MyWndTemple("UI/FactionUI", WndLevel.level3, MyWndID.FactionUI));
-        templeDic.Add(MyWndID.FactionSignInUI, new MyWndTemple("UI/FactionSignInUI", WndLevel.level3, MyWndID.FactionSignInUI));
 
 
         //自由组队面板
@@ -123,9 +120,6 @@ public class MyWndConfig
         //礼品兑换页面;
         templeDic.Add(MyWndID.JGGiftExchangeUI, new MyWndTemple("UI/JGGiftExchangeUI", WndLevel.level1, MyWndID.JGGiftExchangeUI));
 
-        templeDic.Add(MyWndID.SetGameAccountUI, new MyWndTemple("UI/SetGameAccountUI", WndLevel.popup02, MyWndID.SetGameAccountUI));
-        templeDic.Add(MyWndID.WarReportUI, new MyWndTemple("UI/WarReportUI", WndLevel.level1, MyWndID.WarReportUI));
-        templeDic.Add(MyWndID.WarReportDetailUI, new MyWndTemple("UI/WarReportDetailUI", WndLevel.level2, MyWndID.WarReportDetailUI));
 
         myWndConfig = templeDic;
     }

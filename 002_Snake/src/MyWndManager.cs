@@ -46,11 +46,11 @@ public class MyWndManager : MonoBehaviour
 
     private void InitActiveWnds()
     {
-        // Adds a null slot for every layer from level1 up to but not including botton. OpenDetail
-        // indexes these slots and would throw for a layer without one.
-        for (int i = (int)WndLevel.level1; i <= (int)WndLevel.botton; i++) //活跃界面不需要botton层的
+        // Adds a null slot for every layer below tips, botton included. OpenDetail indexes the slot
+        // of the opened window's layer, and CalculateFocus reads every layer below tips.
+        for (int i = (int)WndLevel.botton; i < (int)WndLevel.tips; i++)
         {
-            if ((int)WndLevel.botton != i && !activeWnds.ContainsKey((WndLevel)i))
+            if (!activeWnds.ContainsKey((WndLevel)i))
             {
                 activeWnds.Add((WndLevel)i, null);
             }

@@ -29,6 +29,7 @@ public class NetWorkManager : MonoBehaviour
         SkyNet_Client_ForDesigner,
         SkyNet_Client_LAN_Polar,
         SkyNet_Client_Tencent,
+        SkyNet_Client_Local,
         max
     }
 
@@ -204,6 +205,9 @@ public class NetWorkManager : MonoBehaviour
 
             case eServiceAddress.SkyNet_Client_Tencent:
                 return "release.server.example";
+
+            case eServiceAddress.SkyNet_Client_Local:
+                return "127.0.0.1";
         }
         return "SkyNet_Client_OuterNet_Dev";
     }
@@ -254,6 +258,9 @@ public class NetWorkManager : MonoBehaviour
 
             case eServiceAddress.SkyNet_Client_Tencent:
                 return 21000;
+
+            case eServiceAddress.SkyNet_Client_Local:
+                return 6690;
         }
         return 6690;
     }

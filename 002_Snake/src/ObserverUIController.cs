@@ -132,7 +132,7 @@ public class ObserverUIController : MonoBehaviour
     public void SetMode(GameMode mode)
     {
         // Other modes leave the three join buttons as they were.
-        if(mode == GameMode.Free)
+        if(mode == GameMode.FreeMode)
         {
             m_helpHimButton.gameObject.SetActive(false);
             m_fightHimButton.gameObject.SetActive(false);
@@ -301,7 +301,7 @@ public class ObserverUIController : MonoBehaviour
     private void SyncPlayerList()
     {
         m_playerList.Clear();
-        if (GamePlayManager.Instance.CurrentGameMode == GameMode.Free)
+        if (GamePlayManager.Instance.CurrentGameMode == GameMode.FreeMode)
         {
             Dictionary<ulong, Player> playerDic = GamePlayManager.Instance.PlayerManager.GetPlayerDic();
             foreach (Player p in playerDic.Values)

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-using MyLitJson;
+using LitJson;
 using Snake.Friend;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using Snake.BasicTypes;
 using Snake.GameLogic;
-using Snake.Model;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

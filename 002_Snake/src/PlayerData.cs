@@ -1,5 +1,5 @@
 using System;
-using MyLitJson;
+using LitJson;
 using UnityEngine;
 using System.Text;
 using System.Collections;
@@ -493,7 +493,7 @@ public class PlayerData : GameDataBase
     }
     public void LoginCallBack(string resultJson)
     {
-        Hashtable table = MyLitJson.JsonMapper.ToObject<Hashtable>(resultJson);
+        Hashtable table = LitJson.JsonMapper.ToObject<Hashtable>(resultJson);
         int modeInt = int.Parse(table["mCurrentType"].ToString());
 
         // A reported mode of 5 is not treated as a mode of its own; the result is filed under the

@@ -1,14 +1,9 @@
-using Exceed.FriendSystemProto;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Snake.Friend;
-using Snake.GameSys;
-using Snake.ItemSys;
 using Snake.WatchSystem;
-using Snake.LoadingSys;
-using Snake.PublicEnum;
 
 public class PlayerInfoPlane : MonoBehaviour
 {

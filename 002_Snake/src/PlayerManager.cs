@@ -574,7 +574,7 @@ public class PlayerManager : MonoBehaviour
 
                 if (null != player)
                 {
-                    player.OnChangeCommond(coord);
+                    player.OnChangeCommond(coord, true);
                 }
             }
         }

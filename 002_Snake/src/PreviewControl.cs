@@ -1,4 +1,3 @@
-using Snake.Pattern;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -32,8 +32,8 @@ public class QueueLogingUI : MyWndBase
 
     private void RefreshQueueLogin(object obj)
     {
-        // Counts update only in the normal queue state. In the full state the failure text stays.
-        if (mState != eQueueLogingState.normal)
+        // Counts update only in the queue state. In the full state the failure text stays.
+        if (mState != eQueueLogingState.queue)
             return;
 
 		UpdateWaitPlayerCount_STC warResult = (UpdateWaitPlayerCount_STC)obj;
@@ -49,7 +49,7 @@ public class QueueLogingUI : MyWndBase
         // enum.
         eQueueLogingState state = (eQueueLogingState)(int)obj;
         mState = state;
-        if (state == eQueueLogingState.normal)
+        if (state == eQueueLogingState.queue)
         {
             mDes_text.text = string.Format(LanguageTextManager.GetString("IDS_LINE_SUCCESS"),0);
         }

@@ -34,7 +34,7 @@ public class RankInfoContent : MonoBehaviour {
         int group, 
         int level, 
         int star,
-        bool showEffect,
+        bool showEffect = false,
         RankDetailEntry entry = null,
         Color? hasColor = null)
     {

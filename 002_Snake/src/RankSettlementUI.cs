@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using uTools;
 using System;
-using cProtocol;
 using System.Collections;
 
 public enum eRankSettlememtType

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using MyLitJson;
-using SkyNet.Client;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Event = SkyNet.Client.Event;

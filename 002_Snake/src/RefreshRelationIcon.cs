@@ -27,12 +27,12 @@ public class RefreshRelationIcon : MonoBehaviour
             mEachOhterIcon.SetActive(_data.friendType == (int)eFriendType.eachOtherCare);
         }
 
-        if (_data.msdkFriendType == (byte)eThirdPlatType.QQ)
+        if (_data.msdkFriendType == (byte)eMsdkFriendType.qqFriend)
         {
             mWxIcon.SetActive(false);
             mQQIcon.SetActive(true);
         }
-        else if (_data.msdkFriendType == (byte)eThirdPlatType.WX)
+        else if (_data.msdkFriendType == (byte)eMsdkFriendType.wxFriend)
         {
             mWxIcon.SetActive(true);
             mQQIcon.SetActive(false);

@@ -118,9 +118,9 @@ public class ReviveUIController:MonoBehaviour
         // The high-score text is a format string whose single slot takes the max score.
         m_maxScoreText.text = string.Format(highScoreStringId, info.pdcstc.maxScore.ToString());
 
-        // In battle royale the snapshot panel starts collapsed by calling the close handler
+        // In free mode the snapshot panel starts collapsed by calling the close handler
         // directly. Modes other than these two leave the panel's visibility as it was.
-        if(GamePlayManager.Instance.CurrentGameMode == GameMode.BattleRoyaleMode)
+        if(GamePlayManager.Instance.CurrentGameMode == GameMode.FreeMode)
         {
             m_deadShortAnimator.gameObject.SetActive(true);
             OnSnapCloseTapped(null);

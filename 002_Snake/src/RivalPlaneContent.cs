@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Common.RequestData;
 using Snake.Friend;
 using System.Collections.Generic;
 

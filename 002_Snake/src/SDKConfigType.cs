@@ -44,12 +44,6 @@ public enum eItemEnevtType
     active,         //活动物体
     fragment,       //碎片
 }
-public enum eLanguageType
-{
-    ChineseSimplified,//中文简体
-    English,
-    ChineseTraditional,//中文繁体
-}
 /// <summary>
 /// max, equal to 13, counts the data types above it. New types belong before max.
 /// </summary>
@@ -215,15 +209,6 @@ public enum eRankScoreType
     gradiong = 4, //段位排名
 }
 
-public enum eRankSettlememtType
-{
-    group,
-    level,
-    star,
-    score,
-    starLevelUpAnim,
-}
-
 //礼包配置表中的分类信息
 public enum eSeviceItemType
 {
@@ -377,6 +362,7 @@ public enum eItemShowType
     quesion,
     activity,
     signIn,
+    email,
 }
 
 //排队登录状态

@@ -176,7 +176,7 @@ public class ShareAwardUI : MyWndBase
         var mirotoData = GameDataMgr.Instance.GetGameData<MiroToActivityData>(eGameDataType.mirotoActivity);
         // The button shows only when the activity is open, an ad is loaded and the player still
         // has watches left for this block.
-        bool flag = mirotoData.isActivityAvaible(((int)ActivityConst.MiroToFreeGetAward).ToString())
+        bool flag = mirotoData.isActivityAvaible(((int)eButtonSwitch.MainShareAdBtn).ToString())
             && MySkyNet.IsVideoAdAvaible(VideoBlockIDConfig.FREE_DIAMOND)
             && GlobalData.IsCanWatchAd(VideoBlockIDConfig.FREE_DIAMOND);
 

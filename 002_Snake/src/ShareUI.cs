@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using MyLitJson;
+using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using uTools;

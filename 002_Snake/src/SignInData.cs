@@ -30,7 +30,7 @@ public class SignInData : GameDataBase
     /// <param name="obj"></param>
     private void OnReceiveSignInInfo(object obj)
     {
-        SignInInfo_STC signInInfo_STC = (SignInInfo_STC)obj;
+        SignInfo_STC signInInfo_STC = (SignInfo_STC)obj;
         List<SignInfo> list = signInInfo_STC.signDatas;
         // Entries merge into the dictionary. Types missing from this message keep their earlier
         // values.

@@ -1,4 +1,3 @@
-using Protocol;
 using Snake.GameLogic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Snake.GameLogic;
 using Snake.Friend;
-using Snake.StatisticsData;
 
 /// <summary>
 /// One team's row on the game-over ranking: rank colours, trophy and per-player entries.
@@ -235,7 +234,7 @@ public class TeamRankSingleItemController : MonoBehaviour
     {
         ModifyFriendState_CTS data = new ModifyFriendState_CTS();
         data.playerId = m_playerId;
-        data.type = (uint)ePlayerInfoFlag_CTS.FollowPlayer;
+        data.type = (uint)EnumModifyFriendStateType.careofplayer;
 
         EventManager.Instance.TriggerEvent(EventType.ModificationPlayerFlag, data);
     }
@@ -245,7 +244,7 @@ public class TeamRankSingleItemController : MonoBehaviour
     {
         ModifyFriendState_CTS data = new ModifyFriendState_CTS();
         data.playerId = m_playerId;
-        data.type = (uint)ePlayerInfoFlag_CTS.CancelFollowPlayer;
+        data.type = (uint)EnumModifyFriendStateType.delCareTheplayer;
 
         EventManager.Instance.TriggerEvent(EventType.ModificationPlayerFlag, data);
     }
@@ -388,7 +387,7 @@ public class TeamGameOverUI : MyWndBase
             // A role that is neither player nor observer keeps team_none, so rank stays 0.
             TeamID mainPlayerTeamId = TeamID.team_none;
 
-            if(GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Player)
+            if(GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Normal)
             {
                 mainPlayerTeamId = GamePlayManager.Instance.PlayerManager.MainPlayerTeamId;
             }
@@ -411,7 +410,7 @@ public class TeamGameOverUI : MyWndBase
 
         // The share button is hidden for both players and observers. Other roles keep its current
         // state.
-        if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Player)
+        if (GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.Normal)
         {
             
             m_shareButton.gameObject.SetActive(false);

@@ -46,7 +46,7 @@ public class TreasureBoxButton : MonoBehaviour
         // States other than the three below keep the previous text while the tip icon is shown.
         TreasureChestsState state = mCurrentData.state;
         mTipObj.SetActive(true);
-        if (state == TreasureChestsState.getNotFree)
+        if (state == TreasureChestsState.open)
         {
             mText.text = LanguageTextManager.GetString("IDS_TREASURE_BOX_TITLE4_OPEN");// [___开启___]
         }

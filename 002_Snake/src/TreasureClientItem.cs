@@ -169,7 +169,7 @@ public  class TreasureClientItem : MonoBehaviour
         // for a waiting chest.
         mNotUnlockBtn.gameObject.SetActive(false); 
         TreasureChestsState state = mCurrentData.state;
-        if (state == TreasureChestsState.getNotFree)
+        if (state == TreasureChestsState.open)
         {
             mUnlockBtn.SetActive(false);
             mCountDown.SetActive(false);

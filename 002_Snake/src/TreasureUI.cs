@@ -3,7 +3,6 @@ using System.Collections;
 using Snake;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Snake.NewBieGuide;
 
 /// <summary>
 /// Treasure-chest window. Opening a chest plays a power effect and then animates the chest-level

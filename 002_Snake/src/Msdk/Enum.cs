@@ -13,7 +13,8 @@ namespace Msdk
         /// Guest is pinned to 5, so the value 4 follows QQHall implicitly; inserting a member above
         /// would shift only the unpinned ones.
         /// </summary>
-        ePlatform_Guest = 5
+        ePlatform_Guest = 5,
+        ePlatform_PengyouQuan
     }
 
     public enum eWechatScene

@@ -5,7 +5,6 @@
 using System;
 using System.Resources;
 using UnityEngine;
-using MiniJSON;
 
 
 namespace Msdk

@@ -6,7 +6,6 @@ using System;
 using System.Timers;
 using UnityEngine;
 using Msdk;
-using MiniJSON;
 
 namespace Msdk
 {

@@ -1,0 +1,134 @@
+// Stand-in for the Unity engine (UnityEngine.dll): not engine API. The host-facing side of the stand-in: the
+// program that plays the engine's part registers the scenes, runs frames and feeds clicks and keys through it.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        private static string s_resourcesPath;
+
+        // Where Resources.Load reads the views and tables (default: Resources beside the program).
+        public static string ResourcesPath
+        {
+            get { return s_resourcesPath ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+            set { s_resourcesPath = value; Resources.ClearCache(); }
+        }
+
+        // Application.persistentDataPath.
+        public static string PersistentDataPath
+        {
+            get { return Application.s_persistentDataPath; }
+            set { Application.s_persistentDataPath = value; }
+        }
+
+        // Where AndroidJavaObject calls go (default: the first loaded class implementing IAndroidJavaBridge).
+        public static IAndroidJavaBridge JavaBridge { get; set; }
+
+        // An AndroidJavaObject for an object of the Java side (what a bridge returns for a Java object).
+        public static AndroidJavaObject WrapJavaObject(string className, object javaObject)
+        {
+            return new AndroidJavaObject(className, javaObject, true);
+        }
+
+        // True once the game called Application.Quit.
+        public static bool QuitRequested { get { return Runtime.s_quitRequested; } }
+
+        // RunFor waits for the frame's real time to pass (network replies come in meanwhile) unless set false.
+        public static bool Paced { get; set; } = true;
+
+        // The builder creates the scene's root objects; SceneManager.LoadScene(name) runs it.
+        public static void RegisterScene(string name, int buildIndex, Action build)
+        {
+            Runtime.SceneEntry e = new Runtime.SceneEntry();
+            e.name = name;
+            e.buildIndex = buildIndex;
+            e.build = build;
+            Runtime.s_scenes[name] = e;
+        }
+
+        // Builds a registered scene directly (the start of the program).
+        public static void LoadFirstScene(string name)
+        {
+            Runtime.SceneEntry e;
+            if (!Runtime.s_scenes.TryGetValue(name, out e))
+                throw new ArgumentException("scene '" + name + "' is not registered");
+            Runtime.LoadSceneNow(e, false);
+        }
+
+        // Runs one frame.
+        public static void Tick(float deltaTime)
+        {
+            Runtime.Tick(deltaTime);
+        }
+
+        // Runs frames at 30 per second for the given time.
+        public static void RunFor(float seconds)
+        {
+            const float step = 1f / 30f;
+            Stopwatch clock = Stopwatch.StartNew();
+            int frames = Math.Max(1, (int)Math.Round(seconds / step));
+            for (int i = 0; i < frames; i++)
+            {
+                Runtime.Tick(step);
+                if (!Paced) continue;
+                int wait = (int)((i + 1) * step * 1000f - clock.ElapsedMilliseconds);
+                if (wait > 0) Thread.Sleep(wait);
+            }
+        }
+
+        // An object by its path from a scene root, names joined with '/' (inactive objects too).
+        public static GameObject Find(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            return Runtime.FindPath(path.TrimStart('/'), true);
+        }
+
+        // The live root objects of the scene (and those kept by DontDestroyOnLoad).
+        public static IEnumerable<GameObject> Roots
+        {
+            get { return Runtime.Roots(); }
+        }
+
+        // A pointer press on the object: down, up and click, each to the handlers of the first object from the
+        // clicked one up its parents that has any, as the engine's event system does.
+        public static void Click(GameObject go)
+        {
+            if (go == null) return;
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.position = data.pressPosition = Vector2.zero;
+            data.pointerEnter = go;
+            GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
+            data.pointerPress = down ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            data.rawPointerPress = go;
+            data.eligibleForClick = true;
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, data, (h, d) => h.OnPointerClick((PointerEventData)d));
+        }
+
+        // Input.GetKeyDown(key) is true during the next frame, GetKeyUp the frame after.
+        public static void KeyDown(KeyCode key)
+        {
+            Input.Press(key);
+        }
+
+        // The application goes to the background (true) or comes back (false): OnApplicationPause.
+        public static void Pause(bool paused)
+        {
+            Runtime.Broadcast("OnApplicationPause", paused);
+        }
+
+        // Destroys everything, clears the scene registry, time and the engine's statics.
+        public static void Reset()
+        {
+            Runtime.Reset();
+            Application.Reset();
+            EventSystem.current = null;
+        }
+    }
+}
