@@ -50,6 +50,8 @@ public class NetWorkManager : MonoBehaviour
     /// only built from it there. Left at max, GetPort falls back to 6690.
     /// </summary>
     public eServiceAddress serviceAddress = eServiceAddress.max;
+    // The port of SkyNet_Client_Local, the server on this machine.
+    public uint localPort = 6690;
     public static ulong onlyUserName = 0;
 
     private uint menberNum = 15;
@@ -260,7 +262,7 @@ public class NetWorkManager : MonoBehaviour
                 return 21000;
 
             case eServiceAddress.SkyNet_Client_Local:
-                return 6690;
+                return localPort;
         }
         return 6690;
     }

@@ -1,5 +1,6 @@
 // The scenes of the game as the engine would load them: each scene is a list of root objects, each
 // built from the prefab of that name under Resources/Scenes/<scene>/.
+using System.IO;
 using UnityEngine;
 
 public static class GameScenes
@@ -21,9 +22,11 @@ public static class GameScenes
     // The port of the local server entry that the game scene's NetWorkManager selects.
     public static uint LocalPort = 6690;
 
-    // Sets the save folder, registers the scenes and builds the first one.
+    // Sets the save folder (made if missing, as the device's always exists), registers the scenes
+    // and builds the first one.
     public static void Start(string persistentDataPath)
     {
+        Directory.CreateDirectory(persistentDataPath);
         EngineHost.PersistentDataPath = persistentDataPath;
         EngineHost.RegisterScene(Boot, 0, () => Build(Boot, s_bootObjects));
         EngineHost.RegisterScene(Game, 1, () => Build(Game, s_gameObjects));

@@ -26,7 +26,6 @@ public static class Program
                 save = args[i];
             }
         }
-        Directory.CreateDirectory(save);
 
         // Lines are read on a thread of their own and carried out on the main thread between frames.
         BlockingCollection<string> lines = new BlockingCollection<string>();

@@ -22,7 +22,7 @@ namespace GameServer
         public EmailReadResult_STC body = new EmailReadResult_STC();
     }
 
-    public class Player
+    public partial class Player
     {
         public string openId;
         /// <summary>
@@ -56,7 +56,7 @@ namespace GameServer
         public List<ActivityData> activities = new List<ActivityData>();
     }
 
-    public class World
+    public partial class World
     {
         // ePriceType on the client.
         public const byte kDiamond = 1;
@@ -69,7 +69,7 @@ namespace GameServer
         public const byte kDailySignIn = 0;
         public const byte kNoviceSignIn = 1;
         // The state of an activity that is running (ActividyState.Open on the client).
-        public const uint kActivityOpen = 1;
+        public const uint kActivityOpen = 2;
 
         /// <summary>
         /// What a new player wears: one item of each kind, by the UserData_STC field it is listed in

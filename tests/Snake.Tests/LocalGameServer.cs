@@ -3,26 +3,31 @@ using System.Collections.Generic;
 using GameServerStub::GameServer;
 
 /// <summary>
-/// The game server stand-in (stubs/GameServer), run in the test process on the port of
-/// NetWorkManager's local address; started once and shared by the tests that talk to it.
+/// The game server stand-in (stubs/GameServer), run in the test process on a free port of
+/// 127.0.0.1; started once and shared by the tests that talk to it.
 /// </summary>
 public static class LocalGameServer
 {
-    public const int Port = 6690;
-
     private static Server s_server;
     private static readonly List<string> s_log = new List<string>();
 
-    public static void EnsureStarted()
+    /// <summary>
+    /// Starts the server if it isn't running and gives its port, for NetWorkManager.localPort.
+    /// </summary>
+    public static uint Port
     {
-        lock (s_log)
+        get
         {
-            if (s_server == null)
+            lock (s_log)
             {
-                Server server = new Server(Port);
-                server.log = line => { lock (s_log) { s_log.Add(line); } };
-                server.Start();
-                s_server = server;
+                if (s_server == null)
+                {
+                    Server server = new Server(0);
+                    server.log = line => { lock (s_log) { s_log.Add(line); } };
+                    server.Start();
+                    s_server = server;
+                }
+                return (uint)s_server.Port;
             }
         }
     }

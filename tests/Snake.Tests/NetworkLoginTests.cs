@@ -8,15 +8,14 @@ public class NetworkLoginTests
     [Fact]
     public void LoginThroughLoadingServiceGivesTheSessionIdAsPlayerId()
     {
-        LocalGameServer.EnsureStarted();
         EngineHost.Reset();
-        EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "snake-login-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(EngineHost.PersistentDataPath);
-        GameDataMgr.Instance.Init();
-
-        NetWorkManager net = new GameObject("NetWorkManager").AddComponent<NetWorkManager>();
-        net.serviceAddress = NetWorkManager.eServiceAddress.SkyNet_Client_Local;
-        net.Init();
+        GameScenes.LocalPort = LocalGameServer.Port;
+        GameScenes.Start(Path.Combine(Path.GetTempPath(), "snake-login-" + Guid.NewGuid().ToString("N")));
+        for (int i = 0; i < 100 && (NetWorkManager.Instance == null || NetWorkManager.Instance.m_client == null); i++)
+        {
+            EngineHost.RunFor(0.1f);
+        }
+        NetWorkManager net = NetWorkManager.Instance;
         bool connected = false;
         object loadingFinish = null;
         EventManager.Instance.RegisteEvent(EventType.kConnectSucceed, e => connected = true);
@@ -36,10 +35,10 @@ public class NetworkLoginTests
         {
             EngineHost.RunFor(0.1f);
         }
+        net.m_client.close();
 
         Assert.Equal(true, loadingFinish);
         Assert.Equal(sessionId, GlobalData.playerData.mAwardPlayerID);
         Assert.Equal(sessionId, NetWorkManager.onlyUserName);
-        net.m_client.close();
     }
 }
