@@ -865,7 +865,7 @@ public class PlayerData : GameDataBase
             IDictionary dic = table["mDicLoginDatas"] as IDictionary;
             foreach (var item in dic.Keys)
             {
-                LoginData loginData = JsonMapper.ToObject<LoginData>(dic[item].ToString());
+                LoginData loginData = JsonMapper.ToObject<LoginData>(((JsonData)dic[item]).ToJson());
                 mDicLoginDatas.Add(Convert.ToInt32(item), loginData);
             }
         }
