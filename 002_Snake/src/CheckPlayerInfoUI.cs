@@ -50,7 +50,7 @@ public class CheckPlayerInfoUI : MyWndBase {
 
 	void SetTogglePlaneState(eCheckInfoToggle state, bool isOn) {
 
-		if (state == eCheckInfoToggle.nor)
+		if (state == eCheckInfoToggle.playerInfo)
 		{
 			if (isOn)
 			{

@@ -159,6 +159,12 @@ public class FrontUI : MyWndBase
 
     private void OnStartGameBtn(GameObject go)
     {
+        // A new player's first game is the guide, which ends by starting a real one.
+        if (GlobalData.playerData.isNewPlayer)
+        {
+            EventManager.Instance.TriggerEvent(EventType.NewplayerGuideStartGame, null);
+            return;
+        }
         EventManager.Instance.TriggerEvent(EventType.ClickStartGame, null);
         ShowLoadingImg();
     }

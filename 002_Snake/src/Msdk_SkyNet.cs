@@ -546,9 +546,9 @@ public class Msdk_SkyNet
 	//信息分享
 	public void ShareUrl(LoginMode shareMode, string title, string desc, string targetUrl,byte[] imgData)
 	{	
-		// nor and qaZone share to QQ, as a chat session or QZone; pyq and wx share to WeChat, as
+		// qq and qaZone share to QQ, as a chat session or QZone; pyq and wx share to WeChat, as
 		// timeline or session; any other mode sends nothing.
-		if (shareMode == LoginMode.nor || shareMode == LoginMode.qaZone)
+		if (shareMode == LoginMode.qq || shareMode == LoginMode.qaZone)
 		{
 			Msdk.eQQScene scene = Msdk.eQQScene.QQScene_None;
 			if (shareMode == LoginMode.qaZone){

@@ -900,18 +900,21 @@ public class MySkyNet
         if (!IsEnabled()) {
             return;
         }
+        currentActivity.Call("AccountLogin", phoneNum, password);
     }
 
     public static void PhoneRegister(string phoneNum, string password, string verifyCode) {
         if (!IsEnabled()) {
             return;
         }
+        currentActivity.Call("PhoneRegister", phoneNum, password, verifyCode);
     }
 
     public static void FindPhonePasswordWithPhoneNum(string phoneNum, string newPassword, string verifyCode) {
         if (!IsEnabled()) {
             return;
         }
+        currentActivity.Call("FindPhonePassword", phoneNum, newPassword, verifyCode);
     }
 
     public static void BindPhoneNumber(string phoneNum, string verifyCode) {
@@ -1023,13 +1026,14 @@ public class MySkyNet
         if (!IsEnabled()) {
             return false;
         }
-        return false;
+        return currentActivity.Call<bool>("isAdPlayable", blockid);
     }
 
     public static void PlayVideoAd(string blockid) {
         if (!IsEnabled()) {
             return;
         }
+        currentActivity.Call("showVideoAdForBlockId", blockid);
     }
 
     public static void AddALocalNitify(string title, string content, int afterSecond) {

@@ -63,7 +63,7 @@ public class MyWndConfig
         templeDic.Add(MyWndID.NewplayerGuideInGameUI, new MyWndTemple("UI/NewplayerGuideInGameUI", WndLevel.level2, MyWndID.NewplayerGuideInGameUI));
 
         //系统公告
-        templeDic.Add(MyWndID.MarqueeUI, new MyWndTemple("UI/MarqueeUI", WndLevel.level5, MyWndID.MarqueeUI));
+        templeDic.Add(MyWndID.MarqueeUI, new MyWndTemple("UI/MarqueeUI", WndLevel.tips, MyWndID.MarqueeUI));
 
         templeDic.Add(MyWndID.BindingPhoneUI, new MyWndTemple("UI/BindlingPhoneUI", WndLevel.popup, MyWndID.BindingPhoneUI));
 

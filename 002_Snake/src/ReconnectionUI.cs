@@ -198,10 +198,10 @@ public class ReconnectionUI : MyWndBase
     //按钮事件
     public void OnSureBtn(GameObject go)
     {   
-        // A manual retry closes the window first, so mIsConnect is false. A later failure then
-        // starts a fresh retry budget.
+        // A manual retry ends the old sequence and starts a fresh one, as a new failure would, so
+        // a connect that succeeds signs in again (OnConnectSocketSucceed).
         Close();
-        NetWorkManager.Instance.ConnectToServer(string.Empty);
+        OnConnectFaile(mCurretnFaileState);
     }
     
     public override void Open(params object[] param)

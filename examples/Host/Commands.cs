@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    public const string Help = "commands: click PATH | type PATH TEXT | toggle PATH on|off | select PATH INDEX | key KEYCODE | wait SECONDS | show | quit";
+    public const string Help = "commands: click PATH | type PATH TEXT | toggle PATH on|off | select PATH INDEX | key KEYCODE | pause on|off | link KEY PARAM | wait SECONDS | show | quit";
 
     // Carries out one line; false once the program is to end.
     public static bool Run(string line, TextWriter output)
@@ -44,7 +44,20 @@ public static class Commands
                     input.DeactivateInputField();
                     return true;
                 case "toggle":
-                    Find(words).GetComponent<Toggle>().isOn = words.Length > 2 && words[2].Trim() == "on";
+                    // a click on the toggle when it isn't in that state already
+                    Toggle toggle = Find(words).GetComponent<Toggle>();
+                    if (toggle.isOn != (words.Length > 2 && words[2].Trim() == "on"))
+                    {
+                        EngineHost.Click(toggle.gameObject);
+                    }
+                    return true;
+                case "pause":
+                    // the app goes to the background (on) or comes back (off)
+                    EngineHost.Pause(Arg(words, 1) == "on");
+                    return true;
+                case "link":
+                    // the app is opened by a deep link with this key and parameter
+                    com.skynet.sdk.SkyNetActivity.Instance.OpenDeepLink(Arg(words, 1), Arg(words, 2));
                     return true;
                 case "select":
                     Find(words).GetComponent<Dropdown>().value = int.Parse(words.Length > 2 ? words[2] : "");

@@ -16,7 +16,7 @@ public static class GameScenes
     static readonly string[] s_gameObjects =
     {
         "SkyNetSDKController", "MyTimer", "DatacontrollerMgr", "SoundManager", "ItemManager", "NetWorkManager",
-        "GamePlayManager", "RoomChatMgr", "ScreenShot", "MyWndManager", "GameManager",
+        "GamePlayManager", "RoomChatMgr", "ScreenShot", "MyWndManager", "Main Camera", "GameManager",
     };
 
     // The port of the local server entry that the game scene's NetWorkManager selects.
@@ -39,6 +39,11 @@ public static class GameScenes
         {
             GameObject go = (GameObject)Object.Instantiate(Resources.Load("Scenes/" + scene + "/" + name));
             go.name = name;
+            // The scene's main camera carries the tag that Camera.main finds (a prefab carries none).
+            if (name == "Main Camera")
+            {
+                go.tag = "MainCamera";
+            }
             NetWorkManager network = go.GetComponent<NetWorkManager>();
             if (network != null)
             {

@@ -35,6 +35,10 @@ namespace com.skynet.sdk
     {
         public string installId;
         public string boundPhone;
+        /// <summary>
+        /// The phone accounts registered on the account service: the MD5 of the password by phone.
+        /// </summary>
+        public Dictionary<string, string> accounts = new Dictionary<string, string>();
         public int lastAlbumId;
         /// <summary>
         /// The activity's own login (Login): its mode, open id and session; no open id when logged out.
@@ -57,9 +61,17 @@ namespace com.skynet.sdk
         /// </summary>
         private const string AppKey = "1133";
         /// <summary>
+        /// The game's id on the account service (the game's own value for it, MySkyNet.GameId).
+        /// </summary>
+        private const string GameId = "11412";
+        /// <summary>
         /// LoginMode.auto: sign in again with the last login.
         /// </summary>
         private const int AutoLoginType = 5;
+        /// <summary>
+        /// LoginMode.account: a phone account of the account service.
+        /// </summary>
+        private const int AccountLoginType = 6;
 
         private static SkyNetActivity m_instance;
 
@@ -158,6 +170,84 @@ namespace com.skynet.sdk
         public bool IsBindingPhone()
         {
             return !string.IsNullOrEmpty(ReadState().boundPhone);
+        }
+
+        /// <summary>
+        /// Registers a phone account with the verify code sent to that phone.
+        /// </summary>
+        public void PhoneRegister(string phoneNum, string password, string verifyCode)
+        {
+            ActivityState state = ReadState();
+            if (!UseVerifyCode(phoneNum, verifyCode))
+            {
+                Send("PhoneRegister", "验证码错误");
+                return;
+            }
+            if (state.accounts.ContainsKey(phoneNum))
+            {
+                Send("PhoneRegister", "该手机号已注册");
+                return;
+            }
+            state.accounts[phoneNum] = Md5(password);
+            WriteState(state);
+            Send("PhoneRegister", "true");
+        }
+
+        /// <summary>
+        /// Sets a new password for the phone account, with the verify code sent to that phone.
+        /// </summary>
+        public void FindPhonePassword(string phoneNum, string newPassword, string verifyCode)
+        {
+            ActivityState state = ReadState();
+            if (!UseVerifyCode(phoneNum, verifyCode))
+            {
+                Send("FindPhonePassword", "验证码错误");
+                return;
+            }
+            if (!state.accounts.ContainsKey(phoneNum))
+            {
+                Send("FindPhonePassword", "该手机号未注册");
+                return;
+            }
+            state.accounts[phoneNum] = Md5(newPassword);
+            WriteState(state);
+            Send("FindPhonePassword", "true");
+        }
+
+        /// <summary>
+        /// Signs in the phone account with its password, as the activity's own login.
+        /// </summary>
+        public void AccountLogin(string phoneNum, string password)
+        {
+            ActivityState state = ReadState();
+            string stored;
+            if (!state.accounts.TryGetValue(phoneNum, out stored) || stored != Md5(password))
+            {
+                Send("LoginFaile", "账号或密码错误");
+                return;
+            }
+            state.loginType = AccountLoginType;
+            state.loginOpenId = Md5("account:" + phoneNum);
+            state.loginSessionId = Guid.NewGuid().ToString("N").ToUpper();
+            WriteState(state);
+            JsonData login = new JsonData();
+            login["mCurrentType"] = state.loginType;
+            login["myOpenId"] = state.loginOpenId;
+            login["myGameId"] = GameId;
+            login["mySessionId"] = state.loginSessionId;
+            Send("LoginCallback", login.ToJson());
+            Send("LoginSuccess", state.loginType.ToString());
+        }
+
+        private bool UseVerifyCode(string phoneNum, string verifyCode)
+        {
+            string code;
+            if (!m_verifyCodes.TryGetValue(phoneNum, out code) || code != verifyCode)
+            {
+                return false;
+            }
+            m_verifyCodes.Remove(phoneNum);
+            return true;
         }
         #endregion
 
@@ -315,6 +405,20 @@ namespace com.skynet.sdk
         public void startActivity(android.content.Intent intent)
         {
             Debug.Log("SkyNetActivity startActivity " + intent);
+        }
+        #endregion
+
+        #region deep link
+        /// <summary>
+        /// The app is opened by a deep link (the system hands the activity the link's intent): the
+        /// link's data, a key and its parameter, goes to the game.
+        /// </summary>
+        public void OpenDeepLink(string key, string param)
+        {
+            JsonData data = new JsonData();
+            data["key"] = key;
+            data["param"] = param;
+            Send("GetDeepLinkJsonData", data.ToJson());
         }
         #endregion
 

@@ -34,9 +34,13 @@ namespace GameServer
         /// </summary>
         void OnLoginIn(Session session, LoginIn_CTS msg)
         {
+            if (world.HoldLogin(session, () => OnLoginIn(session, msg)))
+            {
+                return;
+            }
             Player player = world.Login(msg.openId, session);
             m_server.log("session " + session.sessionId + ": login of " + msg.openId + " as " + player.data.nickName);
-            session.Send(new LoginInSuccess_STC { isReconnectGame = false, isSet = player.isSet, playerId = player.userId });
+            session.Send(new LoginInSuccess_STC { isReconnectGame = player.leftMatch != null, isSet = player.isSet, playerId = player.userId });
             PushPlayerData(session, player);
         }
 

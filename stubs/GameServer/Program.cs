@@ -1,6 +1,7 @@
 /*
  * Game server stand-in: the console program. Listens on 127.0.0.1, port 6690 unless
- * "--port N" says otherwise, until it is stopped.
+ * "--port N" says otherwise, until it is stopped; "--round SECONDS" sets the time of a match's
+ * round. Reads the operator's commands (ServerConsole) from its standard input.
  */
 using System;
 using System.Threading;
@@ -12,21 +13,35 @@ namespace GameServer
         public static int Main(string[] args)
         {
             int port = 6690;
+            float round = 0f;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out port))
                 {
                     i++;
                 }
+                else if (args[i] == "--round" && i + 1 < args.Length && float.TryParse(args[i + 1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out round))
+                {
+                    i++;
+                }
                 else
                 {
-                    Console.Error.WriteLine("usage: GameServer [--port N]");
+                    Console.Error.WriteLine("usage: GameServer [--port N] [--round SECONDS]");
                     return 2;
                 }
             }
             Server server = new Server(port);
+            if (round > 0f)
+            {
+                server.world.roundSeconds = round;
+            }
             server.Start();
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                ServerConsole.Run(server.world, line, Console.Out);
+            }
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

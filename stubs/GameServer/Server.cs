@@ -70,6 +70,7 @@ namespace GameServer
         public void Start()
         {
             m_listener.Start();
+            ShareLinkService.Start(log);
             m_acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer accept" };
             m_acceptThread.Start();
         }

@@ -135,6 +135,8 @@ namespace GameServer
 
         public void Disconnected(Session session)
         {
+            LeaveLoginQueue(session);
+            DroppedFromMatches(session);
             Player player = session.player;
             if (player != null && player.session == session)
             {
@@ -159,6 +161,7 @@ namespace GameServer
                 FriendBaseData f = FriendDataOf(other);
                 // eFriendType: care, fans, eachOtherCare.
                 f.friendType = (byte)(care && fan ? 2 : care ? 0 : 1);
+                FillRelation(player, other, f);
                 list.Add(f);
             }
             return list;
@@ -235,6 +238,7 @@ namespace GameServer
 
             AddMail(player, "Welcome", "Welcome to the game! Here is a gift to start with.", "The game team",
                 new EmailItem { itemId = kCoinItem, num = 500 });
+            AddMail(player, "How to play", "Steer your snake to eat and grow; keep your head away from the others' bodies.", "The game team");
 
             player.chests.Add(new TreasureChestsData { id = 1, qualityId = 1, state = 0 });
 
@@ -247,6 +251,10 @@ namespace GameServer
             play.paramList.AddRange(new uint[] { 3, 0, 0 });
             play.awards.Add(new ActivityAward { typeId = kCurrencyItemType, goodsId = kCoinItem, count = 200 });
             games.subActivities.Add(play);
+            SubActivity sign = new SubActivity { subActivityId = 102, subActivityName = "Sign in", desc = "Sign in once.", button = "Claim", order = 2, subActivityType = kSignInTask };
+            sign.paramList.AddRange(new uint[] { 1, 0, 0 });
+            sign.awards.Add(new ActivityAward { typeId = kCurrencyItemType, goodsId = kCoinItem, count = 100 });
+            games.subActivities.Add(sign);
             player.activities.Add(games);
             return player;
         }

@@ -27,6 +27,14 @@ namespace Msdk
 
         private List<LocalMessageAndroid> m_localNotifications = new List<LocalMessageAndroid>();
 
+        /// <summary>
+        /// The local notifications waiting for their time, as the device keeps them to show.
+        /// </summary>
+        public List<LocalMessageAndroid> LocalNotifications
+        {
+            get { return m_localNotifications; }
+        }
+
         public static WGPlatform Instance
         {
             get

@@ -223,7 +223,8 @@ namespace UnityEngine
         }
     }
 
-    // The .prefab text form (DESIGN.md, "Views and data").
+    // The .prefab text form (DESIGN.md, "Views and data"); besides, "field.parent: @field..." places the
+    // object of a field under another object of the view (a text inside the panel that hides it).
     internal static class PrefabLoader
     {
         private class Line
@@ -418,11 +419,27 @@ namespace UnityEngine
                     index = int.Parse(seg.Substring(br + 1).TrimEnd(']'));
                     seg = seg.Substring(0, br);
                 }
+                if (seg == "parent" && i == d.path.Length - 1 && i > 0 && d.value.StartsWith("@")
+                    && go.m_components.TrueForAll(c => Resources.FindField(c.GetType(), seg) == null))
+                {
+                    // the object of a field moves under another object of this view: field.parent: @field.field...
+                    Transform parent = ((GameObject)Reference(root, d.value.Substring(1), typeof(GameObject))).transform;
+                    go.m_transform.m_parent.m_children.Remove(go.m_transform);
+                    go.m_transform.m_parent = parent;
+                    parent.m_children.Add(go.m_transform);
+                    return;
+                }
                 FieldInfo f;
                 Component holder = Holder(go, seg, out f);
                 bool last = i == d.path.Length - 1;
                 if (last && index < 0)
                 {
+                    if (d.value.StartsWith("@"))
+                    {
+                        // a reference to an object of this view made by an earlier line: @field.field...
+                        f.SetValue(holder, Reference(root, d.value.Substring(1), f.FieldType));
+                        return;
+                    }
                     SetField(holder, f, d.value);
                     return;
                 }
@@ -448,6 +465,25 @@ namespace UnityEngine
                 go = ObjectOf(cur);
                 if (go == null) throw new InvalidOperationException(seg + " holds no object to reach into");
             }
+        }
+
+        // What a dotted field path from the root holds, as an object of the type (a toggle's shared group...).
+        private static object Reference(GameObject root, string path, Type type)
+        {
+            object cur = root;
+            foreach (string part in path.Split('.'))
+            {
+                // an element of an array field: field[index]
+                int br = part.IndexOf('[');
+                string seg = br > 0 ? part.Substring(0, br) : part;
+                FieldInfo f;
+                Component holder = Holder(ObjectOf(cur) ?? throw new InvalidOperationException(path + " holds no object"), seg, out f);
+                cur = f.GetValue(holder);
+                if (br > 0) cur = ((IList)cur)[int.Parse(part.Substring(br + 1).TrimEnd(']'))];
+            }
+            GameObject go = ObjectOf(cur);
+            if (go == null) throw new InvalidOperationException(path + " holds no object");
+            return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
         }
 
         private static object ValueFor(Component holder, string name, Type type, string value)

@@ -92,7 +92,7 @@ public static class StartJobs
         Quit();
     }
 
-    private static void LogIn(string save, uint port)
+    internal static void LogIn(string save, uint port)
     {
         StartProgram(save, port);
         LoginUI login = Window<LoginUI>(MyWndID.LoginUI);
@@ -104,7 +104,7 @@ public static class StartJobs
     /// <summary>
     /// Starts the program as the host does and runs frames until the login screen is up.
     /// </summary>
-    private static void StartProgram(string save, uint port)
+    internal static void StartProgram(string save, uint port)
     {
         GameScenes.LocalPort = port;
         GameScenes.Start(save);
@@ -114,17 +114,17 @@ public static class StartJobs
     /// <summary>
     /// The program ends: its connection to the server closes.
     /// </summary>
-    private static void Quit()
+    internal static void Quit()
     {
         NetWorkManager.Instance.m_client.close();
     }
 
-    private static T Window<T>(MyWndID id) where T : MyWndBase
+    internal static T Window<T>(MyWndID id) where T : MyWndBase
     {
         return MyWndManager.Instance.Get<T>(id);
     }
 
-    private static List<string> TextsOf(MyWndBase window)
+    internal static List<string> TextsOf(MyWndBase window)
     {
         List<string> texts = new List<string>();
         foreach (Text text in window.GetComponentsInChildren<Text>(true))
@@ -137,7 +137,7 @@ public static class StartJobs
     /// <summary>
     /// Runs frames at 30 a second until the condition holds or the time is up.
     /// </summary>
-    private static bool RunUntil(Func<bool> done, float seconds)
+    internal static bool RunUntil(Func<bool> done, float seconds)
     {
         for (float t = 0; t < seconds && !done(); t += 1f / 30f)
         {

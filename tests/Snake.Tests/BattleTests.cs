@@ -1,0 +1,238 @@
+extern alias GameServerStub;
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Stub = GameServerStub::GameServer;
+using Xunit;
+using static StartJobs;
+
+/// <summary>
+/// Jobs 21-24 (free battle; die, revive, game over; team battle; leave a battle) as a player does
+/// them, each from one start of the program (GameContext) against the server stand-in's match.
+/// </summary>
+public static class BattleJobs
+{
+    private const string InGame = "MyWndManager/m_root/InGameUI(Clone)/";
+
+    /// <summary>
+    /// Job 21: the lobby's start button gets the player into a free battle; the snake turns on the
+    /// joystick, the skills reach the server, the score, energy, minimap and rank list show.
+    /// </summary>
+    public static void FreeBattle(string save, Stub.Server server)
+    {
+        LogInAsReturningPlayer(save, server);
+        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        InGameUI inGame = Window<InGameUI>(MyWndID.InGameUI);
+        Assert.True(RunUntil(() => inGame.IsActice && Me() != null, 10f));
+        Stub.MatchPlayer snake = SnakeOf(server);
+        Assert.True(snake.alive);
+
+        // A touch on the joystick beside its centre, across the snake's way.
+        byte turn = (byte)(snake.direction <= 2 ? 4 : 1);
+        FourDirectionJoyStick stick = inGame.GetComponentInChildren<FourDirectionJoyStick>(true);
+        Vector3 centre = MyWndManager.Instance.m_camera.WorldToScreenPoint(stick.transform.position);
+        Vector2 offset = turn == 4 ? new Vector2(100, 0) : new Vector2(0, 100);
+        stick.OnPointerDown(new PointerEventData(EventSystem.current) { position = (Vector2)centre + offset });
+        stick.OnPointerUp(new PointerEventData(EventSystem.current));
+        Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == turn), 3f));
+
+        EngineHost.Click(EngineHost.Find(InGame + "m_rightInvisibleAnchor/m_invisibleButton/m_skillButton"));
+        Assert.True(RunUntil(() => Me().Invisible, 3f));
+
+        Assert.Contains("9", EngineHost.Find(InGame + "mRankCapture").GetComponent<Text>().text);
+        Assert.True(inGame.GetComponentsInChildren<InGameRankContent>(true).Length > 0);
+        Assert.True(GamePlayManager.Instance.GetEnergyPercent() > 0f);
+        Assert.NotNull(EngineHost.Find(InGame + "m_miniMapImage").GetComponent<RawImage>().texture);
+        Quit();
+    }
+
+    /// <summary>
+    /// Job 22: the snake runs into the wall, the revive panel brings it back, and at the end of the
+    /// round the share panel, the grading, the chest and the result lead back to the lobby.
+    /// </summary>
+    public static void DieReviveGameOver(string save, Stub.Server server)
+    {
+        LogInAsReturningPlayer(save, server);
+        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        InGameUI inGame = Window<InGameUI>(MyWndID.InGameUI);
+        Assert.True(RunUntil(() => inGame.IsActice && inGame.GetState() == InGameUI.InGameUIState.ReviveUI, 10f));
+        Stub.MatchPlayer snake = SnakeOf(server);
+        Assert.False(Locked(server, () => snake.alive));
+        // The panel's buttons answer from its first frame on.
+        RunUntil(() => false, 0.2f);
+
+        EngineHost.Click(EngineHost.Find(InGame + "m_reviveUIController/m_reviveButton"));
+        Assert.True(RunUntil(() => Locked(server, () => snake.alive || snake.deaths > 1), 3f));
+        Assert.True(RunUntil(() => inGame.GetState() != InGameUI.InGameUIState.ReviveUI || snake.deaths > 1, 3f));
+
+        Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverShareUI, 10f));
+        GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSamllResultCloseBtn");
+        Assert.True(RunUntil(() => next.activeInHierarchy, 5f));
+        EngineHost.Click(next);
+        ContinueAfterGrading();
+        GameOverTreasureUI chest = Window<GameOverTreasureUI>(MyWndID.GameOverTreasureUI);
+        Assert.True(RunUntil(() => chest.IsActice && chest.mRoot.activeSelf, 5f));
+        Assert.True(chest.mTreasureObj.activeSelf);
+        Assert.Equal(2, Locked(server, () => snake.player.chests.Count));
+
+        EngineHost.Click(chest.mCloseBtn);
+        Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverUI, 3f));
+        EngineHost.Click(EngineHost.Find(InGame + "m_gameOverUIController/m_closeButton"));
+        Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice && !inGame.IsActice, 5f));
+        Quit();
+    }
+
+    /// <summary>
+    /// Job 23: TeamUI's start gets the player into a team battle: the three teams and their
+    /// regions, a team order back from the server, and at the end TeamGameOverUI, then the lobby.
+    /// </summary>
+    public static void TeamBattle(string save, Stub.Server server)
+    {
+        LogInAsReturningPlayer(save, server);
+        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mTeamBtn);
+        TeamUI team = Window<TeamUI>(MyWndID.TeamUI);
+        Assert.True(RunUntil(() => team.IsActice, 3f));
+        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/TeamUI(Clone)/mStartGameBtn"));
+        InGameUI inGame = Window<InGameUI>(MyWndID.InGameUI);
+        Assert.True(RunUntil(() => inGame.IsActice && Me() != null, 10f));
+        Assert.Equal(GameMode.TeamBattleMode, GamePlayManager.Instance.CurrentGameMode);
+        Assert.Equal(TeamID.team_red, GamePlayManager.Instance.PlayerManager.MainPlayerTeamId);
+        Assert.Equal("36", EngineHost.Find(InGame + "m_redScore").GetComponent<Text>().text);
+
+        GameObject tip = EngineHost.Find(InGame + "m_teamOrderTipController/m_rootObj");
+        Assert.False(tip.activeSelf);
+        RunUntil(() => false, 0.2f);
+        EngineHost.Click(EngineHost.Find(InGame + "m_teamOrderButtonManager/m_buttons0"));
+        Assert.True(RunUntil(() => tip.activeSelf, 3f));
+
+        TeamGameOverUI result = Window<TeamGameOverUI>(MyWndID.TeamGameOverUI);
+        Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverShareUI, 10f));
+        GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSamllResultCloseBtn");
+        Assert.True(RunUntil(() => next.activeInHierarchy, 5f));
+        EngineHost.Click(next);
+        ContinueAfterGrading();
+        GameOverTreasureUI chest = Window<GameOverTreasureUI>(MyWndID.GameOverTreasureUI);
+        Assert.True(RunUntil(() => chest.IsActice, 5f));
+        EngineHost.Click(chest.mCloseBtn);
+        Assert.True(RunUntil(() => result.IsActice, 3f));
+        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/TeamGameOverUI(Clone)/m_backToLobbyButton"));
+        Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice && !result.IsActice, 5f));
+        Quit();
+    }
+
+    /// <summary>
+    /// Job 24: the back key, twice, leaves the battle: the server takes the snake out and the lobby
+    /// shows.
+    /// </summary>
+    public static void LeaveBattle(string save, Stub.Server server)
+    {
+        LogInAsReturningPlayer(save, server);
+        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        Assert.True(RunUntil(() => Window<InGameUI>(MyWndID.InGameUI).IsActice && Me() != null, 10f));
+        EngineHost.KeyDown(KeyCode.Escape);
+        RunUntil(() => false, 0.3f);
+        EngineHost.KeyDown(KeyCode.Escape);
+        Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
+        Assert.Equal(GameManager.GameState.GAME_STATE_TOWN, GameManager.Instance.CurrentState);
+        Assert.Empty(Locked(server, () => server.world.matches.Values.ToArray()));
+        Quit();
+    }
+
+    /// <summary>
+    /// Signs in as a player who has played before: the lobby's start is a real battle, not the
+    /// newbie guide.
+    /// </summary>
+    private static void LogInAsReturningPlayer(string save, Stub.Server server)
+    {
+        LogIn(save, (uint)server.Port);
+        GlobalData.playerData.isNewPlayer = false;
+    }
+
+    /// <summary>
+    /// RankSettlementUI shows the grading after the round; its continue button goes on.
+    /// </summary>
+    private static void ContinueAfterGrading()
+    {
+        Assert.True(RunUntil(() => Window<RankSettlementUI>(MyWndID.RankSettlementUI).IsActice, 5f));
+        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/RankSettlementUI(Clone)/m_continueButton"));
+    }
+
+    /// <summary>
+    /// The player's own snake on the client.
+    /// </summary>
+    private static Player Me()
+    {
+        return GamePlayManager.Instance.PlayerManager.GetPlayerByUserId(NetWorkManager.onlyUserName);
+    }
+
+    private static Stub.MatchPlayer SnakeOf(Stub.Server server)
+    {
+        return Locked(server, () => server.world.matches.Values.Single().players[NetWorkManager.onlyUserName]);
+    }
+
+    private static T Locked<T>(Stub.Server server, Func<T> read)
+    {
+        lock (server.world)
+        {
+            return read();
+        }
+    }
+}
+
+public class BattleTests
+{
+    [Fact]
+    public void StartButtonPlaysAFreeBattle()
+    {
+        using (Stub.Server server = StartServer(30f, 60))
+        {
+            GameContext.Run(typeof(BattleJobs), nameof(BattleJobs.FreeBattle), NewSaveFolder(), server);
+        }
+    }
+
+    [Fact]
+    public void DeadSnakeRevivesAndTheRoundEndsInTheLobby()
+    {
+        // A small map: the snake soon runs into the wall.
+        using (Stub.Server server = StartServer(6f, 12))
+        {
+            GameContext.Run(typeof(BattleJobs), nameof(BattleJobs.DieReviveGameOver), NewSaveFolder(), server);
+        }
+    }
+
+    [Fact]
+    public void TeamStartPlaysATeamBattle()
+    {
+        using (Stub.Server server = StartServer(4f, 60))
+        {
+            GameContext.Run(typeof(BattleJobs), nameof(BattleJobs.TeamBattle), NewSaveFolder(), server);
+        }
+    }
+
+    [Fact]
+    public void BackKeyLeavesTheBattle()
+    {
+        using (Stub.Server server = StartServer(30f, 60))
+        {
+            GameContext.Run(typeof(BattleJobs), nameof(BattleJobs.LeaveBattle), NewSaveFolder(), server);
+        }
+    }
+
+    private static Stub.Server StartServer(float roundSeconds, int mapSize)
+    {
+        Stub.Server server = new Stub.Server(0);
+        server.log = line => { };
+        server.world.roundSeconds = roundSeconds;
+        server.world.mapSize = mapSize;
+        server.Start();
+        return server;
+    }
+
+    private static string NewSaveFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "snake-battle-" + Guid.NewGuid().ToString("N"));
+    }
+}

@@ -1,0 +1,222 @@
+extern alias GameServerStub;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using UnityEngine;
+using UnityEngine.UI;
+using Stub = GameServerStub::GameServer;
+using Xunit;
+
+/// <summary>
+/// Jobs 10 and 11 of JOBS.md (friends, looking at a player) with two players, each its own start of
+/// the program, against the game server stand-in on a free port of this machine.
+/// </summary>
+public class FriendsTests
+{
+    [Fact]
+    public void FollowingAPlayerFoundByIdListsThemAndMakesAFan()
+    {
+        using (Stub.Server server = SettingsTests.StartServer())
+        {
+            Func<Type, string, object[], object> a = FriendsJobs.Start(server);
+            Stub.Player playerA = server.world.playersByOpenId.Values.Single();
+
+            string[] careTab = (string[])GameContext.Run(typeof(FriendsJobs), nameof(FriendsJobs.FindAndFollow), NewSaveFolder(), (uint)server.Port, playerA.userId);
+
+            Stub.Player playerB;
+            lock (server.world)
+            {
+                playerB = server.world.playersByOpenId.Values.Single(p => p != playerA);
+                Assert.Equal(new[] { playerA.openId }, playerB.follows);
+            }
+            Assert.Equal(new[] { "1", playerA.data.nickName, "1/1" }, careTab);
+            string[] fansTab = (string[])a(typeof(FriendsJobs), nameof(FriendsJobs.FansTab), new object[0]);
+            Assert.Equal(new[] { "1", playerB.data.nickName, "True" }, fansTab);
+        }
+    }
+
+    [Fact]
+    public void PlayerInfoShowsTheirRecordsAndALikeCountsOnce()
+    {
+        using (Stub.Server server = SettingsTests.StartServer())
+        {
+            FriendsJobs.Start(server);
+            Stub.Player playerA = server.world.playersByOpenId.Values.Single();
+            lock (server.world)
+            {
+                // A game A has played: 7 kills, second place.
+                playerA.history.Add(new GameServerStub::Snake.Friend.PlayerHistoryStandingsData { killNum = 7, ranking = 2, areaNum = 300, finalAreaNum = 120, time = Stub.World.Now - 60 });
+            }
+
+            string[] shown = (string[])GameContext.Run(typeof(FriendsJobs), nameof(FriendsJobs.LookLikeFollowUnfollow), NewSaveFolder(), (uint)server.Port, playerA.userId);
+
+            Assert.Equal(new[] { playerA.data.nickName, "7", "1", "1", "True", "7", "1/1", "True", "True" }, shown);
+            lock (server.world)
+            {
+                Assert.Single(playerA.likedBy);
+                Assert.All(server.world.playersByOpenId.Values, p => Assert.Empty(p.follows));
+            }
+        }
+    }
+
+    internal static string NewSaveFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "snake-friends-" + Guid.NewGuid().ToString("N"));
+    }
+}
+
+/// <summary>
+/// Jobs 10 and 11 as players do them. A player that stays signed in (Start) is driven in turn with
+/// the others through the function Stay gives: it runs a static method of a class of this assembly
+/// in that player's start.
+/// </summary>
+public static class FriendsJobs
+{
+    /// <summary>
+    /// A player signs in, in a start of its own, and stays signed in.
+    /// </summary>
+    internal static Func<Type, string, object[], object> Start(Stub.Server server)
+    {
+        return (Func<Type, string, object[], object>)GameContext.Run(typeof(FriendsJobs), nameof(Stay), FriendsTests.NewSaveFolder(), (uint)server.Port);
+    }
+
+    public static Func<Type, string, object[], object> Stay(string save, uint port)
+    {
+        StartJobs.LogIn(save, port);
+        return (type, method, args) =>
+        {
+            try
+            {
+                return typeof(FriendsJobs).Assembly.GetType(type.FullName).GetMethod(method).Invoke(null, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        };
+    }
+
+    /// <summary>
+    /// Job 10: the friends window, find player by id, follow in their info; the follow tab then
+    /// lists them. Gives the follow count, the first row's name and the page.
+    /// </summary>
+    public static string[] FindAndFollow(string save, uint port, ulong playerId)
+    {
+        StartJobs.LogIn(save, port);
+        Follow(playerId);
+        FriendUI friends = StartJobs.Window<FriendUI>(MyWndID.FriendUI);
+        friends.mToggleList[(int)FriendUI.eFriendToggle.care].isOn = true;
+        StartJobs.RunUntil(() => false, 0.2f);
+        string[] shown = TabShown(friends, FriendUI.eFriendToggle.care);
+        StartJobs.Quit();
+        return new[] { shown[0], shown[1], friends.mPageText.text };
+    }
+
+    /// <summary>
+    /// Job 10, the other side: the fans tab of the player followed. Gives the fans count, the
+    /// first row's name and whether it is marked a new fan.
+    /// </summary>
+    public static string[] FansTab()
+    {
+        StartJobs.RunUntil(() => false, 0.5f);
+        FriendUI friends = OpenFriends();
+        friends.mToggleList[(int)FriendUI.eFriendToggle.fans].isOn = true;
+        StartJobs.RunUntil(() => false, 0.2f);
+        string[] shown = TabShown(friends, FriendUI.eFriendToggle.fans);
+        FansItemContent row = (FansItemContent)friends.mPlaneContenArr[(int)FriendUI.eFriendToggle.fans].mItemArr[0];
+        return new[] { shown[0], shown[1], row.mFansTipObj.activeSelf.ToString() };
+    }
+
+    /// <summary>
+    /// Job 11: a player's info from a search by id, liked twice, its records tab, followed and
+    /// unfollowed. Gives the name, the kills, the likes after the first and the second like,
+    /// whether the second was refused, the kills of the first record, the records page, and
+    /// whether following and unfollowing changed the buttons.
+    /// </summary>
+    public static string[] LookLikeFollowUnfollow(string save, uint port, ulong playerId)
+    {
+        StartJobs.LogIn(save, port);
+        PlayerInfoPlane info = FindPlayer(playerId);
+        List<string> shown = new List<string> { info.mPlayerNameText.text, info.mTotleKillNumText.text };
+
+        EngineHost.Click(info.mZanBtn);
+        StartJobs.RunUntil(() => info.mZanText.text != "0", 5f);
+        shown.Add(info.mZanText.text);
+        TipsUI tips = StartJobs.Window<TipsUI>(MyWndID.TipsUI);
+        EngineHost.Click(info.mZanBtn);
+        string refused = LanguageTextManager.GetString("IDS_FRIEND_INFO_LIKED");
+        bool wasRefused = StartJobs.RunUntil(() => StartJobs.TextsOf(tips).Contains(refused), 5f);
+        shown.Add(info.mZanText.text);
+        shown.Add(wasRefused.ToString());
+
+        CheckPlayerInfoUI window = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI);
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.historyStandings].isOn = true;
+        HistoryStandingsPlane records = window.mHistoryStandingsPlane;
+        Assert.True(StartJobs.RunUntil(() => records.mRoot.activeSelf, 5f));
+        shown.Add(records.mItems[0].mKillNumText.text);
+        shown.Add(records.mPageText.text);
+
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.playerInfo].isOn = true;
+        EngineHost.Click(info.mCareBtn);
+        shown.Add(StartJobs.RunUntil(() => info.mCancleBtn.activeSelf && !info.mCareBtn.activeSelf, 5f).ToString());
+        EngineHost.Click(info.mCancleBtn);
+        StartJobs.RunUntil(() => false, 0.2f);
+        EngineHost.Click(StartJobs.Window<ComonTipUI>(MyWndID.commonTip).mYesBtn.gameObject);
+        shown.Add(StartJobs.RunUntil(() => info.mCareBtn.activeSelf && !info.mCancleBtn.activeSelf, 5f).ToString());
+        StartJobs.Quit();
+        return shown.ToArray();
+    }
+
+    /// <summary>
+    /// Follows the player found by id, from its info; the friends window stays open.
+    /// </summary>
+    public static void Follow(ulong playerId)
+    {
+        PlayerInfoPlane info = FindPlayer(playerId);
+        EngineHost.Click(info.mCareBtn);
+        Assert.True(StartJobs.RunUntil(() => info.mCancleBtn.activeSelf, 5f));
+        EngineHost.Click(StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).mCloseBtn);
+    }
+
+    internal static FriendUI OpenFriends()
+    {
+        FriendUI friends = StartJobs.Window<FriendUI>(MyWndID.FriendUI);
+        EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mFriendBtn);
+        Assert.True(StartJobs.RunUntil(() => friends.IsActice && friends.mRoot.activeSelf, 5f));
+        return friends;
+    }
+
+    /// <summary>
+    /// The friends window's search by player id: the player's info.
+    /// </summary>
+    internal static PlayerInfoPlane FindPlayer(ulong playerId)
+    {
+        FriendUI friends = OpenFriends();
+        EngineHost.Click(friends.mFindFriendsBtn);
+        StartJobs.RunUntil(() => false, 0.1f);
+        InputField input = friends.mFindPlayerPlane.mFindPlayerInput;
+        input.ActivateInputField();
+        input.text = playerId.ToString();
+        input.DeactivateInputField();
+        EngineHost.Click(friends.mFindPlayerPlane.mCheckPlayerBtn);
+        PlayerInfoPlane info = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).mPlayerInfoPlane;
+        Assert.True(StartJobs.RunUntil(() => info.mRoot.activeInHierarchy && info.mPlayerID.text.StartsWith(playerId.ToString()), 5f));
+        // The info can come in the frame that opened it: the plane's buttons listen from its Start on.
+        StartJobs.RunUntil(() => false, 0.1f);
+        return info;
+    }
+
+    /// <summary>
+    /// A tab's count and the name on its first row.
+    /// </summary>
+    private static string[] TabShown(FriendUI friends, FriendUI.eFriendToggle tab)
+    {
+        PlaneContenBase plane = friends.mPlaneContenArr[(int)tab];
+        Assert.True(plane.gameObject.activeSelf);
+        return new[] { friends.mTextListTotleNum[(int)tab].text, plane.mItemArr[0].gameObject.activeSelf ? plane.mItemArr[0].mNameText.text : "" };
+    }
+}

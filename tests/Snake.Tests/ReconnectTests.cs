@@ -1,0 +1,221 @@
+extern alias GameServerStub;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Stub = GameServerStub::GameServer;
+using Xunit;
+
+/// <summary>
+/// Job 27 (lost connection) as a player meets it, from one start of the program (GameContext).
+/// </summary>
+public static class ReconnectJobs
+{
+    /// <summary>
+    /// The server goes away: ReconnectionUI retries until it gives up; the server comes back and
+    /// the retry button signs in again. Gives the texts of the floating tips then.
+    /// </summary>
+    public static string[] ServerGoesAwayAndComesBack(string save, int port, Func<object> restart)
+    {
+        LogIn(save, (uint)port);
+        ReconnectionUI reconnection = Window<ReconnectionUI>(MyWndID.ReconnectionUI);
+        restart();
+        Assert.True(Until(() => reconnection.mTipObj.activeSelf, 10));
+        Assert.True(reconnection.mRootObj.activeSelf);
+
+        restart();
+        EngineHost.Click(reconnection.mSureBtn);
+        Assert.True(Until(() => !reconnection.mRootObj.activeSelf && Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
+        string[] tips = Window<TipsUI>(MyWndID.TipsUI).GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text).ToArray();
+        NetWorkManager.Instance.m_client.close();
+        return tips;
+    }
+
+    /// <summary>
+    /// The connection drops in a battle: the client signs in again, ReconnectGameUI shows and the
+    /// player is back in the battle. Gives the session ids before and after.
+    /// </summary>
+    public static ulong[] MatchLeftRunning(string save, int port, Func<object> drop)
+    {
+        LogIn(save, (uint)port);
+        // a player who has played before: the start button starts a battle, not the guide
+        GlobalData.playerData.isNewPlayer = false;
+        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        Assert.True(Until(() => GameManager.Instance.CurrentState == GameManager.GameState.GAME_STATE_BATTLE, 10));
+        ulong before = NetWorkManager.onlyUserName;
+
+        drop();
+        Assert.True(Until(() => Window<ReconnectGameUI>(MyWndID.ReconnectGameUI).IsActice, 10));
+        Assert.True(Until(() => GameManager.Instance.CurrentState == GameManager.GameState.GAME_STATE_BATTLE
+            && Window<InGameUI>(MyWndID.InGameUI).IsActice, 10));
+        Assert.False(Window<ReconnectGameUI>(MyWndID.ReconnectGameUI).IsActice);
+        ulong after = NetWorkManager.onlyUserName;
+        NetWorkManager.Instance.m_client.close();
+        return new[] { before, after };
+    }
+
+    /// <summary>
+    /// The round ends while the connection is down: back in the lobby, ReconnectionGameResultUI
+    /// gives the place. Gives its result text.
+    /// </summary>
+    public static string MatchEndedWhileAway(string save, int port, Func<object> dropUntilTheEnd)
+    {
+        LogIn(save, (uint)port);
+        // a player who has played before: the start button starts a battle, not the guide
+        GlobalData.playerData.isNewPlayer = false;
+        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        Assert.True(Until(() => GameManager.Instance.CurrentState == GameManager.GameState.GAME_STATE_BATTLE, 10));
+
+        dropUntilTheEnd();
+        ReconnectionGameResultUI result = Window<ReconnectionGameResultUI>(MyWndID.ReconnectionGameResultUI);
+        Assert.True(Until(() => result.IsActice, 10));
+        Assert.True(Window<FrontUI>(MyWndID.FrontUI).IsActice);
+        NetWorkManager.Instance.m_client.close();
+        return result.mResult_text.text;
+    }
+
+    private static void LogIn(string save, uint port)
+    {
+        GameScenes.LocalPort = port;
+        GameScenes.Start(save);
+        EngineHost.Paced = false;
+        Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
+        LoginUI login = Window<LoginUI>(MyWndID.LoginUI);
+        login.mIsReadExplain_Toggle.isOn = true;
+        EngineHost.Click(login.mQQLoginBtn);
+        Assert.True(Until(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
+    }
+
+    private static T Window<T>(MyWndID id) where T : MyWndBase
+    {
+        return MyWndManager.Instance.Get<T>(id);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, for at most that many seconds of real time (the
+    /// server's replies come in meanwhile).
+    /// </summary>
+    private static bool Until(Func<bool> done, float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            EngineHost.Tick(1f / 30f);
+            Thread.Sleep(2);
+        }
+        return done();
+    }
+}
+
+/// <summary>
+/// Job 27 of JOBS.md against the game server stand-in on this machine.
+/// </summary>
+public class ReconnectTests
+{
+    [Fact]
+    public void ServerThatComesBackIsReachedAgainByTheRetryButton()
+    {
+        int port = FreePort();
+        Stub.Server server = StartServer(port);
+        int starts = 0;
+        Func<object> restart = () =>
+        {
+            // first call: the server goes away; second: it comes back
+            if (starts++ == 0)
+            {
+                server.Dispose();
+            }
+            else
+            {
+                server = StartServer(port);
+            }
+            return null;
+        };
+        try
+        {
+            string[] tips = (string[])GameContext.Run(typeof(ReconnectJobs), nameof(ReconnectJobs.ServerGoesAwayAndComesBack), NewSaveFolder(), port, restart);
+
+            Assert.Contains("Reconnected", tips);
+            lock (server.world)
+            {
+                // the server that came back knows the player: it signed in there
+                Assert.Single(server.world.playersByOpenId);
+            }
+        }
+        finally
+        {
+            server.Dispose();
+        }
+    }
+
+    [Fact]
+    public void ConnectionLostInABattleRejoinsTheMatch()
+    {
+        using (Stub.Server server = StartServer(0))
+        {
+            Func<object> drop = () =>
+            {
+                lock (server.world)
+                {
+                    server.world.playersByOpenId.Values.Single().session.Close();
+                }
+                return null;
+            };
+            ulong[] ids = (ulong[])GameContext.Run(typeof(ReconnectJobs), nameof(ReconnectJobs.MatchLeftRunning), NewSaveFolder(), server.Port, drop);
+
+            Assert.NotEqual(ids[0], ids[1]);
+            lock (server.world)
+            {
+                Stub.Match match = server.world.matches.Values.Single();
+                Assert.Equal(new[] { ids[1] }, match.players.Keys.ToArray());
+            }
+        }
+    }
+
+    [Fact]
+    public void MatchThatEndedWhileAwayShowsThePlaceInTheLobby()
+    {
+        using (Stub.Server server = StartServer(0))
+        {
+            server.world.roundSeconds = 3f;
+            Func<object> dropUntilTheEnd = () =>
+            {
+                lock (server.world)
+                {
+                    server.world.playersByOpenId.Values.Single().session.Close();
+                }
+                Thread.Sleep(3500);
+                return null;
+            };
+            string result = (string)GameContext.Run(typeof(ReconnectJobs), nameof(ReconnectJobs.MatchEndedWhileAway), NewSaveFolder(), server.Port, dropUntilTheEnd);
+
+            Assert.Equal("Your final place: 1", result);
+        }
+    }
+
+    private static Stub.Server StartServer(int port)
+    {
+        Stub.Server server = new Stub.Server(port);
+        server.log = line => { };
+        server.Start();
+        return server;
+    }
+
+    private static int FreePort()
+    {
+        TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    private static string NewSaveFolder()
+    {
+        return Path.Combine(Path.GetTempPath(), "snake-reconnect-" + Guid.NewGuid().ToString("N"));
+    }
+}

@@ -1,0 +1,192 @@
+extern alias GameServerStub;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Stub = GameServerStub::GameServer;
+using Xunit;
+
+/// <summary>
+/// Job 19 of JOBS.md (team) with two players who follow each other, each its own start of the
+/// program, against the game server stand-in on a free port of this machine.
+/// </summary>
+public class TeamTests
+{
+    [Fact]
+    public void FriendInvitedAcceptsIsRenamedAndExpelledThenTheCaptainStarts()
+    {
+        using (Stub.Server server = SettingsTests.StartServer())
+        {
+            Func<Type, string, object[], object> a = FriendsJobs.Start(server);
+            Func<Type, string, object[], object> b = FriendsJobs.Start(server);
+            Stub.Player playerA, playerB;
+            lock (server.world)
+            {
+                // A signed in first: its session id is the smaller.
+                playerA = server.world.playersByUserId[server.world.playersByUserId.Keys.Min()];
+                playerB = server.world.playersByUserId[server.world.playersByUserId.Keys.Max()];
+            }
+            b(typeof(FriendsJobs), nameof(FriendsJobs.Follow), new object[] { playerA.userId });
+            a(typeof(FriendsJobs), nameof(FriendsJobs.Follow), new object[] { playerB.userId });
+
+            a(typeof(TeamJobs), nameof(TeamJobs.OpenTeamAndInvite), new object[] { playerB.data.nickName });
+            string[] seenByB = (string[])b(typeof(TeamJobs), nameof(TeamJobs.AcceptInvitation), new object[] { "Bee" });
+            Assert.Equal(new[] { playerA.data.nickName, "2" }, seenByB);
+            lock (server.world)
+            {
+                Assert.Same(playerA.team, playerB.team);
+                Assert.Same(playerA, playerA.team.captain);
+                Assert.Equal("Bee", playerB.gameName);
+            }
+
+            bool renamed = (bool)a(typeof(TeamJobs), nameof(TeamJobs.ExpelAndStart), new object[] { "Bee" });
+            Assert.True(renamed);
+            Assert.True((bool)b(typeof(TeamJobs), nameof(TeamJobs.TeamClosed), new object[0]));
+            Assert.True(Until(() => playerA.team.members.Count == 1 && playerB.team == null
+                && server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode && m.players.ContainsKey(playerA.userId)), server));
+        }
+    }
+
+    [Fact]
+    public void CaptainLeavingDisbandsTheTeam()
+    {
+        using (Stub.Server server = SettingsTests.StartServer())
+        {
+            Func<Type, string, object[], object> a = FriendsJobs.Start(server);
+            a(typeof(TeamJobs), nameof(TeamJobs.OpenTeamAndInvite), new object[] { null });
+            lock (server.world)
+            {
+                Assert.Single(server.world.teams);
+            }
+
+            Assert.True((bool)a(typeof(TeamJobs), nameof(TeamJobs.Leave), new object[0]));
+            lock (server.world)
+            {
+                Assert.Empty(server.world.teams);
+                Assert.Null(server.world.playersByOpenId.Values.Single().team);
+            }
+        }
+    }
+
+    private static bool Until(Func<bool> done, Stub.Server server)
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            lock (server.world)
+            {
+                if (done())
+                {
+                    return true;
+                }
+            }
+            Thread.Sleep(50);
+        }
+        return false;
+    }
+}
+
+/// <summary>
+/// Job 19 as the players of FriendsJobs.Start do it, each in its own start.
+/// </summary>
+public static class TeamJobs
+{
+    /// <summary>
+    /// The lobby's team button: the team window with the player as captain; the friend of that
+    /// name (none: no one) is invited from the friends list of the window.
+    /// </summary>
+    public static void OpenTeamAndInvite(string friend)
+    {
+        TeamUI team = OpenTeam();
+        Assert.True(team.mStartGameBtn.activeSelf);
+        if (friend == null)
+        {
+            return;
+        }
+        TeamFriendItem row = null;
+        Assert.True(StartJobs.RunUntil(() => (row = team.mTeamFriendPlane.mLoopScrollRect.content.GetComponentsInChildren<TeamFriendItem>().FirstOrDefault(r => r.mName.text == friend)) != null, 5f));
+        EngineHost.Click(row.mInviteBtn);
+        StartJobs.RunUntil(() => false, 0.2f);
+    }
+
+    /// <summary>
+    /// The invitation shows; accepted, the team window opens. The player then takes the game
+    /// name given. Gives the inviter's name on the invitation and the members the window shows.
+    /// </summary>
+    public static string[] AcceptInvitation(string gameName)
+    {
+        InviteFriend invitation = StartJobs.Window<SubscriptRemindUI>(MyWndID.SubscriptRemindUI).mInviteFriend;
+        Assert.True(StartJobs.RunUntil(() => invitation.gameObject.activeSelf, 5f));
+        string inviter = invitation.mNameText.text;
+        EngineHost.Click(invitation.mAcceptBtn);
+        TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf && Members(team).Count == 2, 5f));
+
+        TeamInfoItem me = Members(team).Single(m => m.mTeamNameInput.gameObject.activeSelf);
+        me.mTeamNameInput.ActivateInputField();
+        me.mTeamNameInput.text = gameName;
+        me.mTeamNameInput.DeactivateInputField();
+        StartJobs.RunUntil(() => false, 0.3f);
+        return new[] { inviter, Members(team).Count.ToString() };
+    }
+
+    /// <summary>
+    /// The captain sees the member's new game name, expels it, and starts the team battle. Gives
+    /// whether the new name was shown.
+    /// </summary>
+    public static bool ExpelAndStart(string memberName)
+    {
+        TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        Assert.True(StartJobs.RunUntil(() => Members(team).Count == 2, 5f));
+        string shownName = string.Format(LanguageTextManager.GetString("IDS_TEAMUI_NICKNAME"), memberName);
+        bool renamed = StartJobs.RunUntil(() => Members(team).Any(m => m.mDeleteBtn.activeSelf && m.mTeamName.text == shownName), 5f);
+        TeamInfoItem member = Members(team).Single(m => m.mDeleteBtn.activeSelf);
+        EngineHost.Click(member.mDeleteBtn);
+        Assert.True(StartJobs.RunUntil(() => Members(team).Count == 1, 5f));
+        EngineHost.Click(team.mStartGameBtn);
+        StartJobs.RunUntil(() => false, 0.3f);
+        return renamed;
+    }
+
+    /// <summary>
+    /// The expelled member's team window closes.
+    /// </summary>
+    public static bool TeamClosed()
+    {
+        TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        return StartJobs.RunUntil(() => !team.IsActice, 5f);
+    }
+
+    /// <summary>
+    /// The team window's leave button, confirmed: the window closes.
+    /// </summary>
+    public static bool Leave()
+    {
+        TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        EngineHost.Click(team.mCloseBtn);
+        StartJobs.RunUntil(() => false, 0.2f);
+        EngineHost.Click(StartJobs.Window<ComonTipUI>(MyWndID.commonTip).mYesBtn.gameObject);
+        return StartJobs.RunUntil(() => !team.IsActice, 5f);
+    }
+
+    private static TeamUI OpenTeam()
+    {
+        TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        FriendUI friends = StartJobs.Window<FriendUI>(MyWndID.FriendUI);
+        if (friends.IsActice)
+        {
+            EngineHost.Click(friends.mCloseBtn);
+        }
+        EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mTeamBtn);
+        Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf, 5f));
+        return team;
+    }
+
+    /// <summary>
+    /// The seats of the team window that show a member.
+    /// </summary>
+    private static List<TeamInfoItem> Members(TeamUI team)
+    {
+        return team.mTeamInfoPlane.GetComponentsInChildren<TeamInfoItem>().Where(m => m.mHaveInfo.activeSelf).ToList();
+    }
+}
