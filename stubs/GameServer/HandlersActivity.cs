@@ -10,7 +10,8 @@ namespace GameServer
 {
     public partial class World
     {
-        // SubActivity.subActivityType of a task that counts sign-ins (1 counts games played).
+        // SubActivity.subActivityType of a task that counts games played, and of one that counts sign-ins.
+        public const uint kGamesTask = 1;
         public const uint kSignInTask = 2;
     }
 
@@ -44,7 +45,7 @@ namespace GameServer
         /// <summary>
         /// Counts what the player did toward the tasks of that type whose reward is still to take.
         /// </summary>
-        public void AddActivityProgress(Session session, uint taskType, uint amount)
+        public static void AddActivityProgress(Session session, uint taskType, uint amount)
         {
             foreach (ActivityData activity in session.player.activities)
             {

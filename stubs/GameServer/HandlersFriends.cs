@@ -62,11 +62,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A game the player has finished, for its records (for the match to call).
+        /// A game the player has finished, for its records and the ranking lists (for the match to
+        /// call).
         /// </summary>
-        public void RecordGame(Player player, PlayerHistoryStandingsData game)
+        public void RecordGame(Player player, PlayerHistoryStandingsData game, uint score)
         {
             player.history.Add(game);
+            RecordMatch(player, score, game.finalAreaNum, game.killNum);
         }
 
         public uint OnlineTypeOf(Player player)
@@ -217,7 +219,10 @@ namespace GameServer
             CheckPlayerHistoryStandings_STC reply = new CheckPlayerHistoryStandings_STC { playerId = msg.playerId };
             foreach (PlayerHistoryStandingsData game in other.history)
             {
-                reply.playerHistoryStandings.Add(World.Copy(game));
+                // The client shows how long ago each game was.
+                PlayerHistoryStandingsData sent = World.Copy(game);
+                sent.time = World.Now > game.time ? World.Now - game.time : 0;
+                reply.playerHistoryStandings.Add(sent);
             }
             session.Send(reply);
         }

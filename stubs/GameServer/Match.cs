@@ -464,6 +464,7 @@ namespace GameServer
             {
                 murderer.kills++;
                 murderer.bonus += kKillScore;
+                m_world.RecordBeat(murderer.player, mp.player);
                 // AwardScore_STC type 0: a kill.
                 murderer.session.Send(new AwardScore_STC { score = kKillScore, type = 0 }, groupId);
             }
@@ -662,6 +663,17 @@ namespace GameServer
                 }
                 mp.session.Send(new RankDataChange_STC { rank = (byte)data.rankSection, duan = (byte)data.rankNumber, star = data.rankStar, rankId = (byte)(i + 1) });
                 mp.session.Send(m_world.GameOverChest(mp.player));
+                uint grid = (uint)GridOf(mp);
+                m_world.RecordGame(mp.player, new Snake.Friend.PlayerHistoryStandingsData
+                {
+                    areaNum = grid,
+                    finalAreaNum = grid,
+                    gameModleSate = (byte)gameMode,
+                    killNum = mp.kills,
+                    ranking = (byte)(i + 1),
+                    time = World.Now,
+                }, Math.Max(Score(mp), mp.maxScore));
+                Handlers.AddActivityProgress(mp.session, World.kGamesTask, 1);
             }
         }
 
@@ -919,14 +931,15 @@ namespace GameServer
         /// </summary>
         public GameOverTreasureChests_STC GameOverChest(Player player)
         {
-            if (player.chests.Count >= kMaxChests)
+            // A chest's id is its slot on the client, 0 to kMaxChests - 1: the lowest free one.
+            uint id = 0;
+            while (id < kMaxChests && player.chests.Exists(c => c.id == id))
+            {
+                id++;
+            }
+            if (id >= kMaxChests)
             {
                 return new GameOverTreasureChests_STC { code = kChestFull };
-            }
-            uint id = 1;
-            foreach (TreasureChestsData c in player.chests)
-            {
-                id = Math.Max(id, c.id + 1);
             }
             player.chests.Add(new TreasureChestsData { id = id, qualityId = 1, state = 0 });
             if (player.session != null)

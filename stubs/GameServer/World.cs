@@ -232,7 +232,7 @@ namespace GameServer
             player.data.bodyIds[kStartBody] = 1;
             player.data.haloIds[kStartHalo] = 1;
             player.data.rankSection = 1;
-            player.data.rankNumber = 1;
+            player.data.rankNumber = 3;
             player.data.historyMaxRankSection = 1;
             player.data.treasureLevel = 1;
 
@@ -246,7 +246,7 @@ namespace GameServer
             player.signIns.Add(NewSignIn(kNoviceSignIn, "Newcomer sign-in", kDiamondItem, 10));
 
             ActivityData games = new ActivityData { activityId = 1, activityName = "Daily games", order = 1, state = kActivityOpen };
-            SubActivity play = new SubActivity { subActivityId = 101, subActivityName = "Play 3 games", desc = "Play 3 games today.", button = "Claim", order = 1, subActivityType = 1 };
+            SubActivity play = new SubActivity { subActivityId = 101, subActivityName = "Play 3 games", desc = "Play 3 games today.", button = "Claim", order = 1, subActivityType = kGamesTask };
             // paramList: target, progress, reward taken.
             play.paramList.AddRange(new uint[] { 3, 0, 0 });
             play.awards.Add(new ActivityAward { typeId = kCurrencyItemType, goodsId = kCoinItem, count = 200 });

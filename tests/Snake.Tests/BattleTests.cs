@@ -77,6 +77,11 @@ public static class BattleJobs
         Assert.True(RunUntil(() => chest.IsActice && chest.mRoot.activeSelf, 5f));
         Assert.True(chest.mTreasureObj.activeSelf);
         Assert.Equal(2, Locked(server, () => snake.player.chests.Count));
+        // The new chest takes the free slot 0 beside the first one; the round is kept once.
+        Assert.Equal(new uint[] { 0, 1 }, Locked(server, () => snake.player.chests.Select(c => c.id).OrderBy(id => id).ToArray()));
+        Assert.Single(Locked(server, () => snake.player.history.ToArray()));
+        Assert.Single(Locked(server, () => snake.player.matchRecords.ToArray()));
+        Assert.Equal(1u, Locked(server, () => snake.player.activities.Single().subActivities.Single(t => t.subActivityType == Stub.World.kGamesTask).paramList[1]));
 
         EngineHost.Click(chest.mCloseBtn);
         Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverUI, 3f));

@@ -66,9 +66,9 @@ public class RankTests
                 name = server.world.playersByOpenId.Values.Single().data.nickName;
             }
             Assert.Contains(name, shown[0]);
-            Assert.Contains("Bronze I", shown[0]);
+            Assert.Contains("Bronze III", shown[0]);
             Assert.Contains("Your tier", shown[1]);
-            Assert.Contains("Bronze I", shown[1]);
+            Assert.Contains("Bronze III", shown[1]);
             Assert.Contains(shown[2], t => t.StartsWith("Win a round to gain a star.\n"));
         }
     }
