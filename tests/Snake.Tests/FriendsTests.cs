@@ -108,6 +108,8 @@ public static class FriendsJobs
     {
         StartJobs.LogIn(save, port);
         Follow(playerId);
+        FriendData data = GameDataMgr.Instance.GetGameData<FriendData>(eGameDataType.friendData);
+        StartJobs.RunUntil(() => data.GetFriendTotleNum(eFriendType.care) > 0, 15f);
         FriendUI friends = StartJobs.Window<FriendUI>(MyWndID.FriendUI);
         friends.mToggleList[(int)FriendUI.eFriendToggle.care].isOn = true;
         StartJobs.RunUntil(() => false, 0.2f);
@@ -122,7 +124,8 @@ public static class FriendsJobs
     /// </summary>
     public static string[] FansTab()
     {
-        StartJobs.RunUntil(() => false, 0.5f);
+        FriendData data = GameDataMgr.Instance.GetGameData<FriendData>(eGameDataType.friendData);
+        StartJobs.RunUntil(() => data.GetFriendTotleNum(eFriendType.fans) > 0, 15f);
         FriendUI friends = OpenFriends();
         friends.mToggleList[(int)FriendUI.eFriendToggle.fans].isOn = true;
         StartJobs.RunUntil(() => false, 0.2f);

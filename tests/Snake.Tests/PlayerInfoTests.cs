@@ -89,16 +89,17 @@ public static class PlayerInfoJobs
         EngineHost.Click(modify.mIconBtn);
         EngineHost.Click(modify.mPlayerIconContent.mDefultIconBtn[1].gameObject);
         EngineHost.Click(modify.mPlayerIconContent.mCloseBtn);
-        Assert.True(StartJobs.RunUntil(() => modify.mSexWomanBtn.IsToggle && modify.mAgeInput.text == "23", 5f));
-        Assert.True(StartJobs.RunUntil(() => GlobalData.playerData.mDefultIconId == 2, 5f));
+        Assert.True(StartJobs.RunUntil(() => modify.mSexWomanBtn.IsToggle && modify.mAgeInput.text == "23", 15f));
+        Assert.True(StartJobs.RunUntil(() => GlobalData.playerData.mDefultIconId == 2, 15f));
         EngineHost.Click(modify.mCloseBtn);
 
         FrontUI lobby = StartJobs.Window<FrontUI>(MyWndID.FrontUI);
-        Assert.True(StartJobs.RunUntil(() => lobby.IsActice, 1f));
+        Assert.True(StartJobs.RunUntil(() => lobby.IsActice, 10f));
+        StartJobs.RunUntil(() => lobby.mName_text.text == "Snakey", 15f);
         Assert.Equal("Snakey", lobby.mName_text.text);
         EngineHost.Click(lobby.mPlayerInfoBtn);
         PlayerInfoUI info = StartJobs.Window<PlayerInfoUI>(MyWndID.PlayerInfo);
-        Assert.True(StartJobs.RunUntil(() => info.IsActice, 1f));
+        Assert.True(StartJobs.RunUntil(() => info.IsActice, 10f));
         Assert.Equal("Snakey", info.mName.text);
         Assert.Equal("Age: 23", info.mAge.text);
         Assert.True(info.mWomanSex.gameObject.activeSelf);
@@ -140,14 +141,15 @@ public static class PlayerInfoJobs
         EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mSettingBtn);
         EngineHost.Click(StartJobs.Window<SettingUI>(MyWndID.settingUI).mCencleLoginInBtn);
         LoginUI login = StartJobs.Window<LoginUI>(MyWndID.LoginUI);
-        Assert.True(StartJobs.RunUntil(() => login.IsActice, 5f));
+        Assert.True(StartJobs.RunUntil(() => login.IsActice, 15f));
         EngineHost.Click(login.mQQLoginBtn);
 
         SetPlayerNameUI setName = StartJobs.Window<SetPlayerNameUI>(MyWndID.SetPlayerName);
         Assert.True(StartJobs.RunUntil(() => setName.IsActice, 10f));
         Type(setName.mInputName, "Newcomer");
         EngineHost.Click(setName.mSureBtn);
-        Assert.True(StartJobs.RunUntil(() => !setName.IsActice, 5f));
+        Assert.True(StartJobs.RunUntil(() => !setName.IsActice, 15f));
+        StartJobs.RunUntil(() => StartJobs.Window<FrontUI>(MyWndID.FrontUI).mName_text.text == "Newcomer", 15f);
         Assert.Equal("Newcomer", StartJobs.Window<FrontUI>(MyWndID.FrontUI).mName_text.text);
         StartJobs.Quit();
     }
@@ -157,10 +159,10 @@ public static class PlayerInfoJobs
         StartJobs.LogIn(save, port);
         EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mPlayerInfoBtn);
         PlayerInfoUI info = StartJobs.Window<PlayerInfoUI>(MyWndID.PlayerInfo);
-        Assert.True(StartJobs.RunUntil(() => info.IsActice, 1f));
+        Assert.True(StartJobs.RunUntil(() => info.IsActice, 10f));
         EngineHost.Click(info.mModifiedInfoBtn);
         ModifiyPlayerInfoUI modify = StartJobs.Window<ModifiyPlayerInfoUI>(MyWndID.ModifiyPlayerInfo);
-        Assert.True(StartJobs.RunUntil(() => modify.IsActice, 1f));
+        Assert.True(StartJobs.RunUntil(() => modify.IsActice, 10f));
         return modify;
     }
 

@@ -49,6 +49,7 @@ public static class StartJobs
         login.mIsReadExplain_Toggle.isOn = true;
         EngineHost.Click(login.mQQLoginBtn);
         Assert.True(RunUntil(() => lobby.IsActice, 10f));
+        WaitForLoginPushes();
         string[] shown = { lobby.mName_text.text, lobby.mCoin_text.text, lobby.mDiamond_text.text };
         Quit();
         return shown;
@@ -99,6 +100,17 @@ public static class StartJobs
         login.mIsReadExplain_Toggle.isOn = true;
         EngineHost.Click(login.mQQLoginBtn);
         Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10f));
+        WaitForLoginPushes();
+    }
+
+    /// <summary>
+    /// Runs frames until the last message the server pushes after the login (its common strings)
+    /// has arrived, so the data of all the pushes before it is in place too.
+    /// </summary>
+    internal static void WaitForLoginPushes()
+    {
+        CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
+        Assert.True(RunUntil(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20f));
     }
 
     /// <summary>

@@ -71,6 +71,9 @@ public static class WatchJobs
         login.mIsReadExplain_Toggle.isOn = true;
         EngineHost.Click(login.mQQLoginBtn);
         Assert.True(Until(() => MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI).IsActice, 10));
+        // the last push of the login (its common strings) is in: the player data before it is too
+        CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
+        Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20));
     }
 
     private static string[] TextsOf(GameObject go)
