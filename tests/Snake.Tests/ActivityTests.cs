@@ -72,9 +72,9 @@ public class ActivityTests
     [Fact]
     public void TaskDoneIsClaimedOnceAndATaskNotDoneIsNot()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string coins = (string)GameContext.Run(typeof(ActivityJobs), nameof(ActivityJobs.ClaimATaskDone), MailTests.NewSaveFolder(), (uint)server.Port);
+            string coins = (string)GameContext.Run(typeof(ActivityJobs), nameof(ActivityJobs.ClaimATaskDone), StartTests.NewSaveFolder(), (uint)server.Port);
 
             // 100 for the sign-in, 100 for the task
             Assert.Equal("1200", coins);

@@ -1,12 +1,12 @@
 extern alias GameServerStub;
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartTests;
 using static StartJobs;
 
 /// <summary>
@@ -234,10 +234,5 @@ public class BattleTests
         server.world.mapSize = mapSize;
         server.Start();
         return server;
-    }
-
-    private static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-battle-" + Guid.NewGuid().ToString("N"));
     }
 }

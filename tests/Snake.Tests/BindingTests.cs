@@ -18,9 +18,9 @@ public class BindingTests
     [Fact]
     public void RegisteredPhoneAccountIsBoundToThePlayerAndItsPhoneBound()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string[] result = (string[])GameContext.Run(typeof(BindingJobs), nameof(BindingJobs.RegisterAPhoneAccountAndBindIt), SettingsTests.NewSaveFolder(), (uint)server.Port);
+            string[] result = (string[])GameContext.Run(typeof(BindingJobs), nameof(BindingJobs.RegisterAPhoneAccountAndBindIt), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {
@@ -34,9 +34,9 @@ public class BindingTests
     [Fact]
     public void ResetPasswordNeedsTheSmsCodeAndTheNewPasswordSignsIn()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string openId = (string)GameContext.Run(typeof(BindingJobs), nameof(BindingJobs.ResetPasswordAndLogIn), SettingsTests.NewSaveFolder(), (uint)server.Port);
+            string openId = (string)GameContext.Run(typeof(BindingJobs), nameof(BindingJobs.ResetPasswordAndLogIn), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {
@@ -48,9 +48,9 @@ public class BindingTests
     [Fact]
     public void BindingTheSignedInAccountAgainIsRefused()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            GameContext.Run(typeof(BindingJobs), nameof(BindingJobs.BindTheSignedInAccount), SettingsTests.NewSaveFolder(), (uint)server.Port);
+            GameContext.Run(typeof(BindingJobs), nameof(BindingJobs.BindTheSignedInAccount), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {

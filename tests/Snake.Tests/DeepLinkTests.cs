@@ -1,13 +1,12 @@
 extern alias GameServerStub;
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartJobs;
 
 /// <summary>
 /// Job 29 (notifications and deep links) as a player meets it, from one start of the program
@@ -46,20 +45,6 @@ public static class DeepLinkJobs
         string[] texts = info.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
         NetWorkManager.Instance.m_client.close();
         return new[] { titles, texts };
-    }
-
-    /// <summary>
-    /// Runs frames until the condition holds, for at most that many seconds of real time.
-    /// </summary>
-    private static bool Until(Func<bool> done, float seconds)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Tick(1f / 30f);
-            Thread.Sleep(2);
-        }
-        return done();
     }
 }
 

@@ -1,7 +1,6 @@
 extern alias GameServerStub;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -9,6 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// Jobs 10 and 11 of JOBS.md (friends, looking at a player) with two players, each its own start of
@@ -19,7 +19,7 @@ public class FriendsTests
     [Fact]
     public void FollowingAPlayerFoundByIdListsThemAndMakesAFan()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
             Func<Type, string, object[], object> a = FriendsJobs.Start(server);
             Stub.Player playerA = server.world.playersByOpenId.Values.Single();
@@ -41,7 +41,7 @@ public class FriendsTests
     [Fact]
     public void PlayerInfoShowsTheirRecordsAndALikeCountsOnce()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
             FriendsJobs.Start(server);
             Stub.Player playerA = server.world.playersByOpenId.Values.Single();
@@ -61,11 +61,6 @@ public class FriendsTests
             }
         }
     }
-
-    internal static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-friends-" + Guid.NewGuid().ToString("N"));
-    }
 }
 
 /// <summary>
@@ -80,7 +75,7 @@ public static class FriendsJobs
     /// </summary>
     internal static Func<Type, string, object[], object> Start(Stub.Server server)
     {
-        return (Func<Type, string, object[], object>)GameContext.Run(typeof(FriendsJobs), nameof(Stay), FriendsTests.NewSaveFolder(), (uint)server.Port);
+        return (Func<Type, string, object[], object>)GameContext.Run(typeof(FriendsJobs), nameof(Stay), StartTests.NewSaveFolder(), (uint)server.Port);
     }
 
     public static Func<Type, string, object[], object> Stay(string save, uint port)

@@ -1,13 +1,12 @@
 extern alias GameServerStub;
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartJobs;
+using static StartTests;
 
 /// <summary>
 /// Job 26 (the newbie guide) as a new player meets it, from one start of the program (GameContext).
@@ -76,20 +75,6 @@ public static class GuideJobs
         Assert.Equal(GameManager.GameState.GAME_STATE_NEWPLAYER_GUIDE, GameManager.Instance.CurrentState);
         return guide;
     }
-
-    /// <summary>
-    /// Runs frames until the condition holds, for at most that many seconds of real time.
-    /// </summary>
-    private static bool Until(Func<bool> done, float seconds)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Tick(1f / 30f);
-            Thread.Sleep(2);
-        }
-        return done();
-    }
 }
 
 /// <summary>
@@ -127,18 +112,5 @@ public class GuideTests
         {
             Assert.Single(server.world.matches);
         }
-    }
-
-    private static Stub.Server StartServer()
-    {
-        Stub.Server server = new Stub.Server(0);
-        server.log = line => { };
-        server.Start();
-        return server;
-    }
-
-    private static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-guide-" + Guid.NewGuid().ToString("N"));
     }
 }

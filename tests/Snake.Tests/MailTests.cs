@@ -1,11 +1,10 @@
 extern alias GameServerStub;
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// Job 12 (mail) as a player does it, from one start of the program (GameContext).
@@ -131,18 +130,5 @@ public class MailTests
                 Assert.Equal(1500u, player.data.currencys[Stub.World.kCoin]);
             }
         }
-    }
-
-    internal static Stub.Server StartServer()
-    {
-        Stub.Server server = new Stub.Server(0);
-        server.log = line => { };
-        server.Start();
-        return server;
-    }
-
-    internal static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-mail-" + Guid.NewGuid().ToString("N"));
     }
 }

@@ -68,18 +68,18 @@ public class NoticesTests
     [Fact]
     public void NoticeAndErrorCodesReachThePlayerOnline()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            GameContext.Run(typeof(NoticesJobs), nameof(NoticesJobs.PushedToThePlayer), MailTests.NewSaveFolder(), (uint)server.Port, Operator(server));
+            GameContext.Run(typeof(NoticesJobs), nameof(NoticesJobs.PushedToThePlayer), StartTests.NewSaveFolder(), (uint)server.Port, Operator(server));
         }
     }
 
     [Fact]
     public void LoginWaitsInTheQueueUntilItIsEmpty()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            GameContext.Run(typeof(NoticesJobs), nameof(NoticesJobs.WaitInTheLoginQueue), MailTests.NewSaveFolder(), (uint)server.Port, Operator(server));
+            GameContext.Run(typeof(NoticesJobs), nameof(NoticesJobs.WaitInTheLoginQueue), StartTests.NewSaveFolder(), (uint)server.Port, Operator(server));
         }
     }
 

@@ -16,9 +16,9 @@ public class PlayerInfoTests
     [Fact]
     public void EditedProfileReachesTheServerAndTheLobby()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.EditProfile), SettingsTests.NewSaveFolder(), (uint)server.Port);
+            GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.EditProfile), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {
@@ -34,9 +34,9 @@ public class PlayerInfoTests
     [Fact]
     public void EmptyOrShieldedNameIsRefused()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string[] tips = (string[])GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.RefusedNames), SettingsTests.NewSaveFolder(), (uint)server.Port);
+            string[] tips = (string[])GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.RefusedNames), StartTests.NewSaveFolder(), (uint)server.Port);
 
             Assert.Equal(new[] { "The name can't be empty", "The name has a word that isn't allowed" }, tips.Skip(1));
             lock (server.world)
@@ -49,7 +49,7 @@ public class PlayerInfoTests
     [Fact]
     public void PlayerWithoutANameNamesItselfInTheLobby()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
             Action forgetNames = () =>
             {
@@ -61,7 +61,7 @@ public class PlayerInfoTests
                     }
                 }
             };
-            GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.NameANamelessPlayer), SettingsTests.NewSaveFolder(), (uint)server.Port, forgetNames);
+            GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.NameANamelessPlayer), StartTests.NewSaveFolder(), (uint)server.Port, forgetNames);
 
             lock (server.world)
             {

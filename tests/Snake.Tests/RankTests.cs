@@ -56,9 +56,9 @@ public class RankTests
     [Fact]
     public void TierListShowsOwnGradeWithItsTierPageAndRules()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            List<string>[] shown = (List<string>[])GameContext.Run(typeof(RankJobs), nameof(RankJobs.TierListTierPageAndRules), MailTests.NewSaveFolder(), (uint)server.Port);
+            List<string>[] shown = (List<string>[])GameContext.Run(typeof(RankJobs), nameof(RankJobs.TierListTierPageAndRules), StartTests.NewSaveFolder(), (uint)server.Port);
 
             string name;
             lock (server.world)

@@ -1,7 +1,5 @@
 extern alias GameServerStub;
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -9,6 +7,8 @@ using System.Threading;
 using UnityEngine;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartJobs;
+using static StartTests;
 
 /// <summary>
 /// Job 27 (lost connection) as a player meets it, from one start of the program (GameContext).
@@ -96,21 +96,6 @@ public static class ReconnectJobs
     private static T Window<T>(MyWndID id) where T : MyWndBase
     {
         return MyWndManager.Instance.Get<T>(id);
-    }
-
-    /// <summary>
-    /// Runs frames until the condition holds, for at most that many seconds of real time (the
-    /// server's replies come in meanwhile).
-    /// </summary>
-    private static bool Until(Func<bool> done, float seconds)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Tick(1f / 30f);
-            Thread.Sleep(2);
-        }
-        return done();
     }
 }
 
@@ -215,10 +200,5 @@ public class ReconnectTests
         int port = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();
         return port;
-    }
-
-    private static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-reconnect-" + Guid.NewGuid().ToString("N"));
     }
 }

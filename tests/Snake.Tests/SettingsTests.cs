@@ -1,12 +1,11 @@
 extern alias GameServerStub;
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartTests;
 
 /// <summary>
 /// Jobs 5 and 6 of JOBS.md (settings, redeeming a gift code) against the game server stand-in on a
@@ -45,19 +44,6 @@ public class SettingsTests
                 Assert.Equal(new[] { "This gift code is not valid", "Gift code redeemed", "1300", "This gift code has been used" }, shown);
             }
         }
-    }
-
-    internal static Stub.Server StartServer()
-    {
-        Stub.Server server = new Stub.Server(0);
-        server.log = line => { };
-        server.Start();
-        return server;
-    }
-
-    internal static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-settings-" + Guid.NewGuid().ToString("N"));
     }
 }
 

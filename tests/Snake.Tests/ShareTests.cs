@@ -13,9 +13,9 @@ public class ShareTests
     [Fact]
     public void ShareLinkIsShownAndTheFirstShareOfTheDayIsRewardedOnce()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string[] shown = (string[])GameContext.Run(typeof(ShareJobs), nameof(ShareJobs.ShareTwice), SettingsTests.NewSaveFolder(), (uint)server.Port);
+            string[] shown = (string[])GameContext.Run(typeof(ShareJobs), nameof(ShareJobs.ShareTwice), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {

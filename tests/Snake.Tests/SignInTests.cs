@@ -50,9 +50,9 @@ public class SignInTests
     [Fact]
     public void CalendarSignsInOnceADayAndGivesTheDaysAward()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string coins = (string)GameContext.Run(typeof(SignInJobs), nameof(SignInJobs.SignInOncePerDay), MailTests.NewSaveFolder(), (uint)server.Port);
+            string coins = (string)GameContext.Run(typeof(SignInJobs), nameof(SignInJobs.SignInOncePerDay), StartTests.NewSaveFolder(), (uint)server.Port);
 
             Assert.Equal("1100", coins);
             lock (server.world)

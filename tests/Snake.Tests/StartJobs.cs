@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -154,6 +156,21 @@ public static class StartJobs
         for (float t = 0; t < seconds && !done(); t += 1f / 30f)
         {
             EngineHost.RunFor(1f / 30f);
+        }
+        return done();
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, for at most that many seconds of real time (the
+    /// server's replies come in meanwhile).
+    /// </summary>
+    internal static bool Until(Func<bool> done, float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            EngineHost.Tick(1f / 30f);
+            Thread.Sleep(2);
         }
         return done();
     }

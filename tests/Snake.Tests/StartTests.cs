@@ -60,7 +60,7 @@ public class StartTests
         }
     }
 
-    private static Stub.Server StartServer()
+    internal static Stub.Server StartServer()
     {
         Stub.Server server = new Stub.Server(0);
         server.log = line => { };
@@ -68,7 +68,7 @@ public class StartTests
         return server;
     }
 
-    private static string NewSaveFolder()
+    internal static string NewSaveFolder()
     {
         return Path.Combine(Path.GetTempPath(), "snake-start-" + Guid.NewGuid().ToString("N"));
     }

@@ -16,7 +16,7 @@ public class TeamTests
     [Fact]
     public void FriendInvitedAcceptsIsRenamedAndExpelledThenTheCaptainStarts()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
             Func<Type, string, object[], object> a = FriendsJobs.Start(server);
             Func<Type, string, object[], object> b = FriendsJobs.Start(server);
@@ -51,7 +51,7 @@ public class TeamTests
     [Fact]
     public void CaptainLeavingDisbandsTheTeam()
     {
-        using (Stub.Server server = SettingsTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
             Func<Type, string, object[], object> a = FriendsJobs.Start(server);
             a(typeof(TeamJobs), nameof(TeamJobs.OpenTeamAndInvite), new object[] { null });

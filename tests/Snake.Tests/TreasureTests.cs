@@ -58,9 +58,9 @@ public class TreasureTests
     [Fact]
     public void ChestIsUnlockedOpenedAndGivesItsAwards()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string[] shown = (string[])GameContext.Run(typeof(TreasureJobs), nameof(TreasureJobs.UnlockAndOpenAChest), MailTests.NewSaveFolder(), (uint)server.Port);
+            string[] shown = (string[])GameContext.Run(typeof(TreasureJobs), nameof(TreasureJobs.UnlockAndOpenAChest), StartTests.NewSaveFolder(), (uint)server.Port);
 
             Assert.Equal("1050", shown[0]);
             Assert.Equal("50/100", shown[1]);

@@ -1,12 +1,11 @@
 extern alias GameServerStub;
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartJobs;
 
 /// <summary>
 /// Job 25 (room voice chat in a battle), from one start of the program (GameContext).
@@ -44,20 +43,6 @@ public static class VoiceJobs
         string state = RoomChatMgr.Instance.robChatState.ToString();
         NetWorkManager.Instance.m_client.close();
         return state;
-    }
-
-    /// <summary>
-    /// Runs frames until the condition holds, for at most that many seconds of real time.
-    /// </summary>
-    private static bool Until(Func<bool> done, float seconds)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Tick(1f / 30f);
-            Thread.Sleep(2);
-        }
-        return done();
     }
 }
 

@@ -59,9 +59,9 @@ public class WardrobeTests
     [Fact]
     public void HeadIsBoughtWithCoinsAndWorn()
     {
-        using (Stub.Server server = MailTests.StartServer())
+        using (Stub.Server server = StartTests.StartServer())
         {
-            string coins = (string)GameContext.Run(typeof(WardrobeJobs), nameof(WardrobeJobs.BuyAndUseAHead), MailTests.NewSaveFolder(), (uint)server.Port);
+            string coins = (string)GameContext.Run(typeof(WardrobeJobs), nameof(WardrobeJobs.BuyAndUseAHead), StartTests.NewSaveFolder(), (uint)server.Port);
 
             Assert.Equal("700", coins);
             lock (server.world)

@@ -1,7 +1,5 @@
 extern alias GameServerStub;
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -9,6 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
+using static StartJobs;
+using static StartTests;
 
 /// <summary>
 /// Job 20 (watch a match): one start of the program plays a battle, another one watches it
@@ -80,20 +80,6 @@ public static class WatchJobs
     {
         return go.GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
     }
-
-    /// <summary>
-    /// Runs frames until the condition holds, for at most that many seconds of real time.
-    /// </summary>
-    private static bool Until(Func<bool> done, float seconds)
-    {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < seconds)
-        {
-            EngineHost.Tick(1f / 30f);
-            Thread.Sleep(2);
-        }
-        return done();
-    }
 }
 
 /// <summary>
@@ -138,10 +124,5 @@ public class WatchTests
                 player.Wait();
             }
         }
-    }
-
-    private static string NewSaveFolder()
-    {
-        return Path.Combine(Path.GetTempPath(), "snake-watch-" + Guid.NewGuid().ToString("N"));
     }
 }
