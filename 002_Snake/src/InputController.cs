@@ -76,6 +76,7 @@ public class InputController : MonoBehaviour {
  
     public void HandleControls()
     {
+        HandleDebugControls();
     }
 
 

@@ -39,6 +39,11 @@ public static class BattleJobs
         stick.OnPointerUp(new PointerEventData(EventSystem.current));
         Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == turn), 3f));
 
+        // And a key across the snake's way again.
+        byte keyTurn = (byte)(turn == 4 ? 1 : 4);
+        EngineHost.KeyDown(keyTurn == 4 ? KeyCode.RightArrow : KeyCode.UpArrow);
+        Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == keyTurn), 3f));
+
         EngineHost.Click(EngineHost.Find(InGame + "m_rightInvisibleAnchor/m_invisibleButton/m_skillButton"));
         Assert.True(RunUntil(() => Me().Invisible, 3f));
 
