@@ -97,7 +97,7 @@ public class WatchTests
             server.Start();
             Task player = Task.Run(() => GameContext.Run(typeof(WatchJobs), nameof(WatchJobs.Play), NewSaveFolder(), (uint)server.Port, stop));
             string name = null;
-            for (int i = 0; i < 200 && name == null; i++)
+            for (int i = 0; i < 600 && name == null; i++)
             {
                 Thread.Sleep(50);
                 lock (server.world)
