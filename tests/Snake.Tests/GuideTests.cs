@@ -59,15 +59,8 @@ public static class GuideJobs
 
     private static NewplayerGuideInGameUI StartTheGuide(string save, uint port)
     {
-        GameScenes.LocalPort = port;
-        GameScenes.Start(save);
-        EngineHost.Paced = false;
-        Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
-        LoginUI login = MyWndManager.Instance.Get<LoginUI>(MyWndID.LoginUI);
-        login.mIsReadExplain_Toggle.isOn = true;
-        EngineHost.Click(login.mQQLoginBtn);
+        LogInRealTime(save, port);
         FrontUI lobby = MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI);
-        Assert.True(Until(() => lobby.IsActice, 10));
 
         EngineHost.Click(lobby.mStartGameBtn);
         NewplayerGuideInGameUI guide = MyWndManager.Instance.Get<NewplayerGuideInGameUI>(MyWndID.NewplayerGuideInGameUI);

@@ -21,7 +21,7 @@ public static class ReconnectJobs
     /// </summary>
     public static string[] ServerGoesAwayAndComesBack(string save, int port, Func<object> restart)
     {
-        LogIn(save, (uint)port);
+        LogInRealTime(save, (uint)port);
         ReconnectionUI reconnection = Window<ReconnectionUI>(MyWndID.ReconnectionUI);
         restart();
         Assert.True(Until(() => reconnection.mTipObj.activeSelf, 10));
@@ -41,7 +41,7 @@ public static class ReconnectJobs
     /// </summary>
     public static ulong[] MatchLeftRunning(string save, int port, Func<object> drop)
     {
-        LogIn(save, (uint)port);
+        LogInRealTime(save, (uint)port);
         // a player who has played before: the start button starts a battle, not the guide
         GlobalData.playerData.isNewPlayer = false;
         EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
@@ -64,7 +64,7 @@ public static class ReconnectJobs
     /// </summary>
     public static string MatchEndedWhileAway(string save, int port, Func<object> dropUntilTheEnd)
     {
-        LogIn(save, (uint)port);
+        LogInRealTime(save, (uint)port);
         // a player who has played before: the start button starts a battle, not the guide
         GlobalData.playerData.isNewPlayer = false;
         EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
@@ -76,26 +76,6 @@ public static class ReconnectJobs
         Assert.True(Window<FrontUI>(MyWndID.FrontUI).IsActice);
         NetWorkManager.Instance.m_client.close();
         return result.mResult_text.text;
-    }
-
-    private static void LogIn(string save, uint port)
-    {
-        GameScenes.LocalPort = port;
-        GameScenes.Start(save);
-        EngineHost.Paced = false;
-        Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
-        LoginUI login = Window<LoginUI>(MyWndID.LoginUI);
-        login.mIsReadExplain_Toggle.isOn = true;
-        EngineHost.Click(login.mQQLoginBtn);
-        Assert.True(Until(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
-        // the last push of the login (its common strings) is in: the player data before it is too
-        CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
-        Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20));
-    }
-
-    private static T Window<T>(MyWndID id) where T : MyWndBase
-    {
-        return MyWndManager.Instance.Get<T>(id);
     }
 }
 

@@ -174,4 +174,23 @@ public static class StartJobs
         }
         return done();
     }
+
+    /// <summary>
+    /// Starts the program and signs in with QQ, running frames in real time (for jobs whose server
+    /// runs on its own clock).
+    /// </summary>
+    internal static void LogInRealTime(string save, uint port)
+    {
+        GameScenes.LocalPort = port;
+        GameScenes.Start(save);
+        EngineHost.Paced = false;
+        Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
+        LoginUI login = Window<LoginUI>(MyWndID.LoginUI);
+        login.mIsReadExplain_Toggle.isOn = true;
+        EngineHost.Click(login.mQQLoginBtn);
+        Assert.True(Until(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
+        // the last push of the login (its common strings) is in: the player data before it is too
+        CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
+        Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20));
+    }
 }

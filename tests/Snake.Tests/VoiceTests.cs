@@ -18,15 +18,8 @@ public static class VoiceJobs
     /// </summary>
     public static string RobTheMic(string save, uint port)
     {
-        GameScenes.LocalPort = port;
-        GameScenes.Start(save);
-        EngineHost.Paced = false;
-        Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
-        LoginUI login = MyWndManager.Instance.Get<LoginUI>(MyWndID.LoginUI);
-        login.mIsReadExplain_Toggle.isOn = true;
-        EngineHost.Click(login.mQQLoginBtn);
+        LogInRealTime(save, port);
         FrontUI lobby = MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI);
-        Assert.True(Until(() => lobby.IsActice, 10));
 
         // the answer of the activity switch service (GameManager.StartDownLoadMiroToActivity), which
         // this machine can't reach: voice chat is on for this version

@@ -21,7 +21,7 @@ public static class WatchJobs
     /// </summary>
     public static void Play(string save, uint port, ManualResetEventSlim stop)
     {
-        LogIn(save, port);
+        LogInRealTime(save, port);
         GlobalData.playerData.isNewPlayer = false;
         EngineHost.Click(MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
         Until(() => stop.IsSet, 60);
@@ -35,7 +35,7 @@ public static class WatchJobs
     /// </summary>
     public static string[][] Watch(string save, uint port)
     {
-        LogIn(save, port);
+        LogInRealTime(save, port);
         EngineHost.Click(MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI).mWatchBtn);
         GameObject card = EngineHost.Find("MyWndManager/m_root/WatchUI(Clone)/fivePlayers0");
         Assert.True(Until(() => card.activeSelf, 10));
@@ -59,21 +59,6 @@ public static class WatchJobs
         Assert.Equal(GameManager.GameState.GAME_STATE_TOWN, GameManager.Instance.CurrentState);
         NetWorkManager.Instance.m_client.close();
         return new[] { cardTexts, bullets };
-    }
-
-    private static void LogIn(string save, uint port)
-    {
-        GameScenes.LocalPort = port;
-        GameScenes.Start(save);
-        EngineHost.Paced = false;
-        Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
-        LoginUI login = MyWndManager.Instance.Get<LoginUI>(MyWndID.LoginUI);
-        login.mIsReadExplain_Toggle.isOn = true;
-        EngineHost.Click(login.mQQLoginBtn);
-        Assert.True(Until(() => MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI).IsActice, 10));
-        // the last push of the login (its common strings) is in: the player data before it is too
-        CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
-        Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20));
     }
 
     private static string[] TextsOf(GameObject go)
