@@ -1,7 +1,10 @@
 extern alias GameServerStub;
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
 
@@ -30,6 +33,29 @@ public static class NoticesJobs
         server("error 6");
         Assert.True(StartJobs.RunUntil(() => dialog.IsActice, 5f));
         Assert.Equal(LanguageTextManager.GetString("IDS_LOGINTIPS_FAIL05"), dialog.mDesText.text);
+        StartJobs.Quit();
+    }
+
+    /// <summary>
+    /// In the lobby: each error code that ErrorCodeService answers with a tip shows a text, not its
+    /// key.
+    /// </summary>
+    public static void EveryErrorCodeShowsAText(string save, uint port, Func<string, object> server)
+    {
+        StartJobs.LogIn(save, port);
+        TipsUI tips = StartJobs.Window<TipsUI>(MyWndID.TipsUI);
+        IEnumerable<int> codes = new[] { 3, 4 }.Concat(Enumerable.Range(7, 8)).Concat(Enumerable.Range(17, 20)).Concat(Enumerable.Range(39, 3));
+        foreach (int code in codes)
+        {
+            foreach (Text text in tips.GetComponentsInChildren<Text>(true))
+            {
+                text.text = "";
+            }
+            server("error " + code);
+            string tip = null;
+            Assert.True(StartJobs.RunUntil(() => (tip = StartJobs.TextsOf(tips).FirstOrDefault(t => t != "")) != null, 5f), "no tip for code " + code);
+            Assert.DoesNotContain(",null string", tip);
+        }
         StartJobs.Quit();
     }
 
@@ -71,6 +97,15 @@ public class NoticesTests
         using (Stub.Server server = StartTests.StartServer())
         {
             GameContext.Run(typeof(NoticesJobs), nameof(NoticesJobs.PushedToThePlayer), StartTests.NewSaveFolder(), (uint)server.Port, Operator(server));
+        }
+    }
+
+    [Fact]
+    public void EveryErrorCodeShowsATextNotAKey()
+    {
+        using (Stub.Server server = StartTests.StartServer())
+        {
+            GameContext.Run(typeof(NoticesJobs), nameof(NoticesJobs.EveryErrorCodeShowsAText), StartTests.NewSaveFolder(), (uint)server.Port, Operator(server));
         }
     }
 

@@ -31,6 +31,18 @@ public class SettingsTests
     }
 
     [Fact]
+    public void EveryLanguageTranslatesTheWindowAndTheNextStartOpens()
+    {
+        using (Stub.Server server = StartServer())
+        {
+            string save = NewSaveFolder();
+            string[] titles = (string[])GameContext.Run(typeof(SettingsJobs), nameof(SettingsJobs.PickEveryLanguage), save, (uint)server.Port);
+            Assert.Equal(new[] { "Settings", "設定", "Settings", "設定", "설정", "Settings", "Pengaturan", "الإعدادات" }, titles);
+            Assert.True((bool)GameContext.Run(typeof(StartJobs), nameof(StartJobs.ReachesTheLobbyByItself), save, (uint)server.Port));
+        }
+    }
+
+    [Fact]
     public void GiftCodeIsRedeemedOnceAndAnEmptyCodeIsRefused()
     {
         using (Stub.Server server = StartServer())
@@ -76,6 +88,24 @@ public static class SettingsJobs
         Assert.True(StartJobs.RunUntil(() => StartJobs.Window<LoginUI>(MyWndID.LoginUI).IsActice, 5f));
         Assert.False(StartJobs.Window<FrontUI>(MyWndID.FrontUI).IsActice);
         StartJobs.Quit();
+    }
+
+    /// <summary>
+    /// Job 5: each language of the settings list in turn, the open window re-translated by each;
+    /// gives the window's title in each. The last one picked stays saved.
+    /// </summary>
+    public static string[] PickEveryLanguage(string save, uint port)
+    {
+        StartJobs.LogIn(save, port);
+        SettingUI settings = OpenSettings();
+        List<string> titles = new List<string>();
+        for (int language = 0; language < (int)eLanguageType.enumEnd; language++)
+        {
+            settings.dropDown.value = language;
+            titles.Add(settings.mTitle_text.text);
+        }
+        StartJobs.Quit();
+        return titles.ToArray();
     }
 
     /// <summary>
