@@ -1,5 +1,6 @@
 // The player's typed commands, one a line, carried out between frames. PATH is an object's path from
-// its scene root, names joined with '/'.
+// its scene root, names joined with '/'; a step "name#n" is the n-th child of that name (from 1). X Y is
+// a point of the screen in pixels from the bottom left.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    public const string Help = "commands: click PATH | type PATH TEXT | toggle PATH on|off | select PATH INDEX | key KEYCODE | pause on|off | link KEY PARAM | wait SECONDS | show | quit";
+    public const string Help = "commands: click PATH [X Y] | press PATH [X Y] | press KEYCODE | release PATH|KEYCODE | type PATH TEXT | toggle PATH on|off | select PATH INDEX | key KEYCODE | pause on|off | link KEY PARAM | wait SECONDS | show | quit";
 
     // Carries out one line; false once the program is to end.
     public static bool Run(string line, TextWriter output)
@@ -21,6 +22,7 @@ public static class Commands
         }
         try
         {
+            KeyCode key;
             switch (words[0])
             {
                 case "quit":
@@ -35,7 +37,28 @@ public static class Commands
                     EngineHost.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), Arg(words, 1), true));
                     return true;
                 case "click":
-                    EngineHost.Click(Find(words));
+                    EngineHost.Click(Find(words), Point(words));
+                    return true;
+                case "press":
+                    // a key or a pointer held down until release
+                    if (Enum.TryParse(Arg(words, 1), true, out key))
+                    {
+                        EngineHost.KeyHold(key);
+                    }
+                    else
+                    {
+                        EngineHost.Press(Find(words), Point(words));
+                    }
+                    return true;
+                case "release":
+                    if (Enum.TryParse(Arg(words, 1), true, out key))
+                    {
+                        EngineHost.KeyUp(key);
+                    }
+                    else
+                    {
+                        EngineHost.Release(Find(words));
+                    }
                     return true;
                 case "type":
                     InputField input = Find(words).GetComponent<InputField>();
@@ -75,6 +98,17 @@ public static class Commands
     static string Arg(string[] words, int i)
     {
         return i < words.Length ? words[i].Trim() : "";
+    }
+
+    // The point X Y after the path; none: (0, 0).
+    static Vector2 Point(string[] words)
+    {
+        string[] xy = Arg(words, 2).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (xy.Length == 0)
+        {
+            return Vector2.zero;
+        }
+        return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
     }
 
     static GameObject Find(string[] words)

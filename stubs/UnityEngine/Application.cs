@@ -229,21 +229,40 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly List<KeyCode> s_pending = new List<KeyCode>();
+        private static readonly List<KeyCode> s_released = new List<KeyCode>();
+        private static readonly List<KeyCode> s_held = new List<KeyCode>();
         private static readonly List<KeyCode> s_down = new List<KeyCode>();
         private static readonly List<KeyCode> s_up = new List<KeyCode>();
 
-        internal static void Press(KeyCode key)
+        // The key goes down in the next frame; unless held, it comes up in the frame after.
+        internal static void Press(KeyCode key, bool held)
         {
-            lock (s_pending) s_pending.Add(key);
+            lock (s_pending)
+            {
+                s_pending.Add(key);
+                if (held && !s_held.Contains(key)) s_held.Add(key);
+            }
+        }
+
+        // A held key comes up in the next frame (or the frame after its down, if that is still to come).
+        internal static void Release(KeyCode key)
+        {
+            lock (s_pending)
+            {
+                if (s_held.Remove(key) && !s_pending.Contains(key)) s_released.Add(key);
+            }
         }
 
         internal static void NextFrame()
         {
-            s_up.Clear();
-            s_up.AddRange(s_down);
-            s_down.Clear();
             lock (s_pending)
             {
+                s_up.Clear();
+                foreach (KeyCode key in s_down)
+                    if (!s_held.Contains(key)) s_up.Add(key);
+                s_up.AddRange(s_released);
+                s_released.Clear();
+                s_down.Clear();
                 s_down.AddRange(s_pending);
                 s_pending.Clear();
             }
@@ -253,12 +272,17 @@ namespace UnityEngine
         {
             s_up.Clear();
             s_down.Clear();
-            lock (s_pending) s_pending.Clear();
+            lock (s_pending)
+            {
+                s_pending.Clear();
+                s_released.Clear();
+                s_held.Clear();
+            }
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_down.Contains(key) || s_held.Contains(key); }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }

@@ -13,6 +13,9 @@ namespace UnityEngine
     {
         private static string s_resourcesPath;
 
+        // The pointers held down by Press, by the object each went down on.
+        private static readonly Dictionary<GameObject, PointerEventData> s_pressed = new Dictionary<GameObject, PointerEventData>();
+
         // Where Resources.Load reads the views and tables (default: Resources beside the program).
         public static string ResourcesPath
         {
@@ -82,11 +85,12 @@ namespace UnityEngine
             }
         }
 
-        // An object by its path from a scene root, names joined with '/' (inactive objects too).
+        // An object by its path from a scene root, names joined with '/' (inactive objects too); a step
+        // "name#n" is the n-th child of that name (from 1).
         public static GameObject Find(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            return Runtime.FindPath(path.TrimStart('/'), true);
+            return Runtime.FindPath(path.TrimStart('/'), true, true);
         }
 
         // The live root objects of the scene (and those kept by DontDestroyOnLoad).
@@ -99,14 +103,36 @@ namespace UnityEngine
         // clicked one up its parents that has any, as the engine's event system does.
         public static void Click(GameObject go)
         {
+            Click(go, Vector2.zero);
+        }
+
+        // The same at a point of the screen (pixels from the bottom left).
+        public static void Click(GameObject go, Vector2 position)
+        {
+            Press(go, position);
+            Release(go);
+        }
+
+        // A pointer goes down on the object at a point of the screen and stays down until Release.
+        public static void Press(GameObject go, Vector2 position)
+        {
             if (go == null) return;
             PointerEventData data = new PointerEventData(EventSystem.current);
-            data.position = data.pressPosition = Vector2.zero;
+            data.position = data.pressPosition = position;
             data.pointerEnter = go;
             GameObject down = ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown((PointerEventData)d));
             data.pointerPress = down ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             data.rawPointerPress = go;
             data.eligibleForClick = true;
+            s_pressed[go] = data;
+        }
+
+        // The pointer held down on the object comes up where it went down: up and click.
+        public static void Release(GameObject go)
+        {
+            PointerEventData data;
+            if (go == null || !s_pressed.TryGetValue(go, out data)) return;
+            s_pressed.Remove(go);
             ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, data, (h, d) => h.OnPointerUp((PointerEventData)d));
             ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, data, (h, d) => h.OnPointerClick((PointerEventData)d));
         }
@@ -114,7 +140,19 @@ namespace UnityEngine
         // Input.GetKeyDown(key) is true during the next frame, GetKeyUp the frame after.
         public static void KeyDown(KeyCode key)
         {
-            Input.Press(key);
+            Input.Press(key, false);
+        }
+
+        // The key goes down in the next frame and stays down (Input.GetKey) until KeyUp.
+        public static void KeyHold(KeyCode key)
+        {
+            Input.Press(key, true);
+        }
+
+        // A key held by KeyHold comes up: Input.GetKeyUp(key) is true during the next frame.
+        public static void KeyUp(KeyCode key)
+        {
+            Input.Release(key);
         }
 
         // The application goes to the background (true) or comes back (false): OnApplicationPause.
@@ -128,6 +166,7 @@ namespace UnityEngine
         {
             Runtime.Reset();
             Application.Reset();
+            s_pressed.Clear();
             EventSystem.current = null;
         }
     }

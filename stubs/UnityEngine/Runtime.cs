@@ -140,14 +140,14 @@ namespace UnityEngine
             return -1;
         }
 
-        internal static GameObject FindPath(string path, bool rootOnly)
+        internal static GameObject FindPath(string path, bool rootOnly, bool numbered = false)
         {
             string[] parts = path.Split(new[] { '/' }, 2);
             foreach (GameObject root in Roots())
             {
                 if (root.name != parts[0]) continue;
                 if (parts.Length == 1) return root;
-                Transform t = root.m_transform.Find(parts[1]);
+                Transform t = root.m_transform.Find(parts[1], numbered);
                 if (t != null) return t.m_gameObject;
             }
             if (rootOnly) return null;

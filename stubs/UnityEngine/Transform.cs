@@ -184,15 +184,23 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        public Transform Find(string name)
+        public Transform Find(string name) { return Find(name, false); }
+
+        // numbered (the host's paths): a step "name#n" is the n-th child of that name (from 1).
+        internal Transform Find(string name, bool numbered)
         {
             Transform t = this;
             foreach (string part in name.Split('/'))
             {
                 if (part.Length == 0) continue;
+                string childName = part;
+                int hash = numbered ? part.LastIndexOf('#') : -1;
+                int n;
+                if (hash > 0 && int.TryParse(part.Substring(hash + 1), out n)) childName = part.Substring(0, hash);
+                else n = 1;
                 Transform next = null;
                 foreach (Transform c in t.m_children)
-                    if (c.m_gameObject.name == part) { next = c; break; }
+                    if (c.m_gameObject.name == childName && --n == 0) { next = c; break; }
                 if (next == null) return null;
                 t = next;
             }

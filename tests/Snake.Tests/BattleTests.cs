@@ -2,7 +2,6 @@ extern alias GameServerStub;
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
@@ -18,30 +17,59 @@ public static class BattleJobs
     private const string InGame = "MyWndManager/m_root/InGameUI(Clone)/";
 
     /// <summary>
-    /// Job 21: the lobby's start button gets the player into a free battle; the snake turns on the
-    /// joystick, the skills reach the server, the score, energy, minimap and rank list show.
+    /// Job 21: with the fixed stick chosen in SettingUI, the lobby's start button gets the player into
+    /// a free battle; the snake turns on the stick and on keys, runs faster while the speed-up button
+    /// is held, the skills reach the server, the score, energy, minimap and rank list show.
     /// </summary>
     public static void FreeBattle(string save, Stub.Server server)
     {
         LogInAsReturningPlayer(save, server);
-        EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        FrontUI lobby = Window<FrontUI>(MyWndID.FrontUI);
+        EngineHost.Click(lobby.mSettingBtn);
+        SettingUI settings = Window<SettingUI>(MyWndID.settingUI);
+        Assert.True(RunUntil(() => settings.IsActice, 1f));
+        EngineHost.Click(settings.slideToggle.gameObject);
+        EngineHost.Click(settings.mCloseBtn);
+        Assert.Equal(PlayerHandleType.fixedStick, GlobalData.playerData.playerHandleType);
+        EngineHost.Click(lobby.mStartGameBtn);
         InGameUI inGame = Window<InGameUI>(MyWndID.InGameUI);
         Assert.True(RunUntil(() => inGame.IsActice && Me() != null, 10f));
         Stub.MatchPlayer snake = SnakeOf(server);
         Assert.True(snake.alive);
 
-        // A touch on the joystick beside its centre, across the snake's way.
-        byte turn = (byte)(snake.direction <= 2 ? 4 : 1);
-        FourDirectionJoyStick stick = inGame.GetComponentInChildren<FourDirectionJoyStick>(true);
-        Vector3 centre = MyWndManager.Instance.m_camera.WorldToScreenPoint(stick.transform.position);
-        Vector2 offset = turn == 4 ? new Vector2(100, 0) : new Vector2(0, 100);
-        stick.OnPointerDown(new PointerEventData(EventSystem.current) { position = (Vector2)centre + offset });
-        stick.OnPointerUp(new PointerEventData(EventSystem.current));
-        Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == turn), 3f));
+        // Touches on the stick beside its centre, each across the way before: away from the middle of
+        // the map, on, back toward the middle with the speed-up button held (faster, spending energy,
+        // until it is let go), and back; so the trail never crosses itself.
+        GameObject stick = EngineHost.Find(InGame + "m_leftJoyStickAnchor/m_joyStick");
+        Vector2 centre = MyWndManager.Instance.m_camera.WorldToScreenPoint(stick.transform.position);
+        Vector2[] offsets = { Vector2.zero, new Vector2(0, 100), new Vector2(0, -100), new Vector2(-100, 0), new Vector2(100, 0) };
+        void Steer(byte way)
+        {
+            EngineHost.Click(stick, centre + offsets[way]);
+            Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == way), 3f));
+        }
+        byte on = Locked(server, () => snake.direction);
+        bool lowSide = Locked(server, () => on <= 2 ? snake.cellX : snake.cellY) < server.world.mapSize / 2;
+        byte away = (byte)(on <= 2 ? (lowSide ? 3 : 4) : (lowSide ? 2 : 1));
+        Steer(away);
+        Steer(on);
+        Steer(Opposite(away));
+
+        GameObject speedUp = EngineHost.Find(InGame + "m_rightSpeedUpAnchor/m_speedUpButton/m_skillButton");
+        float speed = Me().MOVE_SPEED;
+        EngineHost.Press(speedUp, Vector2.zero);
+        Assert.True(RunUntil(() => Me().MOVE_SPEED > speed, 3f));
+        RunUntil(() => false, 0.5f);
+        Assert.True(Locked(server, () => snake.speedUp && snake.energy < Stub.Match.kMaxEnergy));
+        Assert.True(GamePlayManager.Instance.GetEnergyPercent() < 1f);
+        EngineHost.Release(speedUp);
+        Assert.True(RunUntil(() => Me().MOVE_SPEED == speed, 3f));
+        Assert.False(Locked(server, () => snake.speedUp));
+        Steer(Opposite(on));
 
         // And a key across the snake's way again.
-        byte keyTurn = (byte)(turn == 4 ? 1 : 4);
-        EngineHost.KeyDown(keyTurn == 4 ? KeyCode.RightArrow : KeyCode.UpArrow);
+        byte keyTurn = Opposite(away);
+        EngineHost.KeyDown(new[] { KeyCode.None, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow }[keyTurn]);
         Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == keyTurn), 3f));
 
         EngineHost.Click(EngineHost.Find(InGame + "m_rightInvisibleAnchor/m_invisibleButton/m_skillButton"));
@@ -176,6 +204,14 @@ public static class BattleJobs
     private static Player Me()
     {
         return GamePlayManager.Instance.PlayerManager.GetPlayerByUserId(NetWorkManager.onlyUserName);
+    }
+
+    /// <summary>
+    /// The way back (the server's directions: 1 up, 2 down, 3 left, 4 right).
+    /// </summary>
+    private static byte Opposite(byte way)
+    {
+        return (byte)(way % 2 == 1 ? way + 1 : way - 1);
     }
 
     private static Stub.MatchPlayer SnakeOf(Stub.Server server)

@@ -12,9 +12,14 @@ using static StartTests;
 public static class MailJobs
 {
     /// <summary>
-    /// The lobby's mail button shows the mail list; the mail without attachment is read and then
-    /// deleted with the read ones; the one with an attachment is claimed and its items shown.
-    /// Gives the coins the lobby shows then.
+    /// The mail rows, by the host's path (a step "name#n" is the n-th of that name).
+    /// </summary>
+    private const string Rows = "MyWndManager/m_root/EmailUI(Clone)/m_contentRoot/EmailContent(Clone)";
+
+    /// <summary>
+    /// The lobby's mail button shows the mail list; the second row, the mail with an attachment, is
+    /// read and claimed and its items shown; the first, without attachment, is read and then deleted
+    /// with the read ones. Gives the coins the lobby shows then.
     /// </summary>
     public static string ReadClaimAndDelete(string save, uint port)
     {
@@ -22,24 +27,25 @@ public static class MailJobs
         EmailUI mail = OpenMail();
         Assert.Equal(new[] { "How to play", "Welcome" }, Titles(mail));
 
-        EngineHost.Click(Row(mail, "How to play"));
+        EngineHost.Click(EngineHost.Find(Rows + "#2/m_button"));
+        EmailPopupWithAwardUI attached = StartJobs.Window<EmailPopupWithAwardUI>(MyWndID.EmailPopupWithAwardUI);
+        Assert.True(StartJobs.RunUntil(() => attached.IsActice, 5f));
+        Assert.Contains("Welcome", StartJobs.TextsOf(attached));
+        EngineHost.Click(Field<Button>(attached, "m_sureButton").gameObject);
+        EmailGetAwardResultUI award = StartJobs.Window<EmailGetAwardResultUI>(MyWndID.EmailGetAwardResultUI);
+        Assert.True(StartJobs.RunUntil(() => award.IsActice, 5f));
+        Assert.Contains("x500", StartJobs.TextsOf(award));
+        Assert.Equal(new[] { "How to play" }, Titles(mail));
+        EngineHost.Click(Field<Button>(award, "m_sureButton").gameObject);
+        StartJobs.RunUntil(() => false, 0.1f);
+
+        EngineHost.Click(EngineHost.Find(Rows + "#1/m_button"));
         EmailPopupWithoutAwardUI read = StartJobs.Window<EmailPopupWithoutAwardUI>(MyWndID.EmailPopupWithoutAwardUI);
         Assert.True(StartJobs.RunUntil(() => read.IsActice, 5f));
         Assert.Contains("Steer your snake to eat and grow; keep your head away from the others' bodies.", StartJobs.TextsOf(read));
         EngineHost.Click(Field<Button>(read, "m_sureButton").gameObject);
         EngineHost.Click(Field<Button>(mail, "m_deleteReadedButton").gameObject);
-        StartJobs.RunUntil(() => Titles(mail).Length == 1, 5f);
-        Assert.Equal(new[] { "Welcome" }, Titles(mail));
-        StartJobs.RunUntil(() => false, 0.1f);
-
-        EngineHost.Click(Row(mail, "Welcome"));
-        EmailPopupWithAwardUI attached = StartJobs.Window<EmailPopupWithAwardUI>(MyWndID.EmailPopupWithAwardUI);
-        Assert.True(StartJobs.RunUntil(() => attached.IsActice, 5f));
-        EngineHost.Click(Field<Button>(attached, "m_sureButton").gameObject);
-        EmailGetAwardResultUI award = StartJobs.Window<EmailGetAwardResultUI>(MyWndID.EmailGetAwardResultUI);
-        Assert.True(StartJobs.RunUntil(() => award.IsActice, 5f));
-        Assert.Contains("x500", StartJobs.TextsOf(award));
-        Assert.Empty(Titles(mail));
+        Assert.True(StartJobs.RunUntil(() => Titles(mail).Length == 0, 5f));
 
         string coins = StartJobs.Window<FrontUI>(MyWndID.FrontUI).mCoin_text.text;
         StartJobs.Quit();
@@ -80,12 +86,6 @@ public static class MailJobs
     private static string[] Titles(EmailUI mail)
     {
         return mail.GetComponentsInChildren<EmailContent>().Select(row => Field<Text>(row, "m_title").text).ToArray();
-    }
-
-    private static GameObject Row(EmailUI mail, string title)
-    {
-        EmailContent row = mail.GetComponentsInChildren<EmailContent>().First(r => Field<Text>(r, "m_title").text == title);
-        return Field<Button>(row, "m_button").gameObject;
     }
 
     internal static T Field<T>(object holder, string name)

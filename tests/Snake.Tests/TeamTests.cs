@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Stub = GameServerStub::GameServer;
 using Xunit;
 
@@ -92,6 +93,11 @@ public class TeamTests
 public static class TeamJobs
 {
     /// <summary>
+    /// The seats of the team window, by the host's path (a step "name#n" is the n-th of that name).
+    /// </summary>
+    private const string Seats = "MyWndManager/m_root/TeamUI(Clone)/mTeamInfoPlane/mTeamInfoPrefab(Clone)";
+
+    /// <summary>
     /// The lobby's team button: the team window with the player as captain; the friend of that
     /// name (none: no one) is invited from the friends list of the window.
     /// </summary>
@@ -122,10 +128,12 @@ public static class TeamJobs
         TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
         Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf && Members(team).Count == 2, 5f));
 
-        TeamInfoItem me = Members(team).Single(m => m.mTeamNameInput.gameObject.activeSelf);
-        me.mTeamNameInput.ActivateInputField();
-        me.mTeamNameInput.text = gameName;
-        me.mTeamNameInput.DeactivateInputField();
+        // The member's own seat, the second, has the name field.
+        InputField mine = EngineHost.Find(Seats + "#2/mTeamNameInput").GetComponent<InputField>();
+        Assert.True(mine.gameObject.activeSelf);
+        mine.ActivateInputField();
+        mine.text = gameName;
+        mine.DeactivateInputField();
         StartJobs.RunUntil(() => false, 0.3f);
         return new[] { inviter, Members(team).Count.ToString() };
     }
@@ -140,8 +148,10 @@ public static class TeamJobs
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 2, 5f));
         string shownName = string.Format(LanguageTextManager.GetString("IDS_TEAMUI_NICKNAME"), memberName);
         bool renamed = StartJobs.RunUntil(() => Members(team).Any(m => m.mDeleteBtn.activeSelf && m.mTeamName.text == shownName), 5f);
-        TeamInfoItem member = Members(team).Single(m => m.mDeleteBtn.activeSelf);
-        EngineHost.Click(member.mDeleteBtn);
+        // The member's seat, the second, has the expel button.
+        GameObject expel = EngineHost.Find(Seats + "#2/mDeleteBtn");
+        Assert.True(expel.activeSelf);
+        EngineHost.Click(expel);
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 1, 5f));
         EngineHost.Click(team.mStartGameBtn);
         StartJobs.RunUntil(() => false, 0.3f);

@@ -27,10 +27,11 @@ public static class WardrobeJobs
         Assert.True(preview.IsActice);
         Assert.True(MailJobs.Field<Toggle>(wardrobe, "m_toggleHead").isOn);
 
-        ColorContent blue = preview.GetComponentsInChildren<ColorContent>().Single(c => MailJobs.Field<int>(c, "m_colorID") == 2);
-        EngineHost.Click(MailJobs.Field<Button>(blue, "m_button").gameObject);
+        // The third cell (after the random colour and green) is blue.
+        GameObject blue = EngineHost.Find("MyWndManager/m_root/PreviewUI(Clone)/m_colorLayoutRoot/ColorContent(Clone)#3/m_button");
+        EngineHost.Click(blue);
         Assert.Equal(2, GlobalData.playerData.mCurrentColorID);
-        Assert.True(MailJobs.Field<GameObject>(blue, "m_light").activeSelf);
+        Assert.True(blue.transform.parent.Find("m_light").gameObject.activeSelf);
 
         RectTransform grid = MailJobs.Field<RectTransform>(wardrobe, "m_layoutRT");
         CharacterItemContent knight = grid.GetComponentsInChildren<CharacterItemContent>().Single(c => c.m_id == 1002);
@@ -49,6 +50,17 @@ public static class WardrobeJobs
         StartJobs.Quit();
         return coins;
     }
+
+    /// <summary>
+    /// A new start: the colour read back from the save.
+    /// </summary>
+    public static int SavedColour(string save, uint port)
+    {
+        StartJobs.StartProgram(save, port);
+        int colour = GlobalData.playerData.mCurrentColorID;
+        StartJobs.Quit();
+        return colour;
+    }
 }
 
 /// <summary>
@@ -61,9 +73,11 @@ public class WardrobeTests
     {
         using (Stub.Server server = StartTests.StartServer())
         {
-            string coins = (string)GameContext.Run(typeof(WardrobeJobs), nameof(WardrobeJobs.BuyAndUseAHead), StartTests.NewSaveFolder(), (uint)server.Port);
+            string save = StartTests.NewSaveFolder();
+            string coins = (string)GameContext.Run(typeof(WardrobeJobs), nameof(WardrobeJobs.BuyAndUseAHead), save, (uint)server.Port);
 
             Assert.Equal("700", coins);
+            Assert.Equal(2, (int)GameContext.Run(typeof(WardrobeJobs), nameof(WardrobeJobs.SavedColour), save, (uint)server.Port));
             lock (server.world)
             {
                 Stub.Player player = server.world.playersByOpenId.Values.Single();
