@@ -21,6 +21,8 @@ public static class GameScenes
 
     // The port of the local server entry that the game scene's NetWorkManager selects.
     public static uint LocalPort = 6690;
+    // The port of the server's web service on this machine, where the game's web addresses go.
+    public static int WebPort = 6691;
 
     // Sets the save folder (made if missing, as the device's always exists), registers the scenes
     // and builds the first one.
@@ -28,6 +30,7 @@ public static class GameScenes
     {
         Directory.CreateDirectory(persistentDataPath);
         EngineHost.PersistentDataPath = persistentDataPath;
+        EngineHost.WebAddress = "http://127.0.0.1:" + WebPort;
         EngineHost.RegisterScene(Boot, 0, () => Build(Boot, s_bootObjects));
         EngineHost.RegisterScene(Game, 1, () => Build(Game, s_gameObjects));
         EngineHost.LoadFirstScene(Boot);

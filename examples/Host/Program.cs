@@ -1,8 +1,9 @@
 // The example that plays the engine's part: it starts the game's scenes, runs frames at 30 a second
 // and carries out the player's typed commands (Commands.Help) between frames. Log lines go to the
 // standard output.
-//   Host [SAVE-FOLDER] [--port N]   (the save folder, Application.persistentDataPath, defaults to ./save;
-//                                   N is the port of the local server entry, 6690 by default)
+//   Host [SAVE-FOLDER] [--port N] [--web-port M]   (the save folder, Application.persistentDataPath, defaults
+//        to ./save; N is the port of the local server entry, 6690 by default; M that of the server's web
+//        service, where the game's web addresses go, 6691 by default)
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -20,6 +21,10 @@ public static class Program
             if (args[i] == "--port" && i + 1 < args.Length)
             {
                 GameScenes.LocalPort = uint.Parse(args[++i]);
+            }
+            else if (args[i] == "--web-port" && i + 1 < args.Length)
+            {
+                GameScenes.WebPort = int.Parse(args[++i]);
             }
             else
             {

@@ -78,7 +78,9 @@ namespace com.skynet.sdk
         private Dictionary<string, string> m_verifyCodes = new Dictionary<string, string>();
         private System.Random m_random = new System.Random();
         private string m_clipboard = string.Empty;
-        private string m_videoAdKey;
+        // The video ad SDK is set up with the app's key when the activity starts, as the Java side does
+        // (the game never calls InitVideoAdSDK); its ads play to the end.
+        private string m_videoAdKey = AppKey;
         private string m_intetAdKey;
         private string m_gamePage = string.Empty;
         private int m_gamePlayCount = 0;

@@ -1,7 +1,7 @@
 /*
  * Game server stand-in: what the server tells players unasked. A notice for the marquee and an
  * error code go to every player online; a login queue holds new logins while players are ahead of
- * them. The operator gives them as commands on the server's standard input (ServerConsole), the
+ * them; a maintenance notice is what a client that lost its connection reads (WebService). The operator gives them as commands on the server's standard input (ServerConsole), the
  * tests through these methods.
  */
 using System;
@@ -22,6 +22,10 @@ namespace GameServer
         public const byte kNoticeSeconds = 10;
 
         private uint m_loginQueue;
+        /// <summary>
+        /// The maintenance notice that the web service gives a client that lost its connection; empty: none.
+        /// </summary>
+        public string maintainNotice = "";
         /// <summary>
         /// The logins held in the queue, by session, with what goes on with each.
         /// </summary>
@@ -114,7 +118,7 @@ namespace GameServer
     /// </summary>
     public static class ServerConsole
     {
-        public const string Help = "commands: notice TEXT | error CODE | queue N | drop";
+        public const string Help = "commands: notice TEXT | error CODE | queue N | drop | maintain [TEXT]";
 
         public static void Run(World world, string line, TextWriter output)
         {
@@ -141,6 +145,14 @@ namespace GameServer
             else if (words[0] == "drop")
             {
                 world.DropConnections();
+            }
+            else if (words[0] == "maintain")
+            {
+                // the maintenance notice of the web service (no text: none)
+                lock (world)
+                {
+                    world.maintainNotice = arg;
+                }
             }
             else
             {

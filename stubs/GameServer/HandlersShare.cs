@@ -1,19 +1,20 @@
 /*
  * Game server stand-in: shares and their rewards. The first share of a day (ShareSuccess_CTS)
- * gives coins, shown as the first-share award; the coins shares gave today and in all are what
- * ShareGetCoin_CTS answers. ShareData_STC tells the client the day of the last share, by share type
+ * gives coins, shown as the first-share award; a later share of a type not shared that day gives
+ * fewer, shown as a share award; the coins shares gave today and in all are what
+ * ShareGetCoin_CTS answers. A video ad watched to the end (WatchAd_CTS) gives diamonds (the ad
+ * slot of the share page) or the last share award again (the slot that doubles it), as often a day
+ * as the slot's record allows. ShareData_STC tells the client the day of the last share, by share type
  * (key 0, eShareType.first: the first share of the day), as the day of the year.
  *
- * Also the stand-in for the operator's share link service, the web service that the share message
- * table names (http://127.0.0.1/share): a form POST with the player's id and the share type (source)
- * answers {"ret":1,"url":...} with the player's invite link.
+ * Also the share link services of the web service (WebService): the long-link service that the
+ * share message table names (qd/get_link.php; a form POST with the player's id and the share type,
+ * source, answers {"ret":1,"url":...} with the player's invite link) and the short-link service
+ * that ShareUI asks before a share.
  */
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Text;
-using System.Web;
+using System.Collections.Specialized;
 using Snake.GameData;
 
 namespace GameServer
@@ -26,6 +27,10 @@ namespace GameServer
         /// World.Today of the coins counted in shareTodayCoin.
         /// </summary>
         public long shareCoinDay;
+        /// <summary>
+        /// The award of the last share, until the ad that doubles it gives it again.
+        /// </summary>
+        public List<SingleItem> lastShareAward;
     }
 
     public partial class Handlers
@@ -35,6 +40,12 @@ namespace GameServer
         // eItemShowType.fristShare on the client: the award popup of the first share of the day.
         public const byte kShowFirstShare = 1;
         public const uint kFirstShareCoin = 100;
+        // eItemShowType on the client: a share award, the award of the diamond ad, a doubled share award.
+        public const byte kShowShare = 2;
+        public const byte kShowAdDiamond = 3;
+        public const byte kShowAdDouble = 4;
+        public const uint kShareCoin = 20;
+        public const uint kAdDiamond = 10;
 
         void OnShareGetCoin(Session session, ShareGetCoin_CTS msg)
         {
@@ -60,91 +71,94 @@ namespace GameServer
             uint day = (uint)DateTime.Now.DayOfYear;
             uint last;
             bool first = !player.shareDay.TryGetValue(kShareFirst, out last) || last != day;
+            bool firstOfType = !player.shareDay.TryGetValue(msg.type, out last) || last != day;
             player.shareDay[kShareFirst] = day;
             player.shareDay[msg.type] = day;
-            if (first)
+            if (first || firstOfType)
             {
+                uint coins = first ? kFirstShareCoin : kShareCoin;
                 List<SingleItem> items = new List<SingleItem>();
-                items.Add(new SingleItem { id_ = World.kCoinItem, count = kFirstShareCoin, type_ = World.kCurrencyItemType });
+                items.Add(new SingleItem { id_ = World.kCoinItem, count = coins, type_ = World.kCurrencyItemType });
                 AwardItems(session, items);
                 if (player.shareCoinDay != World.Today)
                 {
                     player.shareTodayCoin = 0;
                     player.shareCoinDay = World.Today;
                 }
-                player.shareTodayCoin += kFirstShareCoin;
-                player.shareTotalCoin += kFirstShareCoin;
-                session.Send(new emailItemShow_STC { type = kShowFirstShare, items = items });
+                player.shareTodayCoin += coins;
+                player.shareTotalCoin += coins;
+                player.lastShareAward = items;
+                session.Send(new emailItemShow_STC { type = first ? kShowFirstShare : kShowShare, items = items });
             }
             session.Send(new ShareData_STC { shareDay = player.shareDay });
         }
-    }
 
-    /// <summary>
-    /// The share link service on http://127.0.0.1/share. It keeps no state, so one per machine
-    /// serves every server: when the port is taken, the one already there answers.
-    /// </summary>
-    public static class ShareLinkService
-    {
-        public const string kPrefix = "http://127.0.0.1:80/share/";
-
-        private static HttpListener s_listener;
-
-        public static void Start(Action<string> log)
+        void OnWatchAd(Session session, WatchAd_CTS msg)
         {
-            lock (typeof(ShareLinkService))
-            {
-                if (s_listener != null)
-                {
-                    return;
-                }
-                HttpListener listener = new HttpListener();
-                listener.Prefixes.Add(kPrefix);
-                try
-                {
-                    listener.Start();
-                }
-                catch (Exception e)
-                {
-                    log("share link service not started here (" + e.Message + ")");
-                    return;
-                }
-                s_listener = listener;
-                listener.BeginGetContext(OnRequest, listener);
-            }
-        }
-
-        private static void OnRequest(IAsyncResult result)
-        {
-            HttpListener listener = (HttpListener)result.AsyncState;
-            HttpListenerContext context;
-            try
-            {
-                context = listener.EndGetContext(result);
-            }
-            catch (Exception)
+            Player player = session.player;
+            WatchAdDataNet record = player == null ? null : player.watchAds.Find(a => a.blockid == msg.blockid);
+            if (record == null)
             {
                 return;
             }
-            listener.BeginGetContext(OnRequest, listener);
+            if (record.timesamp / 86400 != World.Today)
+            {
+                record.count = 0;
+            }
+            record.timesamp = World.Now;
+            List<SingleItem> items = null;
+            byte show = kShowAdDiamond;
+            if (msg.blockid == World.kAdFreeDiamond)
+            {
+                items = new List<SingleItem> { new SingleItem { id_ = World.kDiamondItem, count = kAdDiamond, type_ = World.kCurrencyItemType } };
+            }
+            else if (msg.blockid == World.kAdShareDouble && player.lastShareAward != null)
+            {
+                items = player.lastShareAward;
+                player.lastShareAward = null;
+                show = kShowAdDouble;
+            }
+            if (items == null || record.count >= record.watchlimit)
+            {
+                return;
+            }
+            record.count++;
+            AwardItems(session, items);
+            session.Send(new emailItemShow_STC { type = show, items = items });
+        }
+    }
 
-            string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-            System.Collections.Specialized.NameValueCollection form = HttpUtility.ParseQueryString(body);
-            string answer;
+    public partial class WebService
+    {
+        /// <summary>
+        /// The long-link service (qd/get_link.php): the player's id and the share type (source) of the
+        /// form give the player's invite link.
+        /// </summary>
+        private string LongLink(NameValueCollection form)
+        {
             if (string.IsNullOrEmpty(form["player_id"]) || form["player_id"] == "0")
             {
-                answer = "{\"ret\":0,\"url\":\"\",\"message\":\"no player\"}";
+                return "{\"ret\":0,\"url\":\"\",\"message\":\"no player\"}";
             }
-            else
+            string url = m_address + "share/" + Uri.EscapeDataString(form["player_id"]) + "?source=" + Uri.EscapeDataString(form["source"] ?? "");
+            return "{\"ret\":1,\"url\":\"" + url + "\",\"message\":\"ok\"}";
+        }
+
+        /// <summary>
+        /// The short-link service: a POST with action "shorturl" keeps the form's url and answers a
+        /// short link to it (code 0); the short link leads to it.
+        /// </summary>
+        private string ShortLink(NameValueCollection form)
+        {
+            if (form["action"] != "shorturl" || string.IsNullOrEmpty(form["url"]))
             {
-                string url = "http://127.0.0.1/share/" + Uri.EscapeDataString(form["player_id"]) + "?source=" + Uri.EscapeDataString(form["source"] ?? "");
-                answer = "{\"ret\":1,\"url\":\"" + url + "\",\"message\":\"ok\"}";
+                return "{\"code\":1,\"url\":\"\"}";
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(answer);
-            context.Response.ContentType = "application/json";
-            context.Response.ContentLength64 = bytes.Length;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            lock (m_shortLinks)
+            {
+                m_shortLinks.Add(form["url"]);
+                return "{\"code\":0,\"url\":\"" + m_address + "s/" + m_shortLinks.Count + "\"}";
+            }
         }
     }
 }

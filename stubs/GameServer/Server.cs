@@ -7,6 +7,8 @@
  * The first frame to a new connection is the session frame: uniqueClassId 0, route = session id,
  * payload = u32 server id.
  *
+ * Beside it, the web service (WebService) answers the game's web addresses on a port of its own.
+ *
  * Handlers are the methods of Handlers that take (Session, a message class): adding one is adding
  * such a method. They run one at a time, under the lock of the World.
  */
@@ -34,12 +36,19 @@ namespace GameServer
         private Thread m_acceptThread;
         private ulong m_nextSessionId = 100001;
         private volatile bool m_stopped;
+        private readonly int m_webPort;
 
         public readonly World world = new World();
         public Action<string> log = Console.WriteLine;
+        public readonly WebService web;
 
-        public Server(int port)
+        /// <summary>
+        /// A server on the port, with its web service on webPort (0: a free port for either).
+        /// </summary>
+        public Server(int port, int webPort = 0)
         {
+            m_webPort = webPort;
+            web = new WebService(world);
             m_listener = new TcpListener(IPAddress.Loopback, port);
             foreach (Type t in typeof(Message).Assembly.GetTypes())
             {
@@ -70,7 +79,7 @@ namespace GameServer
         public void Start()
         {
             m_listener.Start();
-            ShareLinkService.Start(log);
+            web.Start(m_webPort);
             m_acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer accept" };
             m_acceptThread.Start();
         }
@@ -79,6 +88,7 @@ namespace GameServer
         {
             m_stopped = true;
             m_listener.Stop();
+            web.Stop();
             List<Session> sessions;
             lock (m_sessions)
             {

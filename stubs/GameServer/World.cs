@@ -91,6 +91,11 @@ namespace GameServer
             { "JiguangURL", "https://download.example/snake" },
         };
 
+        // The video ad slots that the game names (VideoBlockIDConfig), and how often a day each plays.
+        public const string kAdFreeDiamond = "YOUR_FREE_DIAMOND_VIDEO_BLOCK_ID";
+        public const string kAdShareDouble = "YOUR_SHARE_DOUBLE_AWARD_VIDEO_BLOCK_ID";
+        public const uint kAdsADay = 3;
+
         public static uint Now
         {
             get { return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
@@ -241,6 +246,8 @@ namespace GameServer
             AddMail(player, "How to play", "Steer your snake to eat and grow; keep your head away from the others' bodies.", "The game team");
 
             player.chests.Add(new TreasureChestsData { id = 1, qualityId = 1, state = 0 });
+            player.watchAds.Add(new WatchAdDataNet { blockid = kAdFreeDiamond, timesamp = Now, watchlimit = kAdsADay });
+            player.watchAds.Add(new WatchAdDataNet { blockid = kAdShareDouble, timesamp = Now, watchlimit = kAdsADay });
 
             player.signIns.Add(NewSignIn(kDailySignIn, "Daily sign-in", kCoinItem, 100));
             player.signIns.Add(NewSignIn(kNoviceSignIn, "Newcomer sign-in", kDiamondItem, 10));

@@ -36,6 +36,10 @@ namespace UnityEngine
             return new AndroidJavaObject(className, javaObject, true);
         }
 
+        // Where every web request goes when set (e.g. "http://127.0.0.1:6691"), as on a device whose network
+        // sends the game's web addresses to this machine: the address's path and query are kept.
+        public static string WebAddress { get; set; }
+
         // True once the game called Application.Quit.
         public static bool QuitRequested { get { return Runtime.s_quitRequested; } }
 

@@ -121,6 +121,10 @@ namespace UnityEngine
                     m_bytes = File.ReadAllBytes(uri.LocalPath);
                     return;
                 }
+                if (EngineHost.WebAddress != null)
+                {
+                    uri = new Uri(new Uri(EngineHost.WebAddress), uri.PathAndQuery);
+                }
                 HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
                 if (postData != null)
                 {

@@ -237,7 +237,7 @@ public class BattleTests
         server.log = line => { };
         server.world.roundSeconds = roundSeconds;
         server.world.mapSize = mapSize;
-        server.Start();
+        StartTests.Start(server);
         return server;
     }
 }

@@ -21,7 +21,7 @@ public static class DeepLinkJobs
     /// </summary>
     public static string[][] PauseAndDeepLink(string save, uint port)
     {
-        GameScenes.LocalPort = port;
+        StartJobs.UseServer(port);
         GameScenes.Start(save);
         EngineHost.Paced = false;
         Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
@@ -59,7 +59,7 @@ public class DeepLinkTests
         using (Stub.Server server = new Stub.Server(0))
         {
             server.log = line => { };
-            server.Start();
+            StartTests.Start(server);
             string save = Path.Combine(Path.GetTempPath(), "snake-deeplink-" + Guid.NewGuid().ToString("N"));
 
             string[][] shown = (string[][])GameContext.Run(typeof(DeepLinkJobs), nameof(DeepLinkJobs.PauseAndDeepLink), save, (uint)server.Port);

@@ -24,7 +24,7 @@ public static class LocalGameServer
                 {
                     Server server = new Server(0);
                     server.log = line => { lock (s_log) { s_log.Add(line); } };
-                    server.Start();
+                    StartTests.Start(server);
                     s_server = server;
                 }
                 return (uint)s_server.Port;

@@ -9,7 +9,7 @@ public class NetworkLoginTests
     public void LoginThroughLoadingServiceGivesTheSessionIdAsPlayerId()
     {
         EngineHost.Reset();
-        GameScenes.LocalPort = LocalGameServer.Port;
+        StartJobs.UseServer(LocalGameServer.Port);
         GameScenes.Start(Path.Combine(Path.GetTempPath(), "snake-login-" + Guid.NewGuid().ToString("N")));
         for (int i = 0; i < 100 && (NetWorkManager.Instance == null || NetWorkManager.Instance.m_client == null); i++)
         {

@@ -169,7 +169,7 @@ public class ReconnectTests
     {
         Stub.Server server = new Stub.Server(port);
         server.log = line => { };
-        server.Start();
+        StartTests.Start(server);
         return server;
     }
 

@@ -95,8 +95,9 @@ public static class SettingsJobs
     }
 
     /// <summary>
-    /// Job 6 in the lobby's gift code window: an empty code, a good one, the good one again. Gives
-    /// the tips shown and the coins the lobby shows after the good code.
+    /// Job 6: an empty code in the lobby's gift code window, a good one in the Redeem tab of the
+    /// settings (switched on by the activity switch service), the good one again in the gift code
+    /// window. Gives the tips shown and the coins the lobby shows after the good code.
     /// </summary>
     public static string[] RedeemGiftCodes(string save, uint port)
     {
@@ -107,10 +108,18 @@ public static class SettingsJobs
         Assert.True(StartJobs.RunUntil(() => window.IsActice, 1f));
         InputField input = window.GetComponentInChildren<InputField>();
         GameObject exchange = window.transform.Find("m_exchangeButton").gameObject;
-
         string empty = Redeem(input, exchange, "");
-        string good = Redeem(input, exchange, " SNAKEGIFT ");
+        EngineHost.Click(window.transform.Find("m_closeButton").gameObject);
+
+        SettingUI settings = OpenSettings();
+        Assert.True(settings.mRedeemToggle.gameObject.activeSelf);
+        EngineHost.Click(settings.mRedeemToggle.gameObject);
+        string good = Redeem(settings.m_RedeemInput, settings.mRedeemButton.gameObject, " SNAKEGIFT ");
         string coins = lobby.mCoin_text.text;
+        EngineHost.Click(settings.mCloseBtn);
+
+        EngineHost.Click(lobby.mGiftExchangeBtn);
+        Assert.True(StartJobs.RunUntil(() => window.IsActice, 1f));
         string again = Redeem(input, exchange, "SNAKEGIFT");
         StartJobs.Quit();
         return new[] { empty, good, coins, again };

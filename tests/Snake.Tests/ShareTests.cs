@@ -11,18 +11,19 @@ using Xunit;
 public class ShareTests
 {
     [Fact]
-    public void ShareLinkIsShownAndTheFirstShareOfTheDayIsRewardedOnce()
+    public void ShareLinkIsShownTheFirstShareOfTheDayIsRewardedOnceAndAnAdGivesDiamonds()
     {
         using (Stub.Server server = StartTests.StartServer())
         {
-            string[] shown = (string[])GameContext.Run(typeof(ShareJobs), nameof(ShareJobs.ShareTwice), StartTests.NewSaveFolder(), (uint)server.Port);
+            string[] shown = (string[])GameContext.Run(typeof(ShareJobs), nameof(ShareJobs.ShareTwiceAndWatchAnAd), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {
                 Stub.Player player = server.world.playersByOpenId.Values.Single();
-                Assert.Equal(new[] { "1100", "1100" }, shown);
+                Assert.Equal(new[] { "1100", "1100", "110" }, shown);
                 Assert.Equal(1100u, player.data.currencys[Stub.World.kCoin]);
                 Assert.Equal(100u, player.shareTotalCoin);
+                Assert.Equal(1u, player.watchAds.Single(a => a.blockid == Stub.World.kAdFreeDiamond).count);
             }
         }
     }
@@ -34,13 +35,13 @@ public class ShareTests
 public static class ShareJobs
 {
     /// <summary>
-    /// The lobby's share page shows the player's link and its QR code and copies it; its share
-    /// button opens the share window, and a share through QQ gives the first-share award. ShareUI
-    /// asks a short link service for the link first (a web address of the code's, not reached
-    /// here), so the share it then hands to the MSDK stand-in is made as it makes it. A second share
-    /// gives no award. Gives the coins the lobby shows after each share.
+    /// The lobby's share page shows the player's link (from the long-link service) and its QR code
+    /// and copies it; its share button opens the share window, whose QQ button asks the short-link
+    /// service and shares through the MSDK stand-in: the first share gives the first-share award, a
+    /// second one none. The page's video ad (switched on by the activity switch service) gives
+    /// diamonds. Gives the coins the lobby shows after each share and the diamonds after the ad.
     /// </summary>
-    public static string[] ShareTwice(string save, uint port)
+    public static string[] ShareTwiceAndWatchAnAd(string save, uint port)
     {
         StartJobs.LogIn(save, port);
         FrontUI lobby = StartJobs.Window<FrontUI>(MyWndID.FrontUI);
@@ -48,25 +49,31 @@ public static class ShareJobs
         ShareAwardUI page = StartJobs.Window<ShareAwardUI>(MyWndID.ShareAwardUI);
         Assert.True(StartJobs.RunUntil(() => page.mUrlLable.text.StartsWith("http"), 5f));
         Assert.NotNull(page.mCodeImage.texture);
-        string url = page.mUrlLable.text;
-        Assert.Equal("http://127.0.0.1/share/" + GlobalData.playerData.mAwardPlayerID + "?source=1", url);
+        Assert.Equal("http://127.0.0.1:" + GameScenes.WebPort + "/share/" + GlobalData.playerData.mAwardPlayerID + "?source=1", page.mUrlLable.text);
 
         EngineHost.Click(page.mCopyUrlBtn);
         Assert.Contains(LanguageTextManager.GetString("IDS_SHAREUI_COPYSUCCESS"), StartJobs.TextsOf(StartJobs.Window<TipsUI>(MyWndID.TipsUI)));
 
         EngineHost.Click(page.mShareGameBtn);
-        Assert.True(StartJobs.Window<ShareUI>(MyWndID.ShareUI).IsActice);
+        ShareUI share = StartJobs.Window<ShareUI>(MyWndID.ShareUI);
+        Assert.True(share.IsActice);
         ComonItemShowUI award = StartJobs.Window<ComonItemShowUI>(MyWndID.ComonItemShowUI);
-        Msdk_SkyNet.Instance.ShareUrl(LoginMode.qq, "title", "message", url, new byte[0]);
+        EngineHost.Click(share.mShareBtns[0]);
         Assert.True(StartJobs.RunUntil(() => award.mRoot.activeSelf, 5f));
         Assert.Contains(LanguageTextManager.GetString("IDS_SHAREGETITEM_FIRSTTITLE"), StartJobs.TextsOf(award));
         string coinsAfterFirst = lobby.mCoin_text.text;
 
         EngineHost.Click(award.transform.Find("m_sureButton").gameObject);
-        Msdk_SkyNet.Instance.ShareUrl(LoginMode.qq, "title", "message", url, new byte[0]);
+        EngineHost.Click(share.mShareBtns[0]);
         StartJobs.RunUntil(() => false, 1f);
         Assert.False(award.mRoot.activeSelf);
-        string[] shown = { coinsAfterFirst, lobby.mCoin_text.text };
+        string coinsAfterSecond = lobby.mCoin_text.text;
+
+        Assert.True(page.mShowAdBtn.activeSelf);
+        EngineHost.Click(page.mShowAdBtn);
+        Assert.True(StartJobs.RunUntil(() => award.mRoot.activeSelf, 5f));
+        Assert.Contains(LanguageTextManager.GetString("IDS_WATCHAD_REWARD"), StartJobs.TextsOf(award));
+        string[] shown = { coinsAfterFirst, coinsAfterSecond, lobby.mDiamond_text.text };
         StartJobs.Quit();
         return shown;
     }

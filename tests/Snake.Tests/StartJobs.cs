@@ -107,12 +107,19 @@ public static class StartJobs
 
     /// <summary>
     /// Runs frames until the last message the server pushes after the login (its common strings)
-    /// has arrived, so the data of all the pushes before it is in place too.
+    /// has arrived, so the data of all the pushes before it is in place too, and the activity
+    /// switch service has answered.
     /// </summary>
     internal static void WaitForLoginPushes()
     {
         CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
-        Assert.True(RunUntil(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20f));
+        Assert.True(RunUntil(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null && SwitchesAnswered(), 20f));
+    }
+
+    static bool SwitchesAnswered()
+    {
+        MiroToActivityData switches = GameDataMgr.Instance.GetGameData<MiroToActivityData>(eGameDataType.mirotoActivity);
+        return switches.isActivityAvaible(MiroToActivityType.xfhy_voice_chat.ToString());
     }
 
     /// <summary>
@@ -120,9 +127,18 @@ public static class StartJobs
     /// </summary>
     internal static void StartProgram(string save, uint port)
     {
-        GameScenes.LocalPort = port;
+        UseServer(port);
         GameScenes.Start(save);
         Assert.True(RunUntil(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10f));
+    }
+
+    /// <summary>
+    /// Points the program at the server stand-in on that port and at its web service (StartTests.Start).
+    /// </summary>
+    internal static void UseServer(uint port)
+    {
+        GameScenes.LocalPort = port;
+        GameScenes.WebPort = (int)AppDomain.CurrentDomain.GetData("web port of " + port);
     }
 
     /// <summary>
@@ -181,7 +197,7 @@ public static class StartJobs
     /// </summary>
     internal static void LogInRealTime(string save, uint port)
     {
-        GameScenes.LocalPort = port;
+        UseServer(port);
         GameScenes.Start(save);
         EngineHost.Paced = false;
         Assert.True(Until(() => GameManager.Instance != null && GameManager.Instance.CurrentState != GameManager.GameState.Nor, 10));
@@ -189,8 +205,9 @@ public static class StartJobs
         login.mIsReadExplain_Toggle.isOn = true;
         EngineHost.Click(login.mQQLoginBtn);
         Assert.True(Until(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
-        // the last push of the login (its common strings) is in: the player data before it is too
+        // the last push of the login (its common strings) is in: the player data before it is too;
+        // and the switch service has answered
         CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
-        Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null, 20));
+        Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null && SwitchesAnswered(), 20));
     }
 }

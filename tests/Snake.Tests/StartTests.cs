@@ -64,7 +64,16 @@ public class StartTests
     {
         Stub.Server server = new Stub.Server(0);
         server.log = line => { };
+        return Start(server);
+    }
+
+    /// <summary>
+    /// Starts the server; a program started for its port (StartJobs.UseServer) finds its web service.
+    /// </summary>
+    internal static Stub.Server Start(Stub.Server server)
+    {
         server.Start();
+        AppDomain.CurrentDomain.SetData("web port of " + server.Port, server.web.Port);
         return server;
     }
 

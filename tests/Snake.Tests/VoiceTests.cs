@@ -2,40 +2,58 @@ extern alias GameServerStub;
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Stub = GameServerStub::GameServer;
 using Xunit;
 using static StartJobs;
 
 /// <summary>
-/// Job 25 (room voice chat in a battle), from one start of the program (GameContext).
+/// Job 25 (room voice chat in a battle), each player from one start of the program (GameContext).
 /// </summary>
 public static class VoiceJobs
 {
     /// <summary>
-    /// With the voice chat switched on, a battle joins its voice room and shows the mic; robbing
-    /// it gives the player the mic. Gives the voice state then.
+    /// A player who has played before starts a battle: voice chat is on (the activity switch
+    /// service), so the battle joins its voice room and shows the mic. Gives the mic panel.
     /// </summary>
-    public static string RobTheMic(string save, uint port)
+    private static ImgameRobChatePlane StartBattle(string save, uint port)
     {
         LogInRealTime(save, port);
-        FrontUI lobby = MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI);
-
-        // the answer of the activity switch service (GameManager.StartDownLoadMiroToActivity), which
-        // this machine can't reach: voice chat is on for this version
-        EventManager.Instance.TriggerEvent(EventType.GetMiroToActivityData, "{\"activityList\":[{\"event_position\":\""
-            + MiroToActivityType.xfhy_voice_chat + "\",\"event_ext\":\"true\",\"version_mix\":\"" + MySkyNet.GetVersionName() + "\"}]}");
-        // a player who has played before: the start button starts a battle
         GlobalData.playerData.isNewPlayer = false;
-        EngineHost.Click(lobby.mStartGameBtn);
+        EngineHost.Click(MyWndManager.Instance.Get<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
         ImgameRobChatePlane mic = MyWndManager.Instance.Get<InGameUI>(MyWndID.InGameUI).GetComponentInChildren<ImgameRobChatePlane>(true);
         Assert.True(Until(() => mic.gameObject.activeInHierarchy && mic.mRobChatStateObj.activeSelf, 10));
+        return mic;
+    }
 
+    /// <summary>
+    /// Once the other player is in the battle too, robs the mic: the player has it. Gives the voice
+    /// state then.
+    /// </summary>
+    public static string RobTheMic(string save, uint port, ManualResetEventSlim together)
+    {
+        ImgameRobChatePlane mic = StartBattle(save, port);
+        Assert.True(Until(() => together.IsSet, 30));
         EngineHost.Click(mic.mRobChatBtn);
         Assert.True(Until(() => mic.mSelfChatStateObj.activeSelf, 10));
         string state = RoomChatMgr.Instance.robChatState.ToString();
+        Until(() => false, 2);
         NetWorkManager.Instance.m_client.close();
         return state;
+    }
+
+    /// <summary>
+    /// The other player in the battle sees who has the mic. Gives the name shown.
+    /// </summary>
+    public static string HearTheMic(string save, uint port)
+    {
+        ImgameRobChatePlane mic = StartBattle(save, port);
+        Assert.True(Until(() => mic.mOtherChatStateObj.activeSelf, 40));
+        string name = mic.mOtherChatNameLable.text;
+        NetWorkManager.Instance.m_client.close();
+        return name;
     }
 }
 
@@ -45,23 +63,32 @@ public static class VoiceJobs
 public class VoiceTests
 {
     [Fact]
-    public void BattleJoinsTheVoiceRoomAndRobbingTheMicPaysForIt()
+    public void PlayerRobsTheMicPaysForItAndTheOtherSeesIt()
     {
-        using (Stub.Server server = new Stub.Server(0))
+        using (Stub.Server server = StartTests.StartServer())
+        using (ManualResetEventSlim together = new ManualResetEventSlim())
         {
-            server.log = line => { };
-            server.Start();
-            string save = Path.Combine(Path.GetTempPath(), "snake-voice-" + Guid.NewGuid().ToString("N"));
+            Task<object> listener = Task.Run(() => GameContext.Run(typeof(VoiceJobs), nameof(VoiceJobs.HearTheMic), StartTests.NewSaveFolder(), (uint)server.Port));
+            Task<object> robber = Task.Run(() => GameContext.Run(typeof(VoiceJobs), nameof(VoiceJobs.RobTheMic), StartTests.NewSaveFolder(), (uint)server.Port, together));
+            for (int i = 0; i < 600 && !together.IsSet; i++)
+            {
+                Thread.Sleep(50);
+                lock (server.world)
+                {
+                    if (server.world.matches.Values.Any(m => m.players.Values.Count(p => p.ready) == 2))
+                    {
+                        together.Set();
+                    }
+                }
+            }
 
-            string state = (string)GameContext.Run(typeof(VoiceJobs), nameof(VoiceJobs.RobTheMic), save, (uint)server.Port);
-
-            Assert.Equal("selfChat", state);
+            Assert.Equal("selfChat", (string)robber.Result);
+            string heard = (string)listener.Result;
             lock (server.world)
             {
-                Stub.Player player = server.world.playersByOpenId.Values.Single();
-                Assert.Equal(100u - Stub.Match.kRobCost, player.data.currencys[Stub.World.kDiamond]);
                 Stub.Match match = server.world.matches.Values.Single();
-                Assert.Same(player, match.players[match.talker].player);
+                Assert.Equal(match.players[match.talker].nickName, heard);
+                Assert.Equal(100u - Stub.Match.kRobCost, match.players[match.talker].player.data.currencys[Stub.World.kDiamond]);
             }
         }
     }

@@ -79,7 +79,7 @@ public class WatchTests
         using (ManualResetEventSlim stop = new ManualResetEventSlim())
         {
             server.log = line => { };
-            server.Start();
+            StartTests.Start(server);
             Task player = Task.Run(() => GameContext.Run(typeof(WatchJobs), nameof(WatchJobs.Play), NewSaveFolder(), (uint)server.Port, stop));
             string name = null;
             for (int i = 0; i < 600 && name == null; i++)
