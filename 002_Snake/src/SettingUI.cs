@@ -196,6 +196,7 @@ public class SettingUI : MyWndBase
         // Dropdown index i is eLanguageType value i. This holds only while the enum values run 0,
         // 1, 2... in declaration order.
         var names = new List<string>(Enum.GetNames(typeof(eLanguageType)));
+        names.Remove(eLanguageType.enumEnd.ToString());
         dropDown.ClearOptions();
         dropDown.AddOptions(names);
         dropDown.value = (int)LanguageTextManager.LanguageType;

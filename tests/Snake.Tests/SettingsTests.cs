@@ -99,7 +99,7 @@ public static class SettingsJobs
         StartJobs.LogIn(save, port);
         SettingUI settings = OpenSettings();
         List<string> titles = new List<string>();
-        for (int language = 0; language < (int)eLanguageType.enumEnd; language++)
+        for (int language = 0; language < settings.dropDown.options.Count; language++)
         {
             settings.dropDown.value = language;
             titles.Add(settings.mTitle_text.text);
