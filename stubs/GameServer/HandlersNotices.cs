@@ -1,7 +1,7 @@
 /*
  * Game server stand-in: what the server tells players unasked. A notice for the marquee and an
  * error code go to every player online; a login queue holds new logins while players are ahead of
- * them; a maintenance notice is what a client that lost its connection reads (WebService). The operator gives them as commands on the server's standard input (ServerConsole), the
+ * them; in a maintenance the server takes no connection and the clients read its notice (WebService). The operator gives them as commands on the server's standard input (ServerConsole), the
  * tests through these methods.
  */
 using System;
@@ -23,7 +23,8 @@ namespace GameServer
 
         private uint m_loginQueue;
         /// <summary>
-        /// The maintenance notice that the web service gives a client that lost its connection; empty: none.
+        /// The notice of the operator's maintenance (Server.Maintain), which the web service gives the
+        /// clients; empty: none.
         /// </summary>
         public string maintainNotice = "";
         /// <summary>
@@ -120,8 +121,9 @@ namespace GameServer
     {
         public const string Help = "commands: notice TEXT | error CODE | queue N | drop | maintain [TEXT]";
 
-        public static void Run(World world, string line, TextWriter output)
+        public static void Run(Server server, string line, TextWriter output)
         {
+            World world = server.world;
             string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
             {
@@ -148,11 +150,7 @@ namespace GameServer
             }
             else if (words[0] == "maintain")
             {
-                // the maintenance notice of the web service (no text: none)
-                lock (world)
-                {
-                    world.maintainNotice = arg;
-                }
+                server.Maintain(arg);
             }
             else
             {

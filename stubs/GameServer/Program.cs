@@ -46,7 +46,7 @@ namespace GameServer
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                ServerConsole.Run(server.world, line, Console.Out);
+                ServerConsole.Run(server, line, Console.Out);
             }
             Thread.Sleep(Timeout.Infinite);
             return 0;

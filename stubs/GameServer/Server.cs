@@ -29,7 +29,7 @@ namespace GameServer
 
         private delegate void Handler(Session session, BinaryReader reader, ulong route);
 
-        private readonly TcpListener m_listener;
+        private TcpListener m_listener;
         private readonly Dictionary<uint, Handler> m_handlers = new Dictionary<uint, Handler>();
         private readonly Dictionary<uint, string> m_messageNames = new Dictionary<uint, string>();
         private readonly List<Session> m_sessions = new List<Session>();
@@ -78,10 +78,41 @@ namespace GameServer
 
         public void Start()
         {
-            m_listener.Start();
             web.Start(m_webPort);
+            Listen();
+        }
+
+        private void Listen()
+        {
+            m_listener.Start();
             m_acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer accept" };
             m_acceptThread.Start();
+        }
+
+        /// <summary>
+        /// The operator's maintenance: with a notice the players are dropped and no connection is taken
+        /// until it ends (no notice); meanwhile the web service gives the notice to the clients.
+        /// </summary>
+        public void Maintain(string notice)
+        {
+            bool was;
+            lock (world)
+            {
+                was = world.maintainNotice.Length > 0;
+                world.maintainNotice = notice;
+            }
+            if (notice.Length > 0 && !was)
+            {
+                // a listener on the same port takes the connections after the maintenance
+                TcpListener listener = new TcpListener(IPAddress.Loopback, Port);
+                m_listener.Stop();
+                m_listener = listener;
+                world.DropConnections();
+            }
+            else if (notice.Length == 0 && was)
+            {
+                Listen();
+            }
         }
 
         public void Dispose()

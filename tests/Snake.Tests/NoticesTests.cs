@@ -123,7 +123,7 @@ public class NoticesTests
         return line =>
         {
             StringWriter output = new StringWriter();
-            Stub.ServerConsole.Run(server.world, line, output);
+            Stub.ServerConsole.Run(server, line, output);
             Assert.Equal("ok", output.ToString().Trim());
             return null;
         };

@@ -36,6 +36,25 @@ public static class ReconnectJobs
     }
 
     /// <summary>
+    /// The server goes into maintenance: ReconnectionUI shows the notice of the web service instead
+    /// of retrying; after the maintenance the retry button signs in again. Gives the notice shown.
+    /// </summary>
+    public static string Maintenance(string save, int port, Action<string> maintain)
+    {
+        LogInRealTime(save, (uint)port);
+        ReconnectionUI reconnection = Window<ReconnectionUI>(MyWndID.ReconnectionUI);
+        maintain("Down for maintenance until 10:00");
+        Assert.True(Until(() => reconnection.mMaintainNoticeObj.activeSelf, 10));
+        string notice = reconnection.mMaintainNoticeText.text;
+
+        maintain("");
+        EngineHost.Click(reconnection.mSureBtn);
+        Assert.True(Until(() => !reconnection.mRootObj.activeSelf && Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
+        NetWorkManager.Instance.m_client.close();
+        return notice;
+    }
+
+    /// <summary>
     /// The connection drops in a battle: the client signs in again, ReconnectGameUI shows and the
     /// player is back in the battle. Gives the session ids before and after.
     /// </summary>
@@ -117,6 +136,18 @@ public class ReconnectTests
         finally
         {
             server.Dispose();
+        }
+    }
+
+    [Fact]
+    public void MaintenanceShowsItsNoticeAndTheRetryButtonSignsInAfterIt()
+    {
+        using (Stub.Server server = StartServer(0))
+        {
+            Action<string> maintain = server.Maintain;
+            string notice = (string)GameContext.Run(typeof(ReconnectJobs), nameof(ReconnectJobs.Maintenance), NewSaveFolder(), server.Port, maintain);
+
+            Assert.Equal("Down for maintenance until 10:00", notice);
         }
     }
 
