@@ -33,7 +33,7 @@ public static class ActivityJobs
         // the task counts sign-ins: the calendar signs today in
         ComonItemShowUI award = StartJobs.Window<ComonItemShowUI>(MyWndID.ComonItemShowUI);
         EngineHost.Click(lobby.mSignInBtn);
-        Assert.True(StartJobs.RunUntil(() => data.IsAnySubActivityInAwardState() && award.mRoot.activeSelf, 5f));
+        Assert.True(StartJobs.RunUntil(() => data.IsAnySubActivityInAwardState() && StartJobs.Shown(award).Contains(LanguageTextManager.GetString("IDS_MAILUI_GETSUCCESS")), 5f));
         EngineHost.Click(MailJobs.Field<Button>(award, "m_sureButton").gameObject);
         EngineHost.Click(lobby.mActivityBtn);
         StartJobs.RunUntil(() => false, 0.1f);

@@ -44,10 +44,10 @@ public static class BattleJobs
         EngineHost.KeyDown(keyTurn == 4 ? KeyCode.RightArrow : KeyCode.UpArrow);
         Assert.True(RunUntil(() => Locked(server, () => !snake.alive || snake.direction == keyTurn), 3f));
 
-        EngineHost.Click(EngineHost.Find(InGame + "m_rightInvisibleAnchor/m_invisibleButton/m_skillButton"));
+        EngineHost.Click(EngineHost.Find(InGame + "m_gamePlayObj/m_rightInvisibleAnchor/m_invisibleButton/m_skillButton"));
         Assert.True(RunUntil(() => Me().Invisible, 3f));
 
-        Assert.Contains("9", EngineHost.Find(InGame + "mRankCapture").GetComponent<Text>().text);
+        Assert.Contains("9", EngineHost.Find(InGame + "m_gamePlayObj/mRankRoot/mRankCapture").GetComponent<Text>().text);
         Assert.True(inGame.GetComponentsInChildren<InGameRankContent>(true).Length > 0);
         Assert.True(GamePlayManager.Instance.GetEnergyPercent() > 0f);
         Assert.NotNull(EngineHost.Find(InGame + "m_miniMapImage").GetComponent<RawImage>().texture);
@@ -74,13 +74,12 @@ public static class BattleJobs
         Assert.True(RunUntil(() => inGame.GetState() != InGameUI.InGameUIState.ReviveUI || snake.deaths > 1, 3f));
 
         Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverShareUI, 10f));
-        GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSamllResultCloseBtn");
+        GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSmallResultPanel/mSamllResultCloseBtn");
         Assert.True(RunUntil(() => next.activeInHierarchy, 5f));
         EngineHost.Click(next);
         ContinueAfterGrading();
         GameOverTreasureUI chest = Window<GameOverTreasureUI>(MyWndID.GameOverTreasureUI);
-        Assert.True(RunUntil(() => chest.IsActice && chest.mRoot.activeSelf, 5f));
-        Assert.True(chest.mTreasureObj.activeSelf);
+        Assert.True(RunUntil(() => Shown(chest).Contains(LanguageTextManager.GetString("IDS_RESULT_TREASURE_DES")), 5f));
         Assert.Equal(2, Locked(server, () => snake.player.chests.Count));
         // The new chest takes the free slot 0 beside the first one; the round is kept once.
         Assert.Equal(new uint[] { 0, 1 }, Locked(server, () => snake.player.chests.Select(c => c.id).OrderBy(id => id).ToArray()));
@@ -104,23 +103,23 @@ public static class BattleJobs
         LogInAsReturningPlayer(save, server);
         EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mTeamBtn);
         TeamUI team = Window<TeamUI>(MyWndID.TeamUI);
-        Assert.True(RunUntil(() => team.IsActice, 3f));
-        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/TeamUI(Clone)/mStartGameBtn"));
+        Assert.True(RunUntil(() => Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_STARTGAME")), 3f));
+        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/TeamUI(Clone)/mRoot/mStartGameBtn"));
         InGameUI inGame = Window<InGameUI>(MyWndID.InGameUI);
         Assert.True(RunUntil(() => inGame.IsActice && Me() != null, 10f));
         Assert.Equal(GameMode.TeamBattleMode, GamePlayManager.Instance.CurrentGameMode);
         Assert.Equal(TeamID.team_red, GamePlayManager.Instance.PlayerManager.MainPlayerTeamId);
-        Assert.Equal("36", EngineHost.Find(InGame + "m_redScore").GetComponent<Text>().text);
+        Assert.Equal("36", EngineHost.Find(InGame + "m_gamePlayObj/m_teamInfoRoot/m_redScore").GetComponent<Text>().text);
 
-        GameObject tip = EngineHost.Find(InGame + "m_teamOrderTipController/m_rootObj");
+        GameObject tip = EngineHost.Find(InGame + "m_gamePlayObj/m_teamOrderTipController/m_rootObj");
         Assert.False(tip.activeSelf);
         RunUntil(() => false, 0.2f);
-        EngineHost.Click(EngineHost.Find(InGame + "m_teamOrderButtonManager/m_buttons0"));
+        EngineHost.Click(EngineHost.Find(InGame + "m_gamePlayObj/m_teamOrderButtonManager/m_buttons0"));
         Assert.True(RunUntil(() => tip.activeSelf, 3f));
 
         TeamGameOverUI result = Window<TeamGameOverUI>(MyWndID.TeamGameOverUI);
         Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverShareUI, 10f));
-        GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSamllResultCloseBtn");
+        GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSmallResultPanel/mSamllResultCloseBtn");
         Assert.True(RunUntil(() => next.activeInHierarchy, 5f));
         EngineHost.Click(next);
         ContinueAfterGrading();
@@ -167,7 +166,7 @@ public static class BattleJobs
     private static void ContinueAfterGrading()
     {
         Assert.True(RunUntil(() => Window<RankSettlementUI>(MyWndID.RankSettlementUI).IsActice, 5f));
-        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/RankSettlementUI(Clone)/m_continueButton"));
+        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/RankSettlementUI(Clone)/m_root/m_content/m_continueButton"));
     }
 
     /// <summary>

@@ -154,7 +154,8 @@ public static class FriendsJobs
         CheckPlayerInfoUI window = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI);
         window.mCheckInfoToggles[(int)eCheckInfoToggle.historyStandings].isOn = true;
         HistoryStandingsPlane records = window.mHistoryStandingsPlane;
-        Assert.True(StartJobs.RunUntil(() => records.mRoot.activeSelf, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(window).Contains(LanguageTextManager.GetString("IDS_FRIEND_HISTORY_TAB_MODE")), 5f));
+        Assert.DoesNotContain(info.mPlayerNameText.text, StartJobs.Shown(window));
         shown.Add(records.mItems[0].mKillNumText.text);
         shown.Add(records.mPageText.text);
 
@@ -184,7 +185,7 @@ public static class FriendsJobs
     {
         FriendUI friends = StartJobs.Window<FriendUI>(MyWndID.FriendUI);
         EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mFriendBtn);
-        Assert.True(StartJobs.RunUntil(() => friends.IsActice && friends.mRoot.activeSelf, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(friends).Contains(LanguageTextManager.GetString("IDS_FRIEND_BUTTON_FOLLOW")), 5f));
         return friends;
     }
 

@@ -35,7 +35,7 @@ public static class GuideJobs
         tips[3] = tip.text;
         Assert.True(Until(() => tip.text != tips[3], 10));
         tips[4] = tip.text;
-        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/InGameUI(Clone)/m_rightSpeedUpAnchor/m_speedUpButton/m_skillButton"));
+        EngineHost.Click(EngineHost.Find("MyWndManager/m_root/InGameUI(Clone)/m_gamePlayObj/m_rightSpeedUpAnchor/m_speedUpButton/m_skillButton"));
         Assert.True(Until(() => tip.text != tips[4], 10));
         tips[5] = tip.text;
 

@@ -46,7 +46,7 @@ public static class NoticesJobs
         LoginUI login = StartJobs.Window<LoginUI>(MyWndID.LoginUI);
         login.mIsReadExplain_Toggle.isOn = true;
         EngineHost.Click(login.mQQLoginBtn);
-        Assert.True(StartJobs.RunUntil(() => queue.mRoot.activeSelf && queue.mDes_text.text == string.Format(LanguageTextManager.GetString("IDS_LINE_SUCCESS"), 2), 10f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(queue).Contains(string.Format(LanguageTextManager.GetString("IDS_LINE_SUCCESS"), 2)), 10f));
 
         server("queue 1");
         Assert.True(StartJobs.RunUntil(() => queue.mDes_text.text == string.Format(LanguageTextManager.GetString("IDS_LINE_SUCCESS"), 1), 5f));
@@ -54,7 +54,7 @@ public static class NoticesJobs
 
         server("queue 0");
         Assert.True(StartJobs.RunUntil(() => lobby.IsActice, 5f));
-        Assert.False(queue.mRoot.activeSelf);
+        Assert.Equal(string.Empty, StartJobs.Shown(queue));
         StartJobs.Quit();
     }
 }

@@ -24,12 +24,13 @@ public static class ReconnectJobs
         LogInRealTime(save, (uint)port);
         ReconnectionUI reconnection = Window<ReconnectionUI>(MyWndID.ReconnectionUI);
         restart();
-        Assert.True(Until(() => reconnection.mTipObj.activeSelf, 10));
-        Assert.True(reconnection.mRootObj.activeSelf);
+        Assert.True(Until(() => Shown(reconnection).Contains(LanguageTextManager.GetString("IDS_LOGINTIPS_CONFIRM")), 10));
 
         restart();
         EngineHost.Click(reconnection.mSureBtn);
-        Assert.True(Until(() => !reconnection.mRootObj.activeSelf && Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
+        Assert.True(Until(() => Shown(Window<TipsUI>(MyWndID.TipsUI)).Contains(LanguageTextManager.GetString("IDS_FLOATTIPS_RECONNECTED")), 10));
+        Assert.Equal(string.Empty, Shown(reconnection));
+        Assert.True(Window<FrontUI>(MyWndID.FrontUI).IsActice);
         string[] tips = Window<TipsUI>(MyWndID.TipsUI).GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text).ToArray();
         NetWorkManager.Instance.m_client.close();
         return tips;

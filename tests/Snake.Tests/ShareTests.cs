@@ -58,14 +58,13 @@ public static class ShareJobs
         Assert.True(StartJobs.Window<ShareUI>(MyWndID.ShareUI).IsActice);
         ComonItemShowUI award = StartJobs.Window<ComonItemShowUI>(MyWndID.ComonItemShowUI);
         Msdk_SkyNet.Instance.ShareUrl(LoginMode.qq, "title", "message", url, new byte[0]);
-        Assert.True(StartJobs.RunUntil(() => award.mRoot.activeSelf, 5f));
-        Assert.Contains(LanguageTextManager.GetString("IDS_SHAREGETITEM_FIRSTTITLE"), StartJobs.TextsOf(award));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(award).Contains(LanguageTextManager.GetString("IDS_SHAREGETITEM_FIRSTTITLE")), 5f));
         string coinsAfterFirst = lobby.mCoin_text.text;
 
-        EngineHost.Click(award.transform.Find("m_sureButton").gameObject);
+        EngineHost.Click(award.transform.Find("mRoot/m_sureButton").gameObject);
         Msdk_SkyNet.Instance.ShareUrl(LoginMode.qq, "title", "message", url, new byte[0]);
         StartJobs.RunUntil(() => false, 1f);
-        Assert.False(award.mRoot.activeSelf);
+        Assert.Equal(string.Empty, StartJobs.Shown(award));
         string[] shown = { coinsAfterFirst, lobby.mCoin_text.text };
         StartJobs.Quit();
         return shown;

@@ -24,9 +24,8 @@ public static class SignInJobs
         EngineHost.Click(lobby.mSignInBtn);
         SignInUI calendar = StartJobs.Window<SignInUI>(MyWndID.SignInUI);
         ComonItemShowUI award = StartJobs.Window<ComonItemShowUI>(MyWndID.ComonItemShowUI);
-        Assert.True(StartJobs.RunUntil(() => award.mRoot.activeSelf, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(award).Contains("x100"), 5f));
         Assert.True(calendar.IsActice);
-        Assert.Contains("x100", StartJobs.TextsOf(award));
         Assert.True(data.IsSignToday(SignInType.DailySignIn));
         Assert.Equal(1, data.GetSignInfo(SignInType.DailySignIn).signDay);
         EngineHost.Click(MailJobs.Field<UnityEngine.UI.Button>(award, "m_sureButton").gameObject);
@@ -35,7 +34,7 @@ public static class SignInJobs
         Assert.False(calendar.IsActice);
         EngineHost.Click(lobby.mSignInBtn);
         StartJobs.RunUntil(() => false, 1.5f);
-        Assert.False(award.mRoot.activeSelf);
+        Assert.Equal(string.Empty, StartJobs.Shown(award));
         string coins = lobby.mCoin_text.text;
         StartJobs.Quit();
         return coins;

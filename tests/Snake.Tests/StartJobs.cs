@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -136,6 +137,30 @@ public static class StartJobs
     internal static T Window<T>(MyWndID id) where T : MyWndBase
     {
         return MyWndManager.Instance.Get<T>(id);
+    }
+
+    /// <summary>
+    /// What the player reads of the window: the lines the host's show prints for it (none when
+    /// nothing of it is seen).
+    /// </summary>
+    internal static string Shown(MyWndBase window)
+    {
+        StringWriter output = new StringWriter();
+        Commands.Show(output);
+        string shown = string.Empty;
+        bool mine = false;
+        foreach (string line in output.ToString().Split('\n'))
+        {
+            if (line.StartsWith("["))
+            {
+                mine = line.StartsWith("[" + window.wndID + "] ");
+            }
+            else if (mine)
+            {
+                shown += line + "\n";
+            }
+        }
+        return shown;
     }
 
     internal static List<string> TextsOf(MyWndBase window)

@@ -120,7 +120,7 @@ public static class TeamJobs
         string inviter = invitation.mNameText.text;
         EngineHost.Click(invitation.mAcceptBtn);
         TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
-        Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf && Members(team).Count == 2, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_INVITEALL")) && Members(team).Count == 2, 5f));
 
         TeamInfoItem me = Members(team).Single(m => m.mTeamNameInput.gameObject.activeSelf);
         me.mTeamNameInput.ActivateInputField();
@@ -143,6 +143,7 @@ public static class TeamJobs
         TeamInfoItem member = Members(team).Single(m => m.mDeleteBtn.activeSelf);
         EngineHost.Click(member.mDeleteBtn);
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 1, 5f));
+        Assert.DoesNotContain(shownName, StartJobs.Shown(team));
         EngineHost.Click(team.mStartGameBtn);
         StartJobs.RunUntil(() => false, 0.3f);
         return renamed;
@@ -178,7 +179,7 @@ public static class TeamJobs
             EngineHost.Click(friends.mCloseBtn);
         }
         EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mTeamBtn);
-        Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_INVITEALL")), 5f));
         return team;
     }
 

@@ -45,11 +45,11 @@ public static class WatchJobs
         InGameUI game = MyWndManager.Instance.Get<InGameUI>(MyWndID.InGameUI);
         Assert.True(Until(() => game.IsActice && GamePlayManager.Instance.CurrentGamePlayRoleType == GamePlayRoleType.OB, 10));
 
-        const string observer = "MyWndManager/m_root/InGameUI(Clone)/m_obUIController/";
+        const string observer = "MyWndManager/m_root/InGameUI(Clone)/m_gamePlayObj/m_obUIController/";
         // bullet chat goes out at most once in 5 seconds since the last one (or the start)
         Until(() => Time.realtimeSinceStartup > 5.5f, 10);
-        EngineHost.Find(observer + "m_BSInputField").GetComponent<InputField>().text = "nice move";
-        EngineHost.Click(EngineHost.Find(observer + "m_BSSendButton"));
+        EngineHost.Find(observer + "m_BSBarRoot/m_BSInputField").GetComponent<InputField>().text = "nice move";
+        EngineHost.Click(EngineHost.Find(observer + "m_BSBarRoot/m_BSSendButton"));
         GameObject bulletRoot = EngineHost.Find(observer + "m_bsTextRoot");
         Assert.True(Until(() => bulletRoot.GetComponentsInChildren<BSTextController>().Length > 0, 10));
         string[] bullets = TextsOf(bulletRoot);
