@@ -59,20 +59,18 @@ public static class ShareJobs
         Assert.True(share.IsActice);
         ComonItemShowUI award = StartJobs.Window<ComonItemShowUI>(MyWndID.ComonItemShowUI);
         EngineHost.Click(share.mShareBtns[0]);
-        Assert.True(StartJobs.RunUntil(() => award.mRoot.activeSelf, 5f));
-        Assert.Contains(LanguageTextManager.GetString("IDS_SHAREGETITEM_FIRSTTITLE"), StartJobs.TextsOf(award));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(award).Contains(LanguageTextManager.GetString("IDS_SHAREGETITEM_FIRSTTITLE")), 5f));
         string coinsAfterFirst = lobby.mCoin_text.text;
 
-        EngineHost.Click(award.transform.Find("m_sureButton").gameObject);
+        EngineHost.Click(award.transform.Find("mRoot/m_sureButton").gameObject);
         EngineHost.Click(share.mShareBtns[0]);
         StartJobs.RunUntil(() => false, 1f);
-        Assert.False(award.mRoot.activeSelf);
+        Assert.Equal(string.Empty, StartJobs.Shown(award));
         string coinsAfterSecond = lobby.mCoin_text.text;
 
         Assert.True(page.mShowAdBtn.activeSelf);
         EngineHost.Click(page.mShowAdBtn);
-        Assert.True(StartJobs.RunUntil(() => award.mRoot.activeSelf, 5f));
-        Assert.Contains(LanguageTextManager.GetString("IDS_WATCHAD_REWARD"), StartJobs.TextsOf(award));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(award).Contains(LanguageTextManager.GetString("IDS_WATCHAD_REWARD")), 5f));
         string[] shown = { coinsAfterFirst, coinsAfterSecond, lobby.mDiamond_text.text };
         StartJobs.Quit();
         return shown;

@@ -126,7 +126,7 @@ public static class TeamJobs
         string inviter = invitation.mNameText.text;
         EngineHost.Click(invitation.mAcceptBtn);
         TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
-        Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf && Members(team).Count == 2, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_INVITEALL")) && Members(team).Count == 2, 5f));
 
         // The member's own seat, the second, has the name field.
         InputField mine = EngineHost.Find(Seats + "#2/mTeamNameInput").GetComponent<InputField>();
@@ -153,6 +153,7 @@ public static class TeamJobs
         Assert.True(expel.activeSelf);
         EngineHost.Click(expel);
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 1, 5f));
+        Assert.DoesNotContain(shownName, StartJobs.Shown(team));
         EngineHost.Click(team.mStartGameBtn);
         StartJobs.RunUntil(() => false, 0.3f);
         return renamed;
@@ -188,7 +189,7 @@ public static class TeamJobs
             EngineHost.Click(friends.mCloseBtn);
         }
         EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mTeamBtn);
-        Assert.True(StartJobs.RunUntil(() => team.IsActice && team.mRoot.activeSelf, 5f));
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_INVITEALL")), 5f));
         return team;
     }
 
