@@ -40,7 +40,7 @@ public static class BattleJobs
         // Touches on the stick beside its centre, each across the way before: away from the middle of
         // the map, on, back toward the middle with the speed-up button held (faster, spending energy,
         // until it is let go), and back; so the trail never crosses itself.
-        GameObject stick = EngineHost.Find(InGame + "m_leftJoyStickAnchor/m_joyStick");
+        GameObject stick = EngineHost.Find(InGame + "m_gamePlayObj/m_leftJoyStickAnchor/m_joyStick");
         Vector2 centre = MyWndManager.Instance.m_camera.WorldToScreenPoint(stick.transform.position);
         Vector2[] offsets = { Vector2.zero, new Vector2(0, 100), new Vector2(0, -100), new Vector2(-100, 0), new Vector2(100, 0) };
         void Steer(byte way)
@@ -55,7 +55,7 @@ public static class BattleJobs
         Steer(on);
         Steer(Opposite(away));
 
-        GameObject speedUp = EngineHost.Find(InGame + "m_rightSpeedUpAnchor/m_speedUpButton/m_skillButton");
+        GameObject speedUp = EngineHost.Find(InGame + "m_gamePlayObj/m_rightSpeedUpAnchor/m_speedUpButton/m_skillButton");
         float speed = Me().MOVE_SPEED;
         EngineHost.Press(speedUp, Vector2.zero);
         Assert.True(RunUntil(() => Me().MOVE_SPEED > speed, 3f));

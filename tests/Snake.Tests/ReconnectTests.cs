@@ -38,7 +38,8 @@ public static class ReconnectJobs
 
     /// <summary>
     /// The server goes into maintenance: ReconnectionUI shows the notice of the web service instead
-    /// of retrying; after the maintenance the retry button signs in again. Gives the notice shown.
+    /// of retrying; after the maintenance, back from the background, the app signs in again. Gives the
+    /// notice shown.
     /// </summary>
     public static string Maintenance(string save, int port, Action<string> maintain)
     {
@@ -49,7 +50,8 @@ public static class ReconnectJobs
         string notice = reconnection.mMaintainNoticeText.text;
 
         maintain("");
-        EngineHost.Click(reconnection.mSureBtn);
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);
         Assert.True(Until(() => !reconnection.mRootObj.activeSelf && Window<FrontUI>(MyWndID.FrontUI).IsActice, 10));
         NetWorkManager.Instance.m_client.close();
         return notice;

@@ -95,7 +95,7 @@ public static class TeamJobs
     /// <summary>
     /// The seats of the team window, by the host's path (a step "name#n" is the n-th of that name).
     /// </summary>
-    private const string Seats = "MyWndManager/m_root/TeamUI(Clone)/mTeamInfoPlane/mTeamInfoPrefab(Clone)";
+    private const string Seats = "MyWndManager/m_root/TeamUI(Clone)/mRoot/mTeamInfoPlane/mTeamInfoPrefab(Clone)";
 
     /// <summary>
     /// The lobby's team button: the team window with the player as captain; the friend of that
@@ -129,7 +129,7 @@ public static class TeamJobs
         Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_INVITEALL")) && Members(team).Count == 2, 5f));
 
         // The member's own seat, the second, has the name field.
-        InputField mine = EngineHost.Find(Seats + "#2/mTeamNameInput").GetComponent<InputField>();
+        InputField mine = EngineHost.Find(Seats + "#2/mHaveInfo/mTeamNameInput").GetComponent<InputField>();
         Assert.True(mine.gameObject.activeSelf);
         mine.ActivateInputField();
         mine.text = gameName;
@@ -149,7 +149,7 @@ public static class TeamJobs
         string shownName = string.Format(LanguageTextManager.GetString("IDS_TEAMUI_NICKNAME"), memberName);
         bool renamed = StartJobs.RunUntil(() => Members(team).Any(m => m.mDeleteBtn.activeSelf && m.mTeamName.text == shownName), 5f);
         // The member's seat, the second, has the expel button.
-        GameObject expel = EngineHost.Find(Seats + "#2/mDeleteBtn");
+        GameObject expel = EngineHost.Find(Seats + "#2/mHaveInfo/mDeleteBtn");
         Assert.True(expel.activeSelf);
         EngineHost.Click(expel);
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 1, 5f));
