@@ -43,18 +43,22 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Counts what the player did toward the tasks of that type whose reward is still to take.
+        /// Counts what the player did toward the tasks of that type whose reward is still to take;
+        /// a player online is told.
         /// </summary>
-        public static void AddActivityProgress(Session session, uint taskType, uint amount)
+        public static void AddActivityProgress(Player player, uint taskType, uint amount)
         {
-            foreach (ActivityData activity in session.player.activities)
+            foreach (ActivityData activity in player.activities)
             {
                 foreach (SubActivity task in activity.subActivities)
                 {
                     if (task.subActivityType == taskType && task.paramList[2] == 0 && task.paramList[1] < task.paramList[0])
                     {
                         task.paramList[1] = System.Math.Min(task.paramList[1] + amount, task.paramList[0]);
-                        SendTask(session, activity, task);
+                        if (player.session != null)
+                        {
+                            SendTask(player.session, activity, task);
+                        }
                     }
                 }
             }

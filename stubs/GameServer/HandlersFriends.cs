@@ -334,7 +334,7 @@ namespace GameServer
                 session.Send(new Snake.BasicTypes.ErrorCode_STC { code = kNotInGame });
                 return;
             }
-            match.Join(session.player);
+            match.Join(session.player, other, msg.helpHim);
             m_server.log("session " + session.sessionId + ": joins match " + match.groupId + " of " + other.userId);
             session.Send(new Snake.GameLogic.StartGame_STC
             {

@@ -2,6 +2,7 @@
  * Game server stand-in: the requests of a match (free battle and team battle). StartGame_CTS is a
  * server message; the others are group messages, routed by the match's group id (Match.cs).
  */
+using System.Collections.Generic;
 using Snake.GameLogic;
 
 namespace GameServer
@@ -10,7 +11,8 @@ namespace GameServer
     {
         /// <summary>
         /// The lobby's start (mode 0) or the team's (mode 1): the player joins the running match of
-        /// that mode, or a new one, and is told its group, map and time left.
+        /// that mode, or a new one, and is told its group, map and time left. The captain's team
+        /// start takes along the members online who play in no match.
         /// </summary>
         void OnStartGame(Session session, StartGame_CTS msg)
         {
@@ -19,15 +21,24 @@ namespace GameServer
                 return;
             }
             Match match = world.MatchToJoin(msg.gameMode);
-            match.Join(session.player);
-            m_server.log("session " + session.sessionId + ": joins match " + match.groupId + " (mode " + msg.gameMode + ")");
-            session.Send(new StartGame_STC
+            List<Player> joining = new List<Player> { session.player };
+            Team team = session.player.team;
+            if (msg.gameMode == Match.kTeamMode && team != null && team.captain == session.player)
             {
-                gameMode = match.gameMode,
-                groupId = match.groupId,
-                mapSize = new Snake.BasicTypes.Vector2 { x = (ushort)match.sizeX, y = (ushort)match.sizeY },
-                time = match.TimeLeft,
-            });
+                joining.AddRange(team.members.FindAll(m => m != session.player && m.session != null && world.MatchOf(m.userId, out _) == null));
+            }
+            foreach (Player player in joining)
+            {
+                match.Join(player);
+                m_server.log("session " + player.session.sessionId + ": joins match " + match.groupId + " (mode " + msg.gameMode + ")");
+                player.session.Send(new StartGame_STC
+                {
+                    gameMode = match.gameMode,
+                    groupId = match.groupId,
+                    mapSize = new Snake.BasicTypes.Vector2 { x = (ushort)match.sizeX, y = (ushort)match.sizeY },
+                    time = match.TimeLeft,
+                });
+            }
         }
 
         void OnGameReady(Session session, GameReady_CTS msg)

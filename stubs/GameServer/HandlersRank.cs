@@ -23,6 +23,10 @@ namespace GameServer
     public partial class Player
     {
         public List<MatchRecord> matchRecords = new List<MatchRecord>();
+        /// <summary>
+        /// Free battles won in a row.
+        /// </summary>
+        public uint winStreak;
     }
 
     public partial class World
@@ -37,6 +41,30 @@ namespace GameServer
         public const byte kRankArea = 2;
         public const byte kRankKill = 3;
         public const byte kRankGrading = 4;
+        // Stars a level holds, and the top group, as the client's RankDetail table has them.
+        public const uint kLevelStars = 3;
+        public const uint kTopGroup = 2;
+
+        /// <summary>
+        /// One star more. A group's levels (rankNumber) go from 3 up to 1; the star after a full
+        /// level opens the next level, after level 1 the next group's level 3; the top is full at
+        /// the top group's level 1.
+        /// </summary>
+        public static void AddStar(UserData_STC data)
+        {
+            if (data.rankStar >= kLevelStars)
+            {
+                if (data.rankNumber == 1 && data.rankSection >= kTopGroup)
+                {
+                    return;
+                }
+                data.rankSection += data.rankNumber == 1 ? 1u : 0u;
+                data.rankNumber = data.rankNumber == 1 ? 3u : data.rankNumber - 1;
+                data.rankStar = 0;
+                data.historyMaxRankSection = Math.Max(data.historyMaxRankSection, data.rankSection);
+            }
+            data.rankStar++;
+        }
 
         /// <summary>
         /// Keeps the result of a round for the area, kill and score lists.

@@ -36,7 +36,7 @@ namespace GameServer
                 List<SingleItem> items = new List<SingleItem> { new SingleItem { id_ = award.goodsId, count = award.count, type_ = award.typeId } };
                 AwardItems(session, items);
                 session.Send(new emailItemShow_STC { type = kShowSignIn, items = items });
-                AddActivityProgress(session, World.kSignInTask, 1);
+                AddActivityProgress(session.player, World.kSignInTask, 1);
             }
             session.Send(new UpdateSignInfo_STC { signType = info.signType, signDay = info.signDay, signFlag = info.signFlag });
         }

@@ -108,13 +108,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends the message to each member of the team that is online.
+        /// Sends the message to each member of the team that is online (but the one excepted).
         /// </summary>
-        public void SendToTeam<T>(Team team, T msg) where T : SkyNet.Message
+        public void SendToTeam<T>(Team team, T msg, Player except = null) where T : SkyNet.Message
         {
             foreach (Player member in team.members)
             {
-                if (member.session != null)
+                if (member.session != null && member != except)
                 {
                     member.session.Send(msg);
                 }
@@ -125,11 +125,16 @@ namespace GameServer
     public partial class Handlers
     {
         /// <summary>
-        /// The team window opens: the player's team, a new one with it as captain if it has none.
+        /// The team window opens with the player's game name: the player's team, a new one with it
+        /// as captain if it has none; the other members are told a new name.
         /// </summary>
         void OnTeamInfo(Session session, TeamInfo_CTS msg)
         {
             Player player = session.player;
+            if (player.team != null && player.gameName != msg.tempNickName)
+            {
+                world.SendToTeam(player.team, new TeamMemberNameChange_STC { playerId = player.userId, tempNickName = msg.tempNickName }, player);
+            }
             player.gameName = msg.tempNickName;
             Team team = player.team ?? world.NewTeam(player);
             session.Send(world.InfoOf(team));

@@ -41,11 +41,11 @@ namespace GameServer
         {
             AddShopItem(new ShopItem { id = kStartHead, kind = kItemHead });
             AddShopItem(new ShopItem { id = 1002, kind = kItemHead, priceType = kCoin, price = 300 });
-            AddShopItem(new ShopItem { id = 1003, kind = kItemHead, priceType = kDiamond, price = 50 });
+            AddShopItem(new ShopItem { id = 1003, kind = kItemHead, priceType = kDiamond, price = 300 });
             AddShopItem(new ShopItem { id = kStartPattern, kind = kItemBody });
             AddShopItem(new ShopItem { id = 2002, kind = kItemBody, priceType = kCoin, price = 200 });
             AddShopItem(new ShopItem { id = kStartBody, kind = kItemFoot });
-            AddShopItem(new ShopItem { id = 3002, kind = kItemFoot, priceType = kCoin, price = 200 });
+            AddShopItem(new ShopItem { id = 3002, kind = kItemFoot, priceType = kCoin, price = 2000 });
             AddShopItem(new ShopItem { id = kStartHalo, kind = kItemLight });
             AddShopItem(new ShopItem { id = 4002, kind = kItemLight, priceType = kCoin, price = 100, fragmentId = 6001, fragmentAmount = 10 });
             AddShopItem(new ShopItem { id = 6001, kind = kItemFragment });

@@ -51,6 +51,13 @@ namespace GameServer
         public uint bonus;
         public uint maxScore;
         /// <summary>
+        /// Cells its captures took; whether it made the round's first kill; its kills of the snake
+        /// that had killed it last.
+        /// </summary>
+        public uint taken;
+        public bool firstKill;
+        public uint revenges;
+        /// <summary>
         /// Who killed it last (PlayerCreate_STC.enemy).
         /// </summary>
         public ulong enemy;
@@ -76,6 +83,11 @@ namespace GameServer
         public const float kEnergyGain = 1000f;
         public const float kInvisibleSeconds = 5f;
         public const uint kKillScore = 50;
+        // Grade points (RankDataChange_STC) of a first kill, of a revenge (up to 3 count) and of each
+        // win of a streak after its first (up to 4 count); a hundred of them make a star.
+        public const uint kFirstKillPoints = 20;
+        public const uint kRevengePoints = 10;
+        public const uint kWinStreakPoints = 10;
         public const int kTeamCount = 3;
         public const int kTeamBaseSize = 6;
 
@@ -94,6 +106,7 @@ namespace GameServer
         // Whose trail is on each cell, 0 for none.
         private readonly ulong[,] m_trail;
         private readonly Random m_random = new Random();
+        private bool m_anyKill;
 
         public Match(World world, ulong groupId, uint gameMode, int size, float roundSeconds)
         {
@@ -129,22 +142,32 @@ namespace GameServer
             get { return (uint)Math.Max(0f, (roundSeconds - elapsed) * 1000f); }
         }
 
-        public MatchPlayer Join(Player player)
+        /// <summary>
+        /// The player joins; one that joins a player in it (JoinGame_CTS) comes to help it or to
+        /// fight it.
+        /// </summary>
+        public MatchPlayer Join(Player player, Player joined = null, bool help = false)
         {
             MatchPlayer mp = new MatchPlayer { player = player, session = player.session, userId = player.userId };
             if (gameMode == kTeamMode)
             {
-                // The side of a member of its team (HandlersTeam.cs) already here, else the side
-                // with the fewest players.
+                // The side of a member of its team (HandlersTeam.cs) already here or of the player
+                // it helps, else the side with the fewest players but the one of the player it fights.
                 int[] count = new int[kTeamCount];
                 MatchPlayer mate = null;
+                MatchPlayer foe = null;
                 foreach (MatchPlayer other in players.Values)
                 {
                     count[other.teamId]++;
-                    if (player.team != null && other.player.team == player.team)
+                    if ((player.team != null && other.player.team == player.team) || (other.player == joined && help))
                     {
                         mate = other;
                     }
+                    foe = other.player == joined && !help ? other : foe;
+                }
+                if (foe != null)
+                {
+                    count[foe.teamId] = int.MaxValue;
                 }
                 for (int t = 1; t < kTeamCount; t++)
                 {
@@ -417,6 +440,7 @@ namespace GameServer
                 m_trail[c.x, c.y] = 0;
             }
             mp.trail.Clear();
+            mp.taken += (uint)gained.Count;
             if (gameMode == kTeamMode)
             {
                 TeamRegionCreate_STC region = new TeamRegionCreate_STC { teamId = mp.teamId, removeUserId = mp.userId, endUserId = mp.userId };
@@ -464,6 +488,14 @@ namespace GameServer
             {
                 murderer.kills++;
                 murderer.bonus += kKillScore;
+                if (!m_anyKill)
+                {
+                    murderer.firstKill = m_anyKill = true;
+                }
+                if (murderer.enemy == mp.userId)
+                {
+                    murderer.revenges++;
+                }
                 m_world.RecordBeat(murderer.player, mp.player);
                 // AwardScore_STC type 0: a kill.
                 murderer.session.Send(new AwardScore_STC { score = kKillScore, type = 0 }, groupId);
@@ -655,14 +687,8 @@ namespace GameServer
             for (int i = 0; i < ranked.Count; i++)
             {
                 MatchPlayer mp = ranked[i];
-                UserData_STC data = mp.player.data;
-                // The winner of a free battle gains a star.
-                if (gameMode == kFreeMode && i == 0)
-                {
-                    data.rankStar++;
-                }
-                mp.session.Send(new RankDataChange_STC { rank = (byte)data.rankSection, duan = (byte)data.rankNumber, star = data.rankStar, rankId = (byte)(i + 1) });
-                mp.session.Send(m_world.GameOverChest(mp.player));
+                mp.session.Send(Grade(mp, i + 1));
+                mp.session.Send(m_world.GameOverChest(mp.player, i + 1));
                 uint grid = (uint)GridOf(mp);
                 m_world.RecordGame(mp.player, new Snake.Friend.PlayerHistoryStandingsData
                 {
@@ -673,8 +699,41 @@ namespace GameServer
                     ranking = (byte)(i + 1),
                     time = World.Now,
                 }, Math.Max(Score(mp), mp.maxScore));
-                Handlers.AddActivityProgress(mp.session, World.kGamesTask, 1);
+                Handlers.AddActivityProgress(mp.player, World.kGamesTask, 1);
             }
+        }
+
+        /// <summary>
+        /// The grading of a place: the winner of a free battle gains a star and a win in its streak;
+        /// a first kill, revenges and the streak earn grade points, and each hundred a star.
+        /// </summary>
+        private RankDataChange_STC Grade(MatchPlayer mp, int place)
+        {
+            Player player = mp.player;
+            UserData_STC data = player.data;
+            if (gameMode == kFreeMode)
+            {
+                player.winStreak = place == 1 ? player.winStreak + 1 : 0;
+                if (place == 1)
+                {
+                    World.AddStar(data);
+                }
+            }
+            RankDataChange_STC change = new RankDataChange_STC { rankId = (byte)place };
+            change.firstKillScore = (byte)(mp.firstKill ? kFirstKillPoints : 0);
+            change.revengeScore = (byte)(Math.Min(mp.revenges, 3) * kRevengePoints);
+            change.contiWinScore = (byte)(player.winStreak > 1 ? Math.Min(player.winStreak - 1, 4) * kWinStreakPoints : 0);
+            data.rankScore += (uint)(change.firstKillScore + change.revengeScore + change.contiWinScore);
+            if (data.rankScore >= 100)
+            {
+                data.rankScore -= 100;
+                World.AddStar(data);
+            }
+            change.rank = (byte)data.rankSection;
+            change.duan = (byte)data.rankNumber;
+            change.star = data.rankStar;
+            change.score = (byte)data.rankScore;
+            return change;
         }
 
         private TeamGameOver_STC TeamResult()
@@ -685,6 +744,13 @@ namespace GameServer
             for (int t = 0; t < kTeamCount; t++)
             {
                 TeamGameOverTeamInfo team = new TeamGameOverTeamInfo { teamId = (byte)t };
+                // A player's contribution, in tenths of a percent: its cells and kill score of all
+                // its team's.
+                uint total = 0;
+                foreach (MatchPlayer mp in players.Values)
+                {
+                    total += mp.ready && mp.teamId == t ? mp.taken + mp.bonus : 0;
+                }
                 foreach (MatchPlayer mp in players.Values)
                 {
                     if (mp.ready && mp.teamId == t)
@@ -700,7 +766,8 @@ namespace GameServer
                             sex = data.sex,
                             killNumber = (ushort)mp.kills,
                             deadNumber = (ushort)mp.deaths,
-                            contribution = (ushort)mp.bonus,
+                            gridNum = (ushort)mp.taken,
+                            contribution = (ushort)(total == 0 ? 0 : (mp.taken + mp.bonus) * 1000 / total),
                         });
                     }
                 }
@@ -927,9 +994,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A chest for the end of a round, while the player has room for one.
+        /// A chest for the end of a round, while the player has room for one: the best quality of
+        /// the chest table for the first place, the next one for the second, the first for the rest.
         /// </summary>
-        public GameOverTreasureChests_STC GameOverChest(Player player)
+        public GameOverTreasureChests_STC GameOverChest(Player player, int place)
         {
             // A chest's id is its slot on the client, 0 to kMaxChests - 1: the lowest free one.
             uint id = 0;
@@ -941,7 +1009,7 @@ namespace GameServer
             {
                 return new GameOverTreasureChests_STC { code = kChestFull };
             }
-            player.chests.Add(new TreasureChestsData { id = id, qualityId = 1, state = 0 });
+            player.chests.Add(new TreasureChestsData { id = id, qualityId = (byte)Math.Max(1, chestQualities.Count + 1 - place), state = 0 });
             if (player.session != null)
             {
                 player.session.Send(new TreasureChests_STC { data = player.chests });

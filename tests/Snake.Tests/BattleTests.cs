@@ -84,7 +84,10 @@ public static class BattleJobs
 
     /// <summary>
     /// Job 22: the snake runs into the wall, the revive panel brings it back, and at the end of the
-    /// round the share panel, the grading, the chest and the result lead back to the lobby.
+    /// round the share panel, the grading, the chest and the result lead back to the lobby. The
+    /// player had filled the stars of its level and won the round before: the win opens the next
+    /// level and the win streak gives grade points; the first place wins the better chest, whose
+    /// unlock counts down in the lobby's chest window while the other chest waits.
     /// </summary>
     public static void DieReviveGameOver(string save, Stub.Server server)
     {
@@ -94,6 +97,8 @@ public static class BattleJobs
         Assert.True(RunUntil(() => inGame.IsActice && inGame.GetState() == InGameUI.InGameUIState.ReviveUI, 10f));
         Stub.MatchPlayer snake = SnakeOf(server);
         Assert.False(Locked(server, () => snake.alive));
+        Locked(server, () => snake.player.data.rankStar = Stub.World.kLevelStars);
+        Locked(server, () => snake.player.winStreak = 1);
         // The panel's buttons answer from its first frame on.
         RunUntil(() => false, 0.2f);
 
@@ -105,9 +110,14 @@ public static class BattleJobs
         GameObject next = EngineHost.Find(InGame + "m_gameOverShareUIController/mSmallResultPanel/mSamllResultCloseBtn");
         Assert.True(RunUntil(() => next.activeInHierarchy, 5f));
         EngineHost.Click(next);
+        RankSettlementUI grading = Window<RankSettlementUI>(MyWndID.RankSettlementUI);
+        Assert.True(RunUntil(() => grading.IsActice && MailJobs.Field<Text>(grading, "m_sliderTxt").text == "10/100", 10f));
+        Assert.Equal("Bronze II", MailJobs.Field<Text>(grading, "m_rankTitle").text);
+        Assert.Equal(new uint[] { 1, 2, 1, 10 }, Locked(server, () => new[] { snake.player.data.rankSection, snake.player.data.rankNumber, snake.player.data.rankStar, snake.player.data.rankScore }));
         ContinueAfterGrading();
         GameOverTreasureUI chest = Window<GameOverTreasureUI>(MyWndID.GameOverTreasureUI);
         Assert.True(RunUntil(() => Shown(chest).Contains(LanguageTextManager.GetString("IDS_RESULT_TREASURE_DES")), 5f));
+        Assert.Equal("You won a Silver chest!", chest.mTreasureTitle.text);
         Assert.Equal(2, Locked(server, () => snake.player.chests.Count));
         // The new chest takes the free slot 0 beside the first one; the round is kept once.
         Assert.Equal(new uint[] { 0, 1 }, Locked(server, () => snake.player.chests.Select(c => c.id).OrderBy(id => id).ToArray()));
@@ -118,13 +128,26 @@ public static class BattleJobs
         EngineHost.Click(chest.mCloseBtn);
         Assert.True(RunUntil(() => inGame.GetState() == InGameUI.InGameUIState.GameOverUI, 3f));
         EngineHost.Click(EngineHost.Find(InGame + "m_gameOverUIController/m_closeButton"));
-        Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice && !inGame.IsActice, 5f));
+        FrontUI lobby = Window<FrontUI>(MyWndID.FrontUI);
+        Assert.True(RunUntil(() => lobby.IsActice && !inGame.IsActice, 5f));
+
+        EngineHost.Click(lobby.mTreasureBoxButton.mTreasureBtn);
+        TreasureUI chests = Window<TreasureUI>(MyWndID.TreasureUI);
+        Assert.True(RunUntil(() => chests.IsActice, 3f));
+        TreasureClientItem silver = chests.mItems[0];
+        TreasureClientItem wooden = chests.mItems[1];
+        EngineHost.Click(silver.mUnlockBtn);
+        Assert.True(RunUntil(() => silver.mCountDown.activeSelf && silver.mCountDownText.text.StartsWith("Unlocks in 00:29:"), 5f));
+        Assert.True(wooden.mNotUnlockBtn.activeSelf);
+        Assert.False(wooden.mUnlockBtn.activeSelf);
+        Assert.StartsWith("Chest: 00:29:", lobby.mTreasureBoxButton.mText.text);
         Quit();
     }
 
     /// <summary>
     /// Job 23: TeamUI's start gets the player into a team battle: the three teams and their
-    /// regions, a team order back from the server, and at the end TeamGameOverUI, then the lobby.
+    /// regions, a team order back from the server, cells the snake takes for its team on keys, and
+    /// at the end TeamGameOverUI with the cells and the contribution, then the lobby.
     /// </summary>
     public static void TeamBattle(string save, Stub.Server server)
     {
@@ -138,6 +161,19 @@ public static class BattleJobs
         Assert.Equal(GameMode.TeamBattleMode, GamePlayManager.Instance.CurrentGameMode);
         Assert.Equal(TeamID.team_red, GamePlayManager.Instance.PlayerManager.MainPlayerTeamId);
         Assert.Equal("36", EngineHost.Find(InGame + "m_gamePlayObj/m_teamInfoRoot/m_redScore").GetComponent<Text>().text);
+
+        // Up then left turns the snake left whichever way it went; two cells out of the base it
+        // goes down one and back right, home: the cells it closed are the team's.
+        Stub.MatchPlayer snake = SnakeOf(server);
+        EngineHost.KeyDown(KeyCode.UpArrow);
+        Assert.True(RunUntil(() => Locked(server, () => snake.direction <= 2), 3f));
+        EngineHost.KeyDown(KeyCode.LeftArrow);
+        Assert.True(RunUntil(() => Locked(server, () => snake.trail.Count >= 2 || snake.taken > 0), 3f));
+        int row = Locked(server, () => snake.cellY);
+        EngineHost.KeyDown(KeyCode.DownArrow);
+        Assert.True(RunUntil(() => Locked(server, () => snake.cellY < row || snake.taken > 0), 3f));
+        EngineHost.KeyDown(KeyCode.RightArrow);
+        Assert.True(RunUntil(() => Locked(server, () => snake.taken > 0), 3f));
 
         GameObject tip = EngineHost.Find(InGame + "m_gamePlayObj/m_teamOrderTipController/m_rootObj");
         Assert.False(tip.activeSelf);
@@ -155,6 +191,9 @@ public static class BattleJobs
         Assert.True(RunUntil(() => chest.IsActice, 5f));
         EngineHost.Click(chest.mCloseBtn);
         Assert.True(RunUntil(() => result.IsActice, 3f));
+        TeamRankSingleItemController mine = result.GetComponentsInChildren<TeamRankSingleItemController>().Single(r => MailJobs.Field<Text>(r, "m_nameText").text == GlobalData.playerData.mGameName);
+        Assert.Equal(Locked(server, () => snake.taken).ToString(), MailJobs.Field<Text>(mine, "m_captureNumText").text);
+        Assert.Equal("100%", MailJobs.Field<Text>(mine, "m_ContributionText").text);
         EngineHost.Click(EngineHost.Find("MyWndManager/m_root/TeamGameOverUI(Clone)/m_backToLobbyButton"));
         Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice && !result.IsActice, 5f));
         Quit();
@@ -251,7 +290,7 @@ public class BattleTests
     [Fact]
     public void TeamStartPlaysATeamBattle()
     {
-        using (Stub.Server server = StartServer(4f, 60))
+        using (Stub.Server server = StartServer(6f, 60))
         {
             GameContext.Run(typeof(BattleJobs), nameof(BattleJobs.TeamBattle), NewSaveFolder(), server);
         }

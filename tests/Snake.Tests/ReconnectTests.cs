@@ -196,6 +196,12 @@ public class ReconnectTests
             string result = (string)GameContext.Run(typeof(ReconnectJobs), nameof(ReconnectJobs.MatchEndedWhileAway), NewSaveFolder(), server.Port, dropUntilTheEnd);
 
             Assert.Equal("Your final place: 1", result);
+            lock (server.world)
+            {
+                // The round that ended while the player was away counts among its games.
+                Stub.Player player = server.world.playersByOpenId.Values.Single();
+                Assert.Equal(1u, player.activities.Single().subActivities.Single(t => t.subActivityType == Stub.World.kGamesTask).paramList[1]);
+            }
         }
     }
 

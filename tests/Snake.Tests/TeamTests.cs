@@ -15,7 +15,7 @@ using Xunit;
 public class TeamTests
 {
     [Fact]
-    public void FriendInvitedAcceptsIsRenamedAndExpelledThenTheCaptainStarts()
+    public void FriendInvitedAcceptsIsRenamedStartsAlongAndIsExpelled()
     {
         using (Stub.Server server = StartTests.StartServer())
         {
@@ -32,8 +32,12 @@ public class TeamTests
             a(typeof(FriendsJobs), nameof(FriendsJobs.Follow), new object[] { playerB.userId });
 
             a(typeof(TeamJobs), nameof(TeamJobs.OpenTeamAndInvite), new object[] { playerB.data.nickName });
-            string[] seenByB = (string[])b(typeof(TeamJobs), nameof(TeamJobs.AcceptInvitation), new object[] { "Bee" });
-            Assert.Equal(new[] { playerA.data.nickName, "2" }, seenByB);
+            string[] seenByB = (string[])b(typeof(TeamJobs), nameof(TeamJobs.AcceptInvitation), new object[0]);
+            Assert.Equal(new[] { playerA.data.nickName, "2" }, seenByB.Take(2));
+            // The captain sees the game name the member came with, then the one it takes.
+            Assert.True((bool)a(typeof(TeamJobs), nameof(TeamJobs.ShowsMember), new object[] { seenByB[2] }));
+            b(typeof(TeamJobs), nameof(TeamJobs.Rename), new object[] { "Bee" });
+            Assert.True((bool)a(typeof(TeamJobs), nameof(TeamJobs.ShowsMember), new object[] { "Bee" }));
             lock (server.world)
             {
                 Assert.Same(playerA.team, playerB.team);
@@ -41,11 +45,17 @@ public class TeamTests
                 Assert.Equal("Bee", playerB.gameName);
             }
 
-            bool renamed = (bool)a(typeof(TeamJobs), nameof(TeamJobs.ExpelAndStart), new object[] { "Bee" });
-            Assert.True(renamed);
+            // The captain's start takes the member along, to the captain's side.
+            a(typeof(TeamJobs), nameof(TeamJobs.Start), new object[0]);
             Assert.True((bool)b(typeof(TeamJobs), nameof(TeamJobs.TeamClosed), new object[0]));
-            Assert.True(Until(() => playerA.team.members.Count == 1 && playerB.team == null
-                && server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode && m.players.ContainsKey(playerA.userId)), server));
+            Assert.True(Until(() => server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode
+                && m.players.TryGetValue(playerA.userId, out var ma) && m.players.TryGetValue(playerB.userId, out var mb) && mb.ready && ma.teamId == mb.teamId), server));
+
+            a(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[0]);
+            b(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[0]);
+            a(typeof(TeamJobs), nameof(TeamJobs.Expel), new object[0]);
+            Assert.True((bool)b(typeof(TeamJobs), nameof(TeamJobs.TeamClosed), new object[0]));
+            Assert.True(Until(() => playerA.team.members.Count == 1 && playerB.team == null, server));
         }
     }
 
@@ -116,10 +126,10 @@ public static class TeamJobs
     }
 
     /// <summary>
-    /// The invitation shows; accepted, the team window opens. The player then takes the game
-    /// name given. Gives the inviter's name on the invitation and the members the window shows.
+    /// The invitation shows; accepted, the team window opens. Gives the inviter's name on the
+    /// invitation, the members the window shows and the player's own game name.
     /// </summary>
-    public static string[] AcceptInvitation(string gameName)
+    public static string[] AcceptInvitation()
     {
         InviteFriend invitation = StartJobs.Window<SubscriptRemindUI>(MyWndID.SubscriptRemindUI).mInviteFriend;
         Assert.True(StartJobs.RunUntil(() => invitation.gameObject.activeSelf, 5f));
@@ -127,40 +137,73 @@ public static class TeamJobs
         EngineHost.Click(invitation.mAcceptBtn);
         TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
         Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(team).Contains(LanguageTextManager.GetString("IDS_TEAMUI_INVITEALL")) && Members(team).Count == 2, 5f));
+        StartJobs.RunUntil(() => false, 0.3f);
+        return new[] { inviter, Members(team).Count.ToString(), GlobalData.playerData.mGameName };
+    }
 
-        // The member's own seat, the second, has the name field.
+    /// <summary>
+    /// The member takes the game name given in its seat, the second, which has the name field.
+    /// </summary>
+    public static void Rename(string gameName)
+    {
         InputField mine = EngineHost.Find(Seats + "#2/mHaveInfo/mTeamNameInput").GetComponent<InputField>();
         Assert.True(mine.gameObject.activeSelf);
         mine.ActivateInputField();
         mine.text = gameName;
         mine.DeactivateInputField();
         StartJobs.RunUntil(() => false, 0.3f);
-        return new[] { inviter, Members(team).Count.ToString() };
     }
 
     /// <summary>
-    /// The captain sees the member's new game name, expels it, and starts the team battle. Gives
-    /// whether the new name was shown.
+    /// Whether the captain's window shows the member (a seat with the expel button) under that
+    /// game name.
     /// </summary>
-    public static bool ExpelAndStart(string memberName)
+    public static bool ShowsMember(string gameName)
     {
         TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        string shownName = string.Format(LanguageTextManager.GetString("IDS_TEAMUI_NICKNAME"), gameName);
+        return StartJobs.RunUntil(() => Members(team).Any(m => m.mDeleteBtn.activeSelf && m.mTeamName.text == shownName), 5f);
+    }
+
+    /// <summary>
+    /// The captain starts the team battle.
+    /// </summary>
+    public static void Start()
+    {
+        EngineHost.Click(StartJobs.Window<TeamUI>(MyWndID.TeamUI).mStartGameBtn);
+        Assert.True(StartJobs.RunUntil(() => GameManager.Instance.CurrentState == GameManager.GameState.GAME_STATE_BATTLE, 10f));
+    }
+
+    /// <summary>
+    /// The back key, twice, leaves the battle; the lobby's team button opens the team window.
+    /// </summary>
+    public static void BackToTheTeam()
+    {
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<InGameUI>(MyWndID.InGameUI).IsActice, 5f));
+        EngineHost.KeyDown(KeyCode.Escape);
+        StartJobs.RunUntil(() => false, 0.3f);
+        EngineHost.KeyDown(KeyCode.Escape);
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
+        TeamUI team = OpenTeam();
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 2, 5f));
-        string shownName = string.Format(LanguageTextManager.GetString("IDS_TEAMUI_NICKNAME"), memberName);
-        bool renamed = StartJobs.RunUntil(() => Members(team).Any(m => m.mDeleteBtn.activeSelf && m.mTeamName.text == shownName), 5f);
-        // The member's seat, the second, has the expel button.
+    }
+
+    /// <summary>
+    /// The captain expels the member in the second seat.
+    /// </summary>
+    public static void Expel()
+    {
+        TeamUI team = StartJobs.Window<TeamUI>(MyWndID.TeamUI);
+        string shownName = Members(team).Single(m => m.mDeleteBtn.activeSelf).mTeamName.text;
         GameObject expel = EngineHost.Find(Seats + "#2/mHaveInfo/mDeleteBtn");
         Assert.True(expel.activeSelf);
         EngineHost.Click(expel);
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == 1, 5f));
         Assert.DoesNotContain(shownName, StartJobs.Shown(team));
-        EngineHost.Click(team.mStartGameBtn);
-        StartJobs.RunUntil(() => false, 0.3f);
-        return renamed;
     }
 
     /// <summary>
-    /// The expelled member's team window closes.
+    /// The member's team window closes (the battle starts, or it is expelled).
     /// </summary>
     public static bool TeamClosed()
     {

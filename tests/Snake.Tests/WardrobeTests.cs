@@ -11,9 +11,10 @@ using Xunit;
 public static class WardrobeJobs
 {
     /// <summary>
-    /// The lobby's item button shows the heads with the preview; the player picks a colour, buys the
-    /// coin head through the confirm popup (it is put on), then puts the old head on again. Gives the
-    /// coins the wardrobe shows and the preview's colour.
+    /// The lobby's item button shows the heads with the preview; the player picks a colour, finds
+    /// the diamond head beyond its diamonds, buys the coin head through the confirm popup (it is put
+    /// on), then puts the old head on again. Gives the coins the wardrobe shows and the preview's
+    /// colour.
     /// </summary>
     public static string BuyAndUseAHead(string save, uint port)
     {
@@ -34,6 +35,14 @@ public static class WardrobeJobs
         Assert.True(blue.transform.parent.Find("m_light").gameObject.activeSelf);
 
         RectTransform grid = MailJobs.Field<RectTransform>(wardrobe, "m_layoutRT");
+        CharacterItemContent dragon = grid.GetComponentsInChildren<CharacterItemContent>().Single(c => c.m_id == 1003);
+        EngineHost.Click(MailJobs.Field<ItemButton>(dragon, "m_button").gameObject);
+        ComonTipUI lacking = StartJobs.Window<ComonTipUI>(MyWndID.commonTip);
+        Assert.True(lacking.IsActice);
+        Assert.Equal("Not enough diamonds", lacking.mTitleText.text);
+        EngineHost.Click(lacking.mNoBtn.gameObject);
+        Assert.False(lacking.IsActice);
+
         CharacterItemContent knight = grid.GetComponentsInChildren<CharacterItemContent>().Single(c => c.m_id == 1002);
         EngineHost.Click(MailJobs.Field<ItemButton>(knight, "m_button").gameObject);
         ComonTipUI confirm = StartJobs.Window<ComonTipUI>(MyWndID.commonTip);
