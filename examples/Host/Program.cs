@@ -1,9 +1,10 @@
 // The example that plays the engine's part: it starts the game's scenes, runs frames at 30 a second
 // and carries out the player's typed commands (Commands.Help) between frames. Log lines go to the
 // standard output.
-//   Host [SAVE-FOLDER] [--port N] [--web-port M]   (the save folder, Application.persistentDataPath, defaults
-//        to ./save; N is the port of the local server entry, 6690 by default; M that of the server's web
-//        service, where the game's web addresses go, 6691 by default)
+//   Host [SAVE-FOLDER] [--port N] [--web-port M] [--shared DIR]   (the save folder, Application.persistentDataPath,
+//        defaults to ./save; N is the port of the local server entry, 6690 by default; M that of the server's web
+//        service, where the game's web addresses go, 6691 by default; DIR the folder that the programs of this
+//        machine share, EngineHost.SharedDataPath)
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -25,6 +26,10 @@ public static class Program
             else if (args[i] == "--web-port" && i + 1 < args.Length)
             {
                 GameScenes.WebPort = int.Parse(args[++i]);
+            }
+            else if (args[i] == "--shared" && i + 1 < args.Length)
+            {
+                EngineHost.SharedDataPath = Path.GetFullPath(args[++i]);
             }
             else
             {

@@ -2,8 +2,9 @@
  * Stand-in for the app's Java activity (the one UnityPlayer.currentActivity gives), with a method
  * for each Java method name the game calls on it (MySkyNet, SkyNetSDKController). It answers the
  * way the activity does, through UnityPlayer.UnitySendMessage to the callbacks of the
- * SkyNetSDKController object. Its accounts, bound phone and photo album are kept in a file under
- * Application.persistentDataPath; verify codes ("sent" by SMS, i.e. logged) in memory. Nothing is
+ * SkyNetSDKController object. Its accounts and bound phone are kept in a file under
+ * Application.persistentDataPath; the photo service's albums, which every player of this machine sees,
+ * under EngineHost.SharedDataPath; verify codes ("sent" by SMS, i.e. logged) in memory. Nothing is
  * ever paid: a purchase answers unpaid. A call that only opens native UI logs and returns.
  */
 using System;
@@ -39,16 +40,20 @@ namespace com.skynet.sdk
         /// The phone accounts registered on the account service: the MD5 of the password by phone.
         /// </summary>
         public Dictionary<string, string> accounts = new Dictionary<string, string>();
-        public int lastAlbumId;
         /// <summary>
         /// The activity's own login (Login): its mode, open id and session; no open id when logged out.
         /// </summary>
         public int loginType;
         public string loginOpenId;
         public string loginSessionId;
-        /// <summary>
-        /// The photo album of each open id.
-        /// </summary>
+    }
+
+    /// <summary>
+    /// What the photo service keeps: the photo album of each open id.
+    /// </summary>
+    public class PhotoStore
+    {
+        public int lastAlbumId;
         public Dictionary<string, List<AlbumPhoto>> albums = new Dictionary<string, List<AlbumPhoto>>();
     }
 
@@ -56,6 +61,7 @@ namespace com.skynet.sdk
     {
         private const string Callbacks = "SkyNetSDKController";
         private const string StateFile = "SkyNetActivity.json";
+        private const string PhotoFile = "SkyNetPhotos.json";
         /// <summary>
         /// The app's key (the game's own default for it).
         /// </summary>
@@ -260,7 +266,7 @@ namespace com.skynet.sdk
         public void DownloadPhoto(string openId)
         {
             List<AlbumPhoto> album;
-            if (!ReadState().albums.TryGetValue(openId, out album))
+            if (!ReadPhotos().albums.TryGetValue(openId, out album))
             {
                 album = new List<AlbumPhoto>();
             }
@@ -295,9 +301,9 @@ namespace com.skynet.sdk
                 Send("AddPhoto", "false");
                 return;
             }
-            ActivityState state = ReadState();
+            PhotoStore state = ReadPhotos();
             state.lastAlbumId++;
-            string serverPath = Path.Combine(Application.persistentDataPath, "PhotoServer");
+            string serverPath = Path.Combine(EngineHost.SharedDataPath, "PhotoServer");
             Directory.CreateDirectory(serverPath);
             string stored = Path.Combine(serverPath, state.lastAlbumId + Path.GetExtension(picked));
             File.Copy(picked, stored, true);
@@ -312,7 +318,7 @@ namespace com.skynet.sdk
                 state.albums[openId] = new List<AlbumPhoto>();
             }
             state.albums[openId].Add(photo);
-            WriteState(state);
+            WritePhotos(state);
 
             JsonData data = new JsonData();
             data["albumId"] = state.lastAlbumId;
@@ -329,7 +335,7 @@ namespace com.skynet.sdk
         public void DeleteAlbum(string albumId)
         {
             string openId = SignedInOpenId();
-            ActivityState state = ReadState();
+            PhotoStore state = ReadPhotos();
             List<AlbumPhoto> album;
             AlbumPhoto photo = null;
             if (openId != null && state.albums.TryGetValue(openId, out album))
@@ -342,7 +348,7 @@ namespace com.skynet.sdk
                 Send("DeletePhoto", "false");
                 return;
             }
-            WriteState(state);
+            WritePhotos(state);
             string stored = photo.imgurl.Substring("file://".Length);
             if (File.Exists(stored))
             {
@@ -664,6 +670,17 @@ namespace com.skynet.sdk
         private void WriteState(ActivityState state)
         {
             File.WriteAllText(Path.Combine(Application.persistentDataPath, StateFile), JsonMapper.ToJson(state));
+        }
+
+        private PhotoStore ReadPhotos()
+        {
+            string path = Path.Combine(EngineHost.SharedDataPath, PhotoFile);
+            return File.Exists(path) ? JsonMapper.ToObject<PhotoStore>(File.ReadAllText(path)) : new PhotoStore();
+        }
+
+        private void WritePhotos(PhotoStore photos)
+        {
+            File.WriteAllText(Path.Combine(EngineHost.SharedDataPath, PhotoFile), JsonMapper.ToJson(photos));
         }
 
         private static string Md5(string text)

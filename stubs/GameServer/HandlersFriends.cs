@@ -4,10 +4,27 @@
  * likes, joining a player's game, and the platform (MSDK) friend marks.
  */
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using Snake.Friend;
 
 namespace GameServer
 {
+    /// <summary>
+    /// MSDKFriendListChanged_CTS as the server reads it: the game's class only writes its string keys
+    /// (its reading makes each key with Activator, which strings refuse).
+    /// </summary>
+    public class MSDKFriendListChangedRead : MSDKFriendListChanged_CTS
+    {
+        public override void deserialize(BinaryReader stream)
+        {
+            for (uint n = stream.ReadUInt32(); n > 0; n--)
+            {
+                openIds[Encoding.UTF8.GetString(stream.ReadBytes((int)stream.ReadUInt32()))] = stream.ReadByte();
+            }
+        }
+    }
+
     public partial class Player
     {
         /// <summary>
@@ -360,7 +377,7 @@ namespace GameServer
         /// The platform friends the client found (openId → msdkFriendType, 0 when no longer one):
         /// kept, and the marks of the players in its list sent back by player id.
         /// </summary>
-        void OnMSDKFriendListChanged(Session session, MSDKFriendListChanged_CTS msg)
+        void OnMSDKFriendListChanged(Session session, MSDKFriendListChangedRead msg)
         {
             Player player = session.player;
             MSDKFriendListChanged_STC reply = new MSDKFriendListChanged_STC();

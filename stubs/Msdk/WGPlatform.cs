@@ -3,7 +3,8 @@
  * sign-in, relation, share and notification service. A plain sign-in service: a login on a
  * platform signs in a user of its own for that install (open id from the platform and an id kept
  * under Application.persistentDataPath, a new access token), keeps it as the login record in a
- * file there, and answers through MsdkEvent in the next frame (MessageCenter).
+ * file there, and answers through MsdkEvent in the next frame (MessageCenter). The accounts signed in
+ * through it on this machine (a file under EngineHost.SharedDataPath) are each other's game friends.
  */
 using System;
 using System.Collections.Generic;
@@ -24,6 +25,7 @@ namespace Msdk
 
         private const string InstallIdFile = "MsdkInstallId.txt";
         private const string LoginRecordFile = "MsdkLoginRecord.json";
+        private const string AccountsFile = "MsdkAccounts.json";
 
         private List<LocalMessageAndroid> m_localNotifications = new List<LocalMessageAndroid>();
 
@@ -70,6 +72,7 @@ namespace Msdk
             access.value = Guid.NewGuid().ToString("N").ToUpper();
             ret.token.Add(access);
             WriteLoginRecord(ret);
+            RecordAccount(ret);
             Debug.Log("MSDK login " + platform + " open_id " + ret.open_id);
             MessageCenter.Instance.Post(() => MsdkEvent.Instance.OnLoginNotify(ret));
         }
@@ -123,25 +126,25 @@ namespace Msdk
 
         public void WGQueryQQMyInfo()
         {
-            QueryRelation(ePlatform.ePlatform_QQ);
+            QueryRelation(ePlatform.ePlatform_QQ, false);
         }
 
         public void WGQueryWXMyInfo()
         {
-            QueryRelation(ePlatform.ePlatform_Weixin);
+            QueryRelation(ePlatform.ePlatform_Weixin, false);
         }
 
         /// <summary>
-        /// The friends who play the game: the signed-in player is the only one this install knows.
+        /// The friends who play the game: the other accounts of the platform signed in on this machine.
         /// </summary>
         public void WGQueryQQGameFriendsInfo()
         {
-            QueryRelation(ePlatform.ePlatform_QQ);
+            QueryRelation(ePlatform.ePlatform_QQ, true);
         }
 
         public void WGQueryWXGameFriendsInfo()
         {
-            QueryRelation(ePlatform.ePlatform_Weixin);
+            QueryRelation(ePlatform.ePlatform_Weixin, true);
         }
 
         public void WGSendToQQ(eQQScene scene, string title, string desc, string url, string imgUrl, int imgUrlLen)
@@ -191,10 +194,10 @@ namespace Msdk
         }
 
         /// <summary>
-        /// Answers a my-info or friends query with the signed-in person; a query for a platform
-        /// nobody is signed in on fails.
+        /// Answers a my-info query with the signed-in person, a friends query with the platform's other
+        /// accounts signed in on this machine; a query for a platform nobody is signed in on fails.
         /// </summary>
-        private void QueryRelation(ePlatform platform)
+        private void QueryRelation(ePlatform platform, bool friends)
         {
             LoginRet login = WGGetLoginRecord();
             RelationRet ret = new RelationRet();
@@ -203,10 +206,22 @@ namespace Msdk
             {
                 ret.flag = (int)eFlag.eFlag_Succ;
                 ret.desc = "success";
-                PersonInfo person = new PersonInfo();
-                person.openId = login.open_id;
-                person.nickName = (platform == ePlatform.ePlatform_QQ ? "QQ_" : "WX_") + login.open_id.Substring(0, 6);
-                ret.persons.Add(person);
+                List<string> accounts;
+                if (!friends || !ReadAccounts().TryGetValue(login.platform.ToString(), out accounts))
+                {
+                    accounts = new List<string> { login.open_id };
+                }
+                foreach (string openId in accounts)
+                {
+                    // my info: the signed-in person; friends: the others
+                    if (friends == (openId != login.open_id))
+                    {
+                        PersonInfo person = new PersonInfo();
+                        person.openId = openId;
+                        person.nickName = (platform == ePlatform.ePlatform_QQ ? "QQ_" : "WX_") + openId.Substring(0, 6);
+                        ret.persons.Add(person);
+                    }
+                }
             }
             else
             {
@@ -248,6 +263,31 @@ namespace Msdk
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(Path.Combine(Application.persistentDataPath, LoginRecordFile), JsonMapper.ToJson(ret));
+        }
+
+        /// <summary>
+        /// The open ids signed in through this machine, by platform.
+        /// </summary>
+        private Dictionary<string, List<string>> ReadAccounts()
+        {
+            string path = Path.Combine(EngineHost.SharedDataPath, AccountsFile);
+            return File.Exists(path) ? JsonMapper.ToObject<Dictionary<string, List<string>>>(File.ReadAllText(path))
+                : new Dictionary<string, List<string>>();
+        }
+
+        private void RecordAccount(LoginRet ret)
+        {
+            Dictionary<string, List<string>> accounts = ReadAccounts();
+            List<string> openIds;
+            if (!accounts.TryGetValue(ret.platform.ToString(), out openIds))
+            {
+                openIds = accounts[ret.platform.ToString()] = new List<string>();
+            }
+            if (!openIds.Contains(ret.open_id))
+            {
+                openIds.Add(ret.open_id);
+                File.WriteAllText(Path.Combine(EngineHost.SharedDataPath, AccountsFile), JsonMapper.ToJson(accounts));
+            }
         }
     }
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
     public static class EngineHost
     {
         private static string s_resourcesPath;
+        private static string s_sharedDataPath = Path.Combine(Path.GetTempPath(), "snake-shared");
 
         // The pointers held down by Press, by the object each went down on.
         private static readonly Dictionary<GameObject, PointerEventData> s_pressed = new Dictionary<GameObject, PointerEventData>();
@@ -28,6 +29,14 @@ namespace UnityEngine
         {
             get { return Application.s_persistentDataPath; }
             set { Application.s_persistentDataPath = value; }
+        }
+
+        // A folder that every program on this machine shares (default: snake-shared in the temp folder): the
+        // stand-ins of outside services keep there what all their users see.
+        public static string SharedDataPath
+        {
+            get { Directory.CreateDirectory(s_sharedDataPath); return s_sharedDataPath; }
+            set { s_sharedDataPath = value; }
         }
 
         // Where AndroidJavaObject calls go (default: the first loaded class implementing IAndroidJavaBridge).

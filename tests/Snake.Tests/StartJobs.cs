@@ -134,12 +134,14 @@ public static class StartJobs
     }
 
     /// <summary>
-    /// Points the program at the server stand-in on that port and at its web service (StartTests.Start).
+    /// Points the program at the server stand-in on that port, at its web service and at the folder
+    /// its machine shares (StartTests.Start).
     /// </summary>
     internal static void UseServer(uint port)
     {
         GameScenes.LocalPort = port;
         GameScenes.WebPort = (int)AppDomain.CurrentDomain.GetData("web port of " + port);
+        EngineHost.SharedDataPath = (string)AppDomain.CurrentDomain.GetData("shared folder of " + port);
     }
 
     /// <summary>

@@ -68,12 +68,14 @@ public class StartTests
     }
 
     /// <summary>
-    /// Starts the server; a program started for its port (StartJobs.UseServer) finds its web service.
+    /// Starts the server; a program started for its port (StartJobs.UseServer) finds its web service and
+    /// the folder its machine shares (one for each server, as each test is a machine of its own).
     /// </summary>
     internal static Stub.Server Start(Stub.Server server)
     {
         server.Start();
         AppDomain.CurrentDomain.SetData("web port of " + server.Port, server.web.Port);
+        AppDomain.CurrentDomain.SetData("shared folder of " + server.Port, NewSaveFolder());
         return server;
     }
 
