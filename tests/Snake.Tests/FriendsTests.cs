@@ -32,7 +32,8 @@ public class FriendsTests
                 playerB = server.world.playersByOpenId.Values.Single(p => p != playerA);
                 Assert.Equal(new[] { playerA.openId }, playerB.follows);
             }
-            Assert.Equal(new[] { "1", playerA.data.nickName, "1/1" }, careTab);
+            // both signed in with WeChat on this machine: A is also B's WeChat friend
+            Assert.Equal(new[] { "1", playerA.data.nickName, "1/1", "1", playerA.data.nickName }, careTab);
             string[] fansTab = (string[])a(typeof(FriendsJobs), nameof(FriendsJobs.FansTab), new object[0]);
             Assert.Equal(new[] { "1", playerB.data.nickName, "True" }, fansTab);
         }
@@ -43,8 +44,9 @@ public class FriendsTests
     {
         using (Stub.Server server = StartTests.StartServer())
         {
-            FriendsJobs.Start(server);
+            Func<Type, string, object[], object> a = FriendsJobs.Start(server);
             Stub.Player playerA = server.world.playersByOpenId.Values.Single();
+            Assert.Equal("1/1", a(typeof(FriendsJobs), nameof(FriendsJobs.UploadPhoto), new object[] { playerA.userId }));
             lock (server.world)
             {
                 // A game A has played: 7 kills, second place.
@@ -53,7 +55,7 @@ public class FriendsTests
 
             string[] shown = (string[])GameContext.Run(typeof(FriendsJobs), nameof(FriendsJobs.LookLikeFollowUnfollow), NewSaveFolder(), (uint)server.Port, playerA.userId);
 
-            Assert.Equal(new[] { playerA.data.nickName, "7", "1", "1", "True", "7", "1/1", "True", "True" }, shown);
+            Assert.Equal(new[] { playerA.data.nickName, "7", "1", "1", "True", "7", "1/1", "1/1", "True", "True" }, shown);
             lock (server.world)
             {
                 Assert.Single(playerA.likedBy);
@@ -80,7 +82,7 @@ public static class FriendsJobs
 
     public static Func<Type, string, object[], object> Stay(string save, uint port)
     {
-        StartJobs.LogIn(save, port);
+        StartJobs.LogIn(save, port, true);
         return (type, method, args) =>
         {
             try
@@ -97,11 +99,12 @@ public static class FriendsJobs
 
     /// <summary>
     /// Job 10: the friends window, find player by id, follow in their info; the follow tab then
-    /// lists them. Gives the follow count, the first row's name and the page.
+    /// lists them. Gives the follow count, the first row's name and the page, then the WeChat
+    /// friends tab's count and first row's name.
     /// </summary>
     public static string[] FindAndFollow(string save, uint port, ulong playerId)
     {
-        StartJobs.LogIn(save, port);
+        StartJobs.LogIn(save, port, true);
         Follow(playerId);
         FriendData data = GameDataMgr.Instance.GetGameData<FriendData>(eGameDataType.friendData);
         StartJobs.RunUntil(() => data.GetFriendTotleNum(eFriendType.care) > 0, 15f);
@@ -109,8 +112,12 @@ public static class FriendsJobs
         friends.mToggleList[(int)FriendUI.eFriendToggle.care].isOn = true;
         StartJobs.RunUntil(() => false, 0.2f);
         string[] shown = TabShown(friends, FriendUI.eFriendToggle.care);
+        string page = friends.mPageText.text;
+        friends.mToggleList[(int)FriendUI.eFriendToggle.msdkFriend].isOn = true;
+        StartJobs.RunUntil(() => false, 0.2f);
+        string[] platform = TabShown(friends, FriendUI.eFriendToggle.msdkFriend);
         StartJobs.Quit();
-        return new[] { shown[0], shown[1], friends.mPageText.text };
+        return new[] { shown[0], shown[1], page, platform[0], platform[1] };
     }
 
     /// <summary>
@@ -130,10 +137,10 @@ public static class FriendsJobs
     }
 
     /// <summary>
-    /// Job 11: a player's info from a search by id, liked twice, its records tab, followed and
-    /// unfollowed. Gives the name, the kills, the likes after the first and the second like,
-    /// whether the second was refused, the kills of the first record, the records page, and
-    /// whether following and unfollowing changed the buttons.
+    /// Job 11: a player's info from a search by id, liked twice, its records tab, its photos tab,
+    /// followed and unfollowed. Gives the name, the kills, the likes after the first and the second
+    /// like, whether the second was refused, the kills of the first record, the records page, the
+    /// photo counter, and whether following and unfollowing changed the buttons.
     /// </summary>
     public static string[] LookLikeFollowUnfollow(string save, uint port, ulong playerId)
     {
@@ -158,6 +165,9 @@ public static class FriendsJobs
         Assert.DoesNotContain(info.mPlayerNameText.text, StartJobs.Shown(window));
         shown.Add(records.mItems[0].mKillNumText.text);
         shown.Add(records.mPageText.text);
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.photo].isOn = true;
+        StartJobs.RunUntil(() => window.mPhotoPlane.mPhotoNumText.text == "1/1", 5f);
+        shown.Add(window.mPhotoPlane.mPhotoNumText.text);
 
         window.mCheckInfoToggles[(int)eCheckInfoToggle.playerInfo].isOn = true;
         EngineHost.Click(info.mCareBtn);
@@ -168,6 +178,27 @@ public static class FriendsJobs
         shown.Add(StartJobs.RunUntil(() => info.mCareBtn.activeSelf && !info.mCancleBtn.activeSelf, 5f).ToString());
         StartJobs.Quit();
         return shown.ToArray();
+    }
+
+    /// <summary>
+    /// Job 11, one's own photos: the player saves its QR code to the device's album (ShareAwardUI)
+    /// and uploads it in its own info found by id. Gives the photo counter.
+    /// </summary>
+    public static string UploadPhoto(ulong playerId)
+    {
+        EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mShareAwardBtn);
+        ShareAwardUI share = StartJobs.Window<ShareAwardUI>(MyWndID.ShareAwardUI);
+        Assert.True(StartJobs.RunUntil(() => share.mUrlLable.text.StartsWith("http"), 5f));
+        EngineHost.Click(share.mSaveLocalCodeImageBtn);
+        EngineHost.Click(share.mCloseBtn);
+        FindPlayer(playerId);
+        CheckPlayerInfoUI window = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI);
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.photo].isOn = true;
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Shown(window).Contains(LanguageTextManager.GetString("IDS_FRIEND_PHOTO_SELFNOPHOTO")), 5f));
+        EngineHost.Click(window.mPhotoPlane.mChlidRoot.Find("photoItme0").GetComponent<PhotoItem>().mAddBtn.gameObject);
+        StartJobs.RunUntil(() => window.mPhotoPlane.mPhotoNumText.text == "1/1", 5f);
+        EngineHost.Click(window.mCloseBtn);
+        return window.mPhotoPlane.mPhotoNumText.text;
     }
 
     /// <summary>

@@ -96,12 +96,12 @@ public static class StartJobs
         Quit();
     }
 
-    internal static void LogIn(string save, uint port)
+    internal static void LogIn(string save, uint port, bool weChat = false)
     {
         StartProgram(save, port);
         LoginUI login = Window<LoginUI>(MyWndID.LoginUI);
         login.mIsReadExplain_Toggle.isOn = true;
-        EngineHost.Click(login.mQQLoginBtn);
+        EngineHost.Click(weChat ? login.mWXLoginBtn : login.mQQLoginBtn);
         Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10f));
         WaitForLoginPushes();
     }
