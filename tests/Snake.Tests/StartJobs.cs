@@ -96,12 +96,12 @@ public static class StartJobs
         Quit();
     }
 
-    internal static void LogIn(string save, uint port)
+    internal static void LogIn(string save, uint port, bool weChat = false)
     {
         StartProgram(save, port);
         LoginUI login = Window<LoginUI>(MyWndID.LoginUI);
         login.mIsReadExplain_Toggle.isOn = true;
-        EngineHost.Click(login.mQQLoginBtn);
+        EngineHost.Click(weChat ? login.mWXLoginBtn : login.mQQLoginBtn);
         Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 10f));
         WaitForLoginPushes();
     }
@@ -134,12 +134,14 @@ public static class StartJobs
     }
 
     /// <summary>
-    /// Points the program at the server stand-in on that port and at its web service (StartTests.Start).
+    /// Points the program at the server stand-in on that port, at its web service and at the folder
+    /// its machine shares (StartTests.Start).
     /// </summary>
     internal static void UseServer(uint port)
     {
         GameScenes.LocalPort = port;
         GameScenes.WebPort = (int)AppDomain.CurrentDomain.GetData("web port of " + port);
+        EngineHost.SharedDataPath = (string)AppDomain.CurrentDomain.GetData("shared folder of " + port);
     }
 
     /// <summary>
