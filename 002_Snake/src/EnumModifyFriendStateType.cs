@@ -3,10 +3,10 @@
 /// </summary>
 public enum EnumModifyFriendStateType
 {
-    careofplayer = 1,       //关注
-    delCareTheplayer = 2,   //取消关注
-    online = 3,             //上线提醒
-    unOnline = 4,           //取消上线提醒
-    startGame = 5,          //开局提醒
-    unStartGame = 6,        //取消开局提醒
+    careofplayer = 5,       //关注
+    delCareTheplayer = 6,   //取消关注
+    online = 1,             //上线提醒
+    unOnline = 3,           //取消上线提醒
+    startGame = 2,          //开局提醒
+    unStartGame = 4,        //取消开局提醒
 }

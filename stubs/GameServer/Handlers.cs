@@ -29,7 +29,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The login: the reply with the session id as the player's id, then what fills the lobby and
+        /// The login: the reply with the player's id, then what fills the lobby and
         /// the client's data modules.
         /// </summary>
         void OnLoginIn(Session session, LoginIn_CTS msg)

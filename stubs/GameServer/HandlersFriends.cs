@@ -16,6 +16,10 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, byte> subscriptions = new Dictionary<string, byte>();
         /// <summary>
+        /// The state (eFriendOnlineType) the players who have this one in their lists were last told.
+        /// </summary>
+        public uint toldState = World.kOffline;
+        /// <summary>
         /// Platform friends (msdkFriendType: wx 1, qq 2) by openId.
         /// </summary>
         public Dictionary<string, byte> msdkFriends = new Dictionary<string, byte>();
@@ -38,6 +42,8 @@ namespace GameServer
         // eFriendOnlineType on the client.
         public const uint kOffline = 1;
         public const uint kLeisure = 2;
+        public const uint kFreeBattle = 3;
+        public const uint kTeamBattle = 4;
         public const uint kInTeam = 6;
         // PlayerInfoData.type (EnumFlagRelationType on the client).
         public const uint kRelationFriend = 1;
@@ -77,7 +83,47 @@ namespace GameServer
             {
                 return kOffline;
             }
+            MatchPlayer mp;
+            Match match = MatchOf(player.userId, out mp);
+            if (match != null)
+            {
+                return match.gameMode == Match.kTeamMode ? kTeamBattle : kFreeBattle;
+            }
             return player.team != null ? kInTeam : kLeisure;
+        }
+
+        /// <summary>
+        /// Tells of each player whose state has changed: the players online who have it in their
+        /// lists (FriendFlagChanged_STC), and its followers who asked for a notice when it comes
+        /// online or starts a game (SubscriptionRemindData_STC).
+        /// </summary>
+        public void TellStates()
+        {
+            foreach (Player other in playersByOpenId.Values)
+            {
+                uint state = OnlineTypeOf(other);
+                if (state == other.toldState)
+                {
+                    continue;
+                }
+                // eSubscriptionRemindState: online 1, game 2, team game 3; each asked for by a
+                // subscription flag (online 1, game 2).
+                byte remind = (byte)(other.toldState == kOffline ? 1 : state == kFreeBattle ? 2 : state == kTeamBattle ? 3 : 0);
+                byte asked = (byte)(remind == 1 ? 1 : 2);
+                other.toldState = state;
+                foreach (Player viewer in playersByUserId.Values)
+                {
+                    byte flags;
+                    if (viewer.follows.Contains(other.openId) || other.follows.Contains(viewer.openId))
+                    {
+                        viewer.session.Send(new FriendFlagChanged_STC { playerId = other.userId, type = state });
+                    }
+                    if (remind != 0 && viewer.subscriptions.TryGetValue(other.openId, out flags) && (flags & asked) != 0)
+                    {
+                        viewer.session.Send(new SubscriptionRemindData_STC { playerId = other.userId, type = remind });
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -98,6 +144,11 @@ namespace GameServer
                 f.historyStandings = (byte)(last.killNum >= kHolyShitKills ? 2 : last.killNum >= kFiveKills ? 3 : last.ranking == 1 ? 1 : 0);
                 f.historyStandingsTime = Now > last.time ? Now - last.time : 0;
             }
+            else
+            {
+                // No games: a feat the client names none of (eCareGameRecord), so the row tells none.
+                f.historyStandings = byte.MaxValue;
+            }
         }
 
         /// <summary>
@@ -113,10 +164,19 @@ namespace GameServer
             return f;
         }
 
+        /// <summary>
+        /// The player of that id, online or not; null when there is none.
+        /// </summary>
         public Player PlayerById(ulong playerId)
         {
-            Player player;
-            return playerId != 0 && playersByUserId.TryGetValue(playerId, out player) ? player : null;
+            foreach (Player player in playersByOpenId.Values)
+            {
+                if (player.userId == playerId)
+                {
+                    return player;
+                }
+            }
+            return null;
         }
 
         public PlayerInfoData InfoOf(Player viewer, Player other)
@@ -159,12 +219,12 @@ namespace GameServer
     public partial class Handlers
     {
         // ModifyFriendState_CTS.type (EnumModifyFriendStateType on the client).
-        private const uint kFollow = 1;
-        private const uint kUnfollow = 2;
-        private const uint kOnlineNotice = 3;
-        private const uint kNoOnlineNotice = 4;
-        private const uint kGameNotice = 5;
-        private const uint kNoGameNotice = 6;
+        private const uint kOnlineNotice = 1;
+        private const uint kGameNotice = 2;
+        private const uint kNoOnlineNotice = 3;
+        private const uint kNoGameNotice = 4;
+        private const uint kFollow = 5;
+        private const uint kUnfollow = 6;
         // PlayerPraise_STC.errorcode (ErrorPlayerPraise on the client).
         private const byte kPraiseOk = 0;
         private const byte kPraisedBefore = 1;
@@ -320,22 +380,15 @@ namespace GameServer
         /// </summary>
         void OnJoinGame(Session session, JoinGame_CTS msg)
         {
-            Player other = world.PlayerById(msg.bePlayerId);
-            Match match = null;
-            foreach (Match m in world.matches.Values)
-            {
-                if (!m.over && other != null && m.players.ContainsKey(other.userId))
-                {
-                    match = m;
-                }
-            }
+            MatchPlayer other;
+            Match match = world.MatchOf(msg.bePlayerId, out other);
             if (match == null || session.player == null)
             {
                 session.Send(new Snake.BasicTypes.ErrorCode_STC { code = kNotInGame });
                 return;
             }
             match.Join(session.player);
-            m_server.log("session " + session.sessionId + ": joins match " + match.groupId + " of " + other.userId);
+            m_server.log("session " + session.sessionId + ": joins match " + match.groupId + " of " + msg.bePlayerId);
             session.Send(new Snake.GameLogic.StartGame_STC
             {
                 gameMode = match.gameMode,
@@ -375,7 +428,7 @@ namespace GameServer
                     player.msdkFriends[mark.Key] = mark.Value;
                 }
                 Player other;
-                if (world.playersByOpenId.TryGetValue(mark.Key, out other) && other.userId != 0)
+                if (world.playersByOpenId.TryGetValue(mark.Key, out other))
                 {
                     reply.openIds[other.userId] = mark.Value;
                 }

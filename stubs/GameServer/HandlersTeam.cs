@@ -146,7 +146,7 @@ namespace GameServer
             foreach (ulong id in msg.playerIdList)
             {
                 Player friend = world.PlayerById(id);
-                if (friend == null || friend.team == team || !player.follows.Contains(friend.openId))
+                if (friend == null || friend.session == null || friend.team == team || !player.follows.Contains(friend.openId))
                 {
                     continue;
                 }

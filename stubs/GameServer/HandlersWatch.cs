@@ -58,15 +58,19 @@ namespace GameServer
     public partial class World
     {
         /// <summary>
-        /// The running match a player plays in, and its place in it; null when it plays in none.
+        /// The running match the player of that id plays in, and its place in it; null when it plays in none.
         /// </summary>
-        public Match MatchOf(ulong userId, out MatchPlayer player)
+        public Match MatchOf(ulong playerId, out MatchPlayer player)
         {
             foreach (Match match in matches.Values)
             {
-                if (!match.over && match.players.TryGetValue(userId, out player) && player.ready)
+                foreach (MatchPlayer mp in match.players.Values)
                 {
-                    return match;
+                    player = mp;
+                    if (!match.over && mp.ready && mp.player.userId == playerId)
+                    {
+                        return match;
+                    }
                 }
             }
             player = null;
@@ -76,6 +80,10 @@ namespace GameServer
 
     public partial class Handlers
     {
+        // ErrorCode_STC.code: what was offered to watch is out of date (eErrorCode.error40), the
+        // player plays in no match.
+        private const ushort kNothingToWatch = 40;
+
         /// <summary>
         /// The list of players to watch: everyone who plays in a running match, but the asker.
         /// </summary>
@@ -101,7 +109,7 @@ namespace GameServer
                     }
                     list.watchItems.Add(new CommendItem
                     {
-                        playerId = mp.userId,
+                        playerId = mp.player.userId,
                         nickName = data.nickName,
                         sex = data.sex,
                         picType = data.avatarType,
@@ -126,6 +134,7 @@ namespace GameServer
             if (match == null)
             {
                 m_server.log("session " + session.sessionId + ": player " + msg.playerId + " plays in no match to watch");
+                session.Send(new Snake.BasicTypes.ErrorCode_STC { code = kNothingToWatch });
                 return;
             }
             match.watchers[session] = watched.userId;

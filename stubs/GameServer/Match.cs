@@ -26,6 +26,9 @@ namespace GameServer
         /// The connection it joined on; once the player has another (or none) it has left.
         /// </summary>
         public Session session;
+        /// <summary>
+        /// The id of that connection: the client knows its own snake by it (its playerId is the player's).
+        /// </summary>
         public ulong userId;
         public string nickName = string.Empty;
         public byte teamId;
@@ -131,7 +134,7 @@ namespace GameServer
 
         public MatchPlayer Join(Player player)
         {
-            MatchPlayer mp = new MatchPlayer { player = player, session = player.session, userId = player.userId };
+            MatchPlayer mp = new MatchPlayer { player = player, session = player.session, userId = player.session.sessionId };
             if (gameMode == kTeamMode)
             {
                 // The side of a member of its team (HandlersTeam.cs) already here, else the side
@@ -561,7 +564,7 @@ namespace GameServer
             {
                 TeamPlayerCreate_STC create = new TeamPlayerCreate_STC();
                 create.userId = mp.userId;
-                create.playerId = mp.userId;
+                create.playerId = mp.player.userId;
                 create.teamId = mp.teamId;
                 create.nickName = data.nickName;
                 create.tempNickName = mp.nickName;
@@ -582,7 +585,7 @@ namespace GameServer
             {
                 PlayerCreate_STC create = new PlayerCreate_STC();
                 create.userId = mp.userId;
-                create.playerId = mp.userId;
+                create.playerId = mp.player.userId;
                 create.nickName = data.nickName;
                 create.tempNickName = mp.nickName;
                 create.headId = FirstOf(data.headIds);
@@ -640,7 +643,7 @@ namespace GameServer
                     result.infos.Add(new GameOverInfo
                     {
                         userId = mp.userId,
-                        playerId = mp.userId,
+                        playerId = mp.player.userId,
                         tempNickName = mp.nickName,
                         avatarType = data.avatarType,
                         avatarUrl = data.avatarUrl,
@@ -693,7 +696,7 @@ namespace GameServer
                         team.playerInfos.Add(new TeamGameOverPlayerInfo
                         {
                             userId = mp.userId,
-                            playerId = mp.userId,
+                            playerId = mp.player.userId,
                             tempNickName = mp.nickName,
                             avatarType = data.avatarType,
                             avatarUrl = data.avatarUrl,
@@ -921,7 +924,7 @@ namespace GameServer
             MatchPlayer mp = null;
             if (matches.TryGetValue(session.route, out match) && session.player != null)
             {
-                match.players.TryGetValue(session.player.userId, out mp);
+                match.players.TryGetValue(session.sessionId, out mp);
             }
             return mp;
         }
@@ -969,6 +972,7 @@ namespace GameServer
                         matches.Remove(match.groupId);
                     }
                 }
+                TellStates();
                 if (matches.Count == 0)
                 {
                     m_matchTimer.Dispose();

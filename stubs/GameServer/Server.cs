@@ -193,6 +193,7 @@ namespace GameServer
                 try
                 {
                     handler(session, new BinaryReader(new MemoryStream(payload)), route);
+                    world.TellStates();
                 }
                 catch (Exception e)
                 {

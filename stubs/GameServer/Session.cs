@@ -1,6 +1,7 @@
 /*
- * Game server stand-in: one client connection. Its id is the player's userId. It sends the session
- * frame first, then reads request frames on a thread of its own and hands them to the server.
+ * Game server stand-in: one client connection. Its id is the one its snake has in a match
+ * (MatchPlayer.userId). It sends the session frame first, then reads request frames on a thread of
+ * its own and hands them to the server.
  */
 using System;
 using System.Buffers.Binary;

@@ -26,7 +26,7 @@ namespace GameServer
     {
         public string openId;
         /// <summary>
-        /// The session id of its current connection, 0 while it has none.
+        /// Its player id (the client's playerId), given when the player is made and kept for good.
         /// </summary>
         public ulong userId;
         public Session session;
@@ -81,7 +81,11 @@ namespace GameServer
         public static readonly uint kStartHalo = 4001;
 
         public readonly Dictionary<string, Player> playersByOpenId = new Dictionary<string, Player>();
+        /// <summary>
+        /// The players online, by player id.
+        /// </summary>
         public readonly Dictionary<ulong, Player> playersByUserId = new Dictionary<ulong, Player>();
+        private ulong m_nextPlayerId = 10001;
 
         /// <summary>
         /// Strings the client looks up by key (CommonStrData).
@@ -114,7 +118,7 @@ namespace GameServer
             Player player;
             if (!playersByOpenId.TryGetValue(openId, out player))
             {
-                player = NewPlayer(openId, session.sessionId);
+                player = NewPlayer(openId, m_nextPlayerId++);
                 playersByOpenId.Add(openId, player);
             }
             if (player.session != null)
@@ -127,7 +131,6 @@ namespace GameServer
                 Disconnected(session);
             }
             player.session = session;
-            player.userId = session.sessionId;
             session.player = player;
             playersByUserId[player.userId] = player;
             foreach (SignInfo s in player.signIns)
@@ -135,6 +138,7 @@ namespace GameServer
                 long day;
                 s.signFlag = player.lastSignDay.TryGetValue(s.signType, out day) && day == Today;
             }
+            TellStates();
             return player;
         }
 
@@ -147,9 +151,9 @@ namespace GameServer
             {
                 playersByUserId.Remove(player.userId);
                 player.session = null;
-                player.userId = 0;
             }
             session.player = null;
+            TellStates();
         }
 
         public List<FriendBaseData> FriendsOf(Player player)
@@ -228,7 +232,7 @@ namespace GameServer
         {
             Player player = new Player();
             player.openId = openId;
-            player.data.nickName = "Player" + userId;
+            player.userId = userId;
             player.data.avatarType = 1;
             player.data.currencys[kDiamond] = 100;
             player.data.currencys[kCoin] = 1000;

@@ -23,8 +23,9 @@ public class FriendsTests
         {
             Func<Type, string, object[], object> a = FriendsJobs.Start(server);
             Stub.Player playerA = server.world.playersByOpenId.Values.Single();
+            Func<Type, string, object[], object> b = FriendsJobs.Start(server);
 
-            string[] careTab = (string[])GameContext.Run(typeof(FriendsJobs), nameof(FriendsJobs.FindAndFollow), NewSaveFolder(), (uint)server.Port, playerA.userId);
+            string[] careTab = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.FindFollowAndAskForNotices), new object[] { playerA.userId });
 
             Stub.Player playerB;
             lock (server.world)
@@ -32,9 +33,21 @@ public class FriendsTests
                 playerB = server.world.playersByOpenId.Values.Single(p => p != playerA);
                 Assert.Equal(new[] { playerA.openId }, playerB.follows);
             }
-            Assert.Equal(new[] { "1", playerA.data.nickName, "1/1" }, careTab);
+            // A has played no game: its row tells no record.
+            Assert.Equal(new[] { "1", playerA.data.nickName, "1/1", "Idle", "" }, careTab);
             string[] fansTab = (string[])a(typeof(FriendsJobs), nameof(FriendsJobs.FansTab), new object[0]);
             Assert.Equal(new[] { "1", playerB.data.nickName, "True" }, fansTab);
+
+            // A starts a battle: B, who asked for it, is reminded, and A's row offers to join.
+            a(typeof(FriendsJobs), nameof(FriendsJobs.StartBattle), new object[0]);
+            string[] reminded = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.Reminded), new object[0]);
+            Assert.Equal(new[] { playerA.data.nickName, "Free battle <a href=" + playerA.userId + ">[Join]</a>" }, reminded);
+
+            // A goes offline: its row says so, and its info still loads, under the same id.
+            a(typeof(StartJobs), nameof(StartJobs.Quit), new object[0]);
+            string[] offline = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.OfflineRowAndInfo), new object[0]);
+            Assert.Equal(new[] { "Offline", playerA.data.nickName }, offline.Take(2));
+            Assert.StartsWith(playerA.userId + "<a", offline[2]);
         }
     }
 
@@ -53,7 +66,7 @@ public class FriendsTests
 
             string[] shown = (string[])GameContext.Run(typeof(FriendsJobs), nameof(FriendsJobs.LookLikeFollowUnfollow), NewSaveFolder(), (uint)server.Port, playerA.userId);
 
-            Assert.Equal(new[] { playerA.data.nickName, "7", "1", "1", "True", "7", "1/1", "True", "True" }, shown);
+            Assert.Equal(new[] { playerA.data.nickName, "7", "1", "1", "True", "True", "7", "1/1", "True", "True" }, shown);
             lock (server.world)
             {
                 Assert.Single(playerA.likedBy);
@@ -96,21 +109,69 @@ public static class FriendsJobs
     }
 
     /// <summary>
-    /// Job 10: the friends window, find player by id, follow in their info; the follow tab then
-    /// lists them. Gives the follow count, the first row's name and the page.
+    /// Job 10: the friends window, find player by id, follow in their info and ask for a notice
+    /// when they start a game; the follow tab then lists them. Gives the follow count, the first
+    /// row's name, the page and the row's state and record.
     /// </summary>
-    public static string[] FindAndFollow(string save, uint port, ulong playerId)
+    public static string[] FindFollowAndAskForNotices(ulong playerId)
     {
-        StartJobs.LogIn(save, port);
-        Follow(playerId);
+        PlayerInfoPlane info = FindPlayer(playerId);
+        EngineHost.Click(info.mCareBtn);
+        Assert.True(StartJobs.RunUntil(() => info.mCancleBtn.activeSelf && info.mSubscriptionBtn.activeSelf, 5f));
+        EngineHost.Click(info.mSubscriptionBtn);
+        StartJobs.RunUntil(() => false, 0.1f);
+        info.mSubscriptionUI.mGameToggle.isOn = true;
+        EngineHost.Click(info.mSubscriptionUI.mSureBtn);
+        StartJobs.RunUntil(() => false, 0.2f);
+        EngineHost.Click(StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).mCloseBtn);
         FriendData data = GameDataMgr.Instance.GetGameData<FriendData>(eGameDataType.friendData);
         StartJobs.RunUntil(() => data.GetFriendTotleNum(eFriendType.care) > 0, 15f);
         FriendUI friends = StartJobs.Window<FriendUI>(MyWndID.FriendUI);
         friends.mToggleList[(int)FriendUI.eFriendToggle.care].isOn = true;
         StartJobs.RunUntil(() => false, 0.2f);
         string[] shown = TabShown(friends, FriendUI.eFriendToggle.care);
-        StartJobs.Quit();
-        return new[] { shown[0], shown[1], friends.mPageText.text };
+        ItemContent row = friends.mPlaneContenArr[(int)FriendUI.eFriendToggle.care].mItemArr[0];
+        return new[] { shown[0], shown[1], friends.mPageText.text, row.mText1.text, row.mText2.text };
+    }
+
+    /// <summary>
+    /// Job 21's start: a player who has played before starts a free battle and is in it.
+    /// </summary>
+    public static void StartBattle()
+    {
+        GlobalData.playerData.isNewPlayer = false;
+        EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<InGameUI>(MyWndID.InGameUI).IsActice, 15f));
+        StartJobs.RunUntil(() => false, 1f);
+    }
+
+    /// <summary>
+    /// Jobs 10 and 19: the notice of a followed player's game slides in over the friends window,
+    /// whose follow tab then offers to join. Gives the notice's name and the row's state.
+    /// </summary>
+    public static string[] Reminded()
+    {
+        SubscriptGame notice = StartJobs.Window<SubscriptRemindUI>(MyWndID.SubscriptRemindUI).mGame;
+        Assert.True(StartJobs.RunUntil(() => notice.gameObject.activeSelf, 10f));
+        ItemContent row = StartJobs.Window<FriendUI>(MyWndID.FriendUI).mPlaneContenArr[(int)FriendUI.eFriendToggle.care].mItemArr[0];
+        StartJobs.RunUntil(() => row.mText1.text.Contains("[Join]"), 5f);
+        return new[] { notice.mNameText.text, row.mText1.text };
+    }
+
+    /// <summary>
+    /// Jobs 10 and 11: the follow tab's row of a player gone offline, and its info from the row.
+    /// Gives the row's state and the info's name and id.
+    /// </summary>
+    public static string[] OfflineRowAndInfo()
+    {
+        ItemContent row = StartJobs.Window<FriendUI>(MyWndID.FriendUI).mPlaneContenArr[(int)FriendUI.eFriendToggle.care].mItemArr[0];
+        string offline = LanguageTextManager.GetString("IDS_FRIEND_PLAYERSTATE_OFFLINE");
+        StartJobs.RunUntil(() => row.mText1.text == offline, 10f);
+        string state = row.mText1.text;
+        EngineHost.Click(row.mCheckPlayerInfoBtn.gameObject);
+        PlayerInfoPlane info = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).mPlayerInfoPlane;
+        StartJobs.RunUntil(() => info.mRoot.activeInHierarchy && info.mPlayerNameText.text != string.Empty, 5f);
+        return new[] { state, info.mPlayerNameText.text, info.mPlayerID.text };
     }
 
     /// <summary>
@@ -132,7 +193,7 @@ public static class FriendsJobs
     /// <summary>
     /// Job 11: a player's info from a search by id, liked twice, its records tab, followed and
     /// unfollowed. Gives the name, the kills, the likes after the first and the second like,
-    /// whether the second was refused, the kills of the first record, the records page, and
+    /// whether the second was refused, whether watching them (in the lobby) was refused, the kills of the first record, the records page, and
     /// whether following and unfollowing changed the buttons.
     /// </summary>
     public static string[] LookLikeFollowUnfollow(string save, uint port, ulong playerId)
@@ -150,6 +211,10 @@ public static class FriendsJobs
         bool wasRefused = StartJobs.RunUntil(() => StartJobs.TextsOf(tips).Contains(refused), 5f);
         shown.Add(info.mZanText.text);
         shown.Add(wasRefused.ToString());
+        // they are in the lobby: there is nothing to watch
+        EngineHost.Click(info.mObserveBtn);
+        string cannot = LanguageTextManager.GetString("IDS_SPECTATORS_WARNING_CANNOTJOIN");
+        shown.Add(StartJobs.RunUntil(() => StartJobs.TextsOf(tips).Contains(cannot), 5f).ToString());
 
         CheckPlayerInfoUI window = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI);
         window.mCheckInfoToggles[(int)eCheckInfoToggle.historyStandings].isOn = true;

@@ -6,7 +6,7 @@ using Xunit;
 public class NetworkLoginTests
 {
     [Fact]
-    public void LoginThroughLoadingServiceGivesTheSessionIdAsPlayerId()
+    public void LoginThroughLoadingServiceGivesThePlayerIdAndTheSessionId()
     {
         EngineHost.Reset();
         StartJobs.UseServer(LocalGameServer.Port);
@@ -38,7 +38,7 @@ public class NetworkLoginTests
         net.m_client.close();
 
         Assert.Equal(true, loadingFinish);
-        Assert.Equal(sessionId, GlobalData.playerData.mAwardPlayerID);
+        Assert.NotEqual(0ul, GlobalData.playerData.mAwardPlayerID);
         Assert.Equal(sessionId, NetWorkManager.onlyUserName);
     }
 }

@@ -51,17 +51,7 @@ public class PlayerInfoTests
     {
         using (Stub.Server server = StartTests.StartServer())
         {
-            Action forgetNames = () =>
-            {
-                lock (server.world)
-                {
-                    foreach (Stub.Player p in server.world.playersByOpenId.Values)
-                    {
-                        p.data.nickName = string.Empty;
-                    }
-                }
-            };
-            GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.NameANamelessPlayer), StartTests.NewSaveFolder(), (uint)server.Port, forgetNames);
+            GameContext.Run(typeof(PlayerInfoJobs), nameof(PlayerInfoJobs.NameANewPlayer), StartTests.NewSaveFolder(), (uint)server.Port);
 
             lock (server.world)
             {
@@ -131,17 +121,14 @@ public static class PlayerInfoJobs
     }
 
     /// <summary>
-    /// A player whom the server knows without a name signs in: SetPlayerName opens over the lobby;
-    /// the chosen name closes it and the lobby shows it.
+    /// A new player signs in: it has no name, so SetPlayerName opens over the lobby; the chosen name
+    /// closes it and the lobby shows it.
     /// </summary>
-    public static void NameANamelessPlayer(string save, uint port, Action forgetNames)
+    public static void NameANewPlayer(string save, uint port)
     {
-        StartJobs.LogIn(save, port);
-        forgetNames();
-        EngineHost.Click(StartJobs.Window<FrontUI>(MyWndID.FrontUI).mSettingBtn);
-        EngineHost.Click(StartJobs.Window<SettingUI>(MyWndID.settingUI).mCencleLoginInBtn);
+        StartJobs.StartProgram(save, port);
         LoginUI login = StartJobs.Window<LoginUI>(MyWndID.LoginUI);
-        Assert.True(StartJobs.RunUntil(() => login.IsActice, 15f));
+        login.mIsReadExplain_Toggle.isOn = true;
         EngineHost.Click(login.mQQLoginBtn);
 
         SetPlayerNameUI setName = StartJobs.Window<SetPlayerNameUI>(MyWndID.SetPlayerName);

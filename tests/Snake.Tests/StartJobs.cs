@@ -115,6 +115,20 @@ public static class StartJobs
     {
         CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
         Assert.True(RunUntil(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null && SwitchesAnswered(), 20f));
+        NameANewPlayer(RunUntil);
+    }
+
+    /// <summary>
+    /// A new player takes the name SetPlayerName offers (its name on the platform).
+    /// </summary>
+    static void NameANewPlayer(Func<Func<bool>, float, bool> run)
+    {
+        SetPlayerNameUI setName = Window<SetPlayerNameUI>(MyWndID.SetPlayerName);
+        if (setName.IsActice)
+        {
+            EngineHost.Click(setName.mSureBtn);
+            Assert.True(run(() => !setName.IsActice, 10f));
+        }
     }
 
     static bool SwitchesAnswered()
@@ -145,7 +159,7 @@ public static class StartJobs
     /// <summary>
     /// The program ends: its connection to the server closes.
     /// </summary>
-    internal static void Quit()
+    public static void Quit()
     {
         NetWorkManager.Instance.m_client.close();
     }
@@ -234,5 +248,6 @@ public static class StartJobs
         // and the switch service has answered
         CommonStrData strings = GameDataMgr.Instance.GetGameData<CommonStrData>(eGameDataType.commonStr);
         Assert.True(Until(() => strings.GetCommonStr(CommonStrKey.JiguangURL) != null && SwitchesAnswered(), 20));
+        NameANewPlayer((done, seconds) => Until(done, seconds));
     }
 }

@@ -24,7 +24,7 @@ public class TeamTests
             Stub.Player playerA, playerB;
             lock (server.world)
             {
-                // A signed in first: its session id is the smaller.
+                // A signed in first: its player id is the smaller.
                 playerA = server.world.playersByUserId[server.world.playersByUserId.Keys.Min()];
                 playerB = server.world.playersByUserId[server.world.playersByUserId.Keys.Max()];
             }
@@ -45,7 +45,7 @@ public class TeamTests
             Assert.True(renamed);
             Assert.True((bool)b(typeof(TeamJobs), nameof(TeamJobs.TeamClosed), new object[0]));
             Assert.True(Until(() => playerA.team.members.Count == 1 && playerB.team == null
-                && server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode && m.players.ContainsKey(playerA.userId)), server));
+                && server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode && m.players.Values.Any(p => p.player == playerA)), server));
         }
     }
 
