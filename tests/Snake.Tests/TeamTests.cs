@@ -24,7 +24,7 @@ public class TeamTests
             Stub.Player playerA, playerB;
             lock (server.world)
             {
-                // A signed in first: its session id is the smaller.
+                // A signed in first: its player id is the smaller.
                 playerA = server.world.playersByUserId[server.world.playersByUserId.Keys.Min()];
                 playerB = server.world.playersByUserId[server.world.playersByUserId.Keys.Max()];
             }
@@ -49,7 +49,7 @@ public class TeamTests
             a(typeof(TeamJobs), nameof(TeamJobs.Start), new object[0]);
             Assert.True((bool)b(typeof(TeamJobs), nameof(TeamJobs.TeamClosed), new object[0]));
             Assert.True(Until(() => server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode
-                && m.players.TryGetValue(playerA.userId, out var ma) && m.players.TryGetValue(playerB.userId, out var mb) && mb.ready && ma.teamId == mb.teamId), server));
+                && m.players.Values.Any(ma => ma.player == playerA && m.players.Values.Any(mb => mb.player == playerB && mb.ready && ma.teamId == mb.teamId))), server));
 
             a(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[0]);
             b(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[0]);
