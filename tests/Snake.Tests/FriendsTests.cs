@@ -44,6 +44,14 @@ public class FriendsTests
             string[] reminded = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.Reminded), new object[0]);
             Assert.Equal(new[] { playerA.data.nickName, "Free battle <a href=" + playerA.userId + ">[Join]</a>" }, reminded);
 
+            // A starts a team battle: B, reminded, comes to help and plays on A's side.
+            a(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[] { 1 });
+            a(typeof(TeamJobs), nameof(TeamJobs.Start), new object[0]);
+            b(typeof(FriendsJobs), nameof(FriendsJobs.HelpInTheTeamBattle), new object[0]);
+            Assert.True(TeamTests.Until(() => server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode
+                && m.players.Values.Any(ma => ma.player == playerA && m.players.Values.Any(mb => mb.player == playerB && mb.ready && ma.teamId == mb.teamId))), server));
+            b(typeof(FriendsJobs), nameof(FriendsJobs.BackToTheFollowTab), new object[0]);
+
             // A goes offline: its row says so, and its info still loads, under the same id.
             a(typeof(StartJobs), nameof(StartJobs.Quit), new object[0]);
             string[] offline = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.OfflineRowAndInfo), new object[0]);
@@ -165,6 +173,32 @@ public static class FriendsJobs
         ItemContent row = StartJobs.Window<FriendUI>(MyWndID.FriendUI).mPlaneContenArr[(int)FriendUI.eFriendToggle.care].mItemArr[0];
         StartJobs.RunUntil(() => row.mText1.text.Contains("[Join]"), 5f);
         return new[] { notice.mNameText.text, row.mText1.text };
+    }
+
+    /// <summary>
+    /// Job 19: the notice of a followed player's team game slides in; its help button joins the
+    /// game.
+    /// </summary>
+    public static void HelpInTheTeamBattle()
+    {
+        SubscriptTeamGame notice = StartJobs.Window<SubscriptRemindUI>(MyWndID.SubscriptRemindUI).mSubscriptTeamGame;
+        Assert.True(StartJobs.RunUntil(() => notice.gameObject.activeSelf, 10f));
+        EngineHost.Click(notice.mHelpJoinTeamGameBtn);
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<InGameUI>(MyWndID.InGameUI).IsActice, 10f));
+    }
+
+    /// <summary>
+    /// The back key, twice, leaves the battle; the friends window opens on its follow tab.
+    /// </summary>
+    public static void BackToTheFollowTab()
+    {
+        StartJobs.RunUntil(() => false, 1f);
+        EngineHost.KeyDown(KeyCode.Escape);
+        StartJobs.RunUntil(() => false, 0.3f);
+        EngineHost.KeyDown(KeyCode.Escape);
+        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
+        OpenFriends().mToggleList[(int)FriendUI.eFriendToggle.care].isOn = true;
+        StartJobs.RunUntil(() => false, 0.2f);
     }
 
     /// <summary>

@@ -51,8 +51,8 @@ public class TeamTests
             Assert.True(Until(() => server.world.matches.Values.Any(m => m.gameMode == Stub.Match.kTeamMode
                 && m.players.Values.Any(ma => ma.player == playerA && m.players.Values.Any(mb => mb.player == playerB && mb.ready && ma.teamId == mb.teamId))), server));
 
-            a(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[0]);
-            b(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[0]);
+            a(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[] { 2 });
+            b(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[] { 2 });
             a(typeof(TeamJobs), nameof(TeamJobs.Expel), new object[0]);
             Assert.True((bool)b(typeof(TeamJobs), nameof(TeamJobs.TeamClosed), new object[0]));
             Assert.True(Until(() => playerA.team.members.Count == 1 && playerB.team == null, server));
@@ -80,7 +80,7 @@ public class TeamTests
         }
     }
 
-    private static bool Until(Func<bool> done, Stub.Server server)
+    internal static bool Until(Func<bool> done, Stub.Server server)
     {
         for (int i = 0; i < 100; i++)
         {
@@ -175,9 +175,10 @@ public static class TeamJobs
     }
 
     /// <summary>
-    /// The back key, twice, leaves the battle; the lobby's team button opens the team window.
+    /// The back key, twice, leaves the battle; the lobby's team button opens the team window with
+    /// that many members.
     /// </summary>
-    public static void BackToTheTeam()
+    public static void BackToTheTeam(int members)
     {
         Assert.True(StartJobs.RunUntil(() => StartJobs.Window<InGameUI>(MyWndID.InGameUI).IsActice, 5f));
         EngineHost.KeyDown(KeyCode.Escape);
@@ -185,7 +186,7 @@ public static class TeamJobs
         EngineHost.KeyDown(KeyCode.Escape);
         Assert.True(StartJobs.RunUntil(() => StartJobs.Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
         TeamUI team = OpenTeam();
-        Assert.True(StartJobs.RunUntil(() => Members(team).Count == 2, 5f));
+        Assert.True(StartJobs.RunUntil(() => Members(team).Count == members, 5f));
     }
 
     /// <summary>
