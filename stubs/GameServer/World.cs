@@ -138,7 +138,6 @@ namespace GameServer
                 long day;
                 s.signFlag = player.lastSignDay.TryGetValue(s.signType, out day) && day == Today;
             }
-            TellStates();
             return player;
         }
 

@@ -208,10 +208,7 @@ public static class BattleJobs
         LogInAsReturningPlayer(save, server);
         EngineHost.Click(Window<FrontUI>(MyWndID.FrontUI).mStartGameBtn);
         Assert.True(RunUntil(() => Window<InGameUI>(MyWndID.InGameUI).IsActice && Me() != null, 10f));
-        EngineHost.KeyDown(KeyCode.Escape);
-        RunUntil(() => false, 0.3f);
-        EngineHost.KeyDown(KeyCode.Escape);
-        Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
+        LeaveWithTheBackKey();
         Assert.Equal(GameManager.GameState.GAME_STATE_TOWN, GameManager.Instance.CurrentState);
         Assert.Empty(Locked(server, () => server.world.matches.Values.ToArray()));
         Quit();
@@ -234,6 +231,17 @@ public static class BattleJobs
     {
         Assert.True(RunUntil(() => Window<RankSettlementUI>(MyWndID.RankSettlementUI).IsActice, 5f));
         EngineHost.Click(EngineHost.Find("MyWndManager/m_root/RankSettlementUI(Clone)/m_root/m_content/m_continueButton"));
+    }
+
+    /// <summary>
+    /// The back key, twice, leaves the battle for the lobby.
+    /// </summary>
+    internal static void LeaveWithTheBackKey()
+    {
+        EngineHost.KeyDown(KeyCode.Escape);
+        RunUntil(() => false, 0.3f);
+        EngineHost.KeyDown(KeyCode.Escape);
+        Assert.True(RunUntil(() => Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
     }
 
     /// <summary>

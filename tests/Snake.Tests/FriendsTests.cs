@@ -193,10 +193,7 @@ public static class FriendsJobs
     public static void BackToTheFollowTab()
     {
         StartJobs.RunUntil(() => false, 1f);
-        EngineHost.KeyDown(KeyCode.Escape);
-        StartJobs.RunUntil(() => false, 0.3f);
-        EngineHost.KeyDown(KeyCode.Escape);
-        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
+        BattleJobs.LeaveWithTheBackKey();
         OpenFriends().mToggleList[(int)FriendUI.eFriendToggle.care].isOn = true;
         StartJobs.RunUntil(() => false, 0.2f);
     }

@@ -181,10 +181,7 @@ public static class TeamJobs
     public static void BackToTheTeam(int members)
     {
         Assert.True(StartJobs.RunUntil(() => StartJobs.Window<InGameUI>(MyWndID.InGameUI).IsActice, 5f));
-        EngineHost.KeyDown(KeyCode.Escape);
-        StartJobs.RunUntil(() => false, 0.3f);
-        EngineHost.KeyDown(KeyCode.Escape);
-        Assert.True(StartJobs.RunUntil(() => StartJobs.Window<FrontUI>(MyWndID.FrontUI).IsActice, 5f));
+        BattleJobs.LeaveWithTheBackKey();
         TeamUI team = OpenTeam();
         Assert.True(StartJobs.RunUntil(() => Members(team).Count == members, 5f));
     }
