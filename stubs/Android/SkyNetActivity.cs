@@ -266,7 +266,7 @@ namespace com.skynet.sdk
         public void DownloadPhoto(string openId)
         {
             List<AlbumPhoto> album;
-            if (!ReadPhotos().albums.TryGetValue(openId, out album))
+            if (!UpdatePhotos(photos => false).albums.TryGetValue(openId, out album))
             {
                 album = new List<AlbumPhoto>();
             }
@@ -301,24 +301,26 @@ namespace com.skynet.sdk
                 Send("AddPhoto", "false");
                 return;
             }
-            PhotoStore state = ReadPhotos();
-            state.lastAlbumId++;
-            string serverPath = Path.Combine(EngineHost.SharedDataPath, "PhotoServer");
-            Directory.CreateDirectory(serverPath);
-            string stored = Path.Combine(serverPath, state.lastAlbumId + Path.GetExtension(picked));
-            File.Copy(picked, stored, true);
-
             AlbumPhoto photo = new AlbumPhoto();
-            photo.albumid = state.lastAlbumId.ToString();
-            photo.imgurl = "file://" + stored;
-            photo.pre_imgurl = photo.imgurl;
-            photo.avatar_status = "0";
-            if (!state.albums.ContainsKey(openId))
+            PhotoStore state = UpdatePhotos(photos =>
             {
-                state.albums[openId] = new List<AlbumPhoto>();
-            }
-            state.albums[openId].Add(photo);
-            WritePhotos(state);
+                photos.lastAlbumId++;
+                string serverPath = Path.Combine(EngineHost.SharedDataPath, "PhotoServer");
+                Directory.CreateDirectory(serverPath);
+                string stored = Path.Combine(serverPath, photos.lastAlbumId + Path.GetExtension(picked));
+                File.Copy(picked, stored, true);
+
+                photo.albumid = photos.lastAlbumId.ToString();
+                photo.imgurl = "file://" + stored;
+                photo.pre_imgurl = photo.imgurl;
+                photo.avatar_status = "0";
+                if (!photos.albums.ContainsKey(openId))
+                {
+                    photos.albums[openId] = new List<AlbumPhoto>();
+                }
+                photos.albums[openId].Add(photo);
+                return true;
+            });
 
             JsonData data = new JsonData();
             data["albumId"] = state.lastAlbumId;
@@ -335,20 +337,22 @@ namespace com.skynet.sdk
         public void DeleteAlbum(string albumId)
         {
             string openId = SignedInOpenId();
-            PhotoStore state = ReadPhotos();
-            List<AlbumPhoto> album;
             AlbumPhoto photo = null;
-            if (openId != null && state.albums.TryGetValue(openId, out album))
+            UpdatePhotos(state =>
             {
-                photo = album.Find(p => p.albumid == albumId);
-                album.Remove(photo);
-            }
+                List<AlbumPhoto> album;
+                if (openId != null && state.albums.TryGetValue(openId, out album))
+                {
+                    photo = album.Find(p => p.albumid == albumId);
+                    album.Remove(photo);
+                }
+                return photo != null;
+            });
             if (photo == null)
             {
                 Send("DeletePhoto", "false");
                 return;
             }
-            WritePhotos(state);
             string stored = photo.imgurl.Substring("file://".Length);
             if (File.Exists(stored))
             {
@@ -672,15 +676,19 @@ namespace com.skynet.sdk
             File.WriteAllText(Path.Combine(Application.persistentDataPath, StateFile), JsonMapper.ToJson(state));
         }
 
-        private PhotoStore ReadPhotos()
+        /// <summary>
+        /// The photo albums of the shared folder, after change (true: they are written back changed) ran on them
+        /// in one step with their reading.
+        /// </summary>
+        private PhotoStore UpdatePhotos(Func<PhotoStore, bool> change)
         {
-            string path = Path.Combine(EngineHost.SharedDataPath, PhotoFile);
-            return File.Exists(path) ? JsonMapper.ToObject<PhotoStore>(File.ReadAllText(path)) : new PhotoStore();
-        }
-
-        private void WritePhotos(PhotoStore photos)
-        {
-            File.WriteAllText(Path.Combine(EngineHost.SharedDataPath, PhotoFile), JsonMapper.ToJson(photos));
+            PhotoStore photos = null;
+            EngineHost.UpdateSharedFile(PhotoFile, text =>
+            {
+                photos = JsonMapper.ToObject<PhotoStore>(text) ?? new PhotoStore();
+                return change(photos) ? JsonMapper.ToJson(photos) : null;
+            });
+            return photos;
         }
 
         private static string Md5(string text)

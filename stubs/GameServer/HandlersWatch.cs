@@ -33,13 +33,7 @@ namespace GameServer
                     watcher.Send(region, groupId);
                 }
             }
-            foreach (MatchPlayer mp in players.Values)
-            {
-                if (mp.alive)
-                {
-                    SendCreate(mp, watcher);
-                }
-            }
+            SendSnakes(watcher);
             SendScores();
         }
 

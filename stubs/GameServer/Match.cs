@@ -205,13 +205,7 @@ namespace GameServer
                     mp.session.Send(region, groupId);
                 }
             }
-            foreach (MatchPlayer other in players.Values)
-            {
-                if (other != mp && other.alive)
-                {
-                    SendCreate(other, mp.session);
-                }
-            }
+            SendSnakes(mp.session);
             Spawn(mp);
             if (gameMode == kTeamMode)
             {
@@ -477,7 +471,10 @@ namespace GameServer
             mp.enemy = murderer != null ? murderer.userId : 0;
             PlayerDieCommand_STC die = new PlayerDieCommand_STC();
             die.userId = mp.userId;
-            die.deadPoint = Cell(Math.Min(Math.Max(mp.cellX, 0), sizeX - 1), Math.Min(Math.Max(mp.cellY, 0), sizeY - 1));
+            // the head lies where the snake died, on the map
+            mp.cellX = Math.Min(Math.Max(mp.cellX, 0), sizeX - 1);
+            mp.cellY = Math.Min(Math.Max(mp.cellY, 0), sizeY - 1);
+            die.deadPoint = Cell(mp.cellX, mp.cellY);
             die.score = score;
             die.maxScore = mp.maxScore;
             if (murderer != null)
@@ -587,6 +584,25 @@ namespace GameServer
                 }
             }
             return true;
+        }
+
+        /// <summary>
+        /// Tells a joining player or watcher of every snake in the match but its own; a dead one as born and died
+        /// where it lies, so each score it is sent names its player.
+        /// </summary>
+        private void SendSnakes(Session to)
+        {
+            foreach (MatchPlayer mp in players.Values)
+            {
+                if (mp.ready && mp.session != to)
+                {
+                    SendCreate(mp, to);
+                    if (!mp.alive)
+                    {
+                        to.Send(new PlayerDieCommand_STC { userId = mp.userId, deadPoint = Cell(mp.cellX, mp.cellY), maxScore = mp.maxScore }, groupId);
+                    }
+                }
+            }
         }
 
         private void SendCreate(MatchPlayer mp, Session to)

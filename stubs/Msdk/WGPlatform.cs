@@ -270,24 +270,31 @@ namespace Msdk
         /// </summary>
         private Dictionary<string, List<string>> ReadAccounts()
         {
-            string path = Path.Combine(EngineHost.SharedDataPath, AccountsFile);
-            return File.Exists(path) ? JsonMapper.ToObject<Dictionary<string, List<string>>>(File.ReadAllText(path))
-                : new Dictionary<string, List<string>>();
+            return Accounts(EngineHost.UpdateSharedFile(AccountsFile, text => null));
+        }
+
+        private static Dictionary<string, List<string>> Accounts(string text)
+        {
+            return JsonMapper.ToObject<Dictionary<string, List<string>>>(text) ?? new Dictionary<string, List<string>>();
         }
 
         private void RecordAccount(LoginRet ret)
         {
-            Dictionary<string, List<string>> accounts = ReadAccounts();
-            List<string> openIds;
-            if (!accounts.TryGetValue(ret.platform.ToString(), out openIds))
+            EngineHost.UpdateSharedFile(AccountsFile, text =>
             {
-                openIds = accounts[ret.platform.ToString()] = new List<string>();
-            }
-            if (!openIds.Contains(ret.open_id))
-            {
+                Dictionary<string, List<string>> accounts = Accounts(text);
+                List<string> openIds;
+                if (!accounts.TryGetValue(ret.platform.ToString(), out openIds))
+                {
+                    openIds = accounts[ret.platform.ToString()] = new List<string>();
+                }
+                if (openIds.Contains(ret.open_id))
+                {
+                    return null;
+                }
                 openIds.Add(ret.open_id);
-                File.WriteAllText(Path.Combine(EngineHost.SharedDataPath, AccountsFile), JsonMapper.ToJson(accounts));
-            }
+                return JsonMapper.ToJson(accounts);
+            });
         }
     }
 }

@@ -39,6 +39,42 @@ namespace UnityEngine
             set { s_sharedDataPath = value; }
         }
 
+        // Hands the text of a file of the shared folder ("" when there is none) to change and writes what change
+        // returns (null: nothing), all while no other program can open the file: no program reads it half
+        // written and no update is lost. Returns the text the file holds afterwards.
+        public static string UpdateSharedFile(string name, Func<string, string> change)
+        {
+            string path = Path.Combine(SharedDataPath, name);
+            while (true)
+            {
+                FileStream file;
+                try
+                {
+                    file = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                }
+                catch (IOException)
+                {
+                    // another program holds it
+                    Thread.Sleep(10);
+                    continue;
+                }
+                using (file)
+                {
+                    string text = new StreamReader(file).ReadToEnd();
+                    string changed = change(text);
+                    if (changed == null)
+                    {
+                        return text;
+                    }
+                    file.SetLength(0);
+                    StreamWriter writer = new StreamWriter(file);
+                    writer.Write(changed);
+                    writer.Flush();
+                    return changed;
+                }
+            }
+        }
+
         // Where AndroidJavaObject calls go (default: the first loaded class implementing IAndroidJavaBridge).
         public static IAndroidJavaBridge JavaBridge { get; set; }
 

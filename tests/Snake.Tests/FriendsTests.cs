@@ -39,10 +39,28 @@ public class FriendsTests
             string[] fansTab = (string[])a(typeof(FriendsJobs), nameof(FriendsJobs.FansTab), new object[0]);
             Assert.Equal(new[] { "1", playerB.data.nickName, "True" }, fansTab);
 
-            // A starts a battle: B, who asked for it, is reminded, and A's row offers to join.
+            // A starts a battle on a small map: B, who asked for it, is reminded, and A's row offers to join.
+            lock (server.world)
+            {
+                server.world.mapSize = 12;
+            }
             a(typeof(FriendsJobs), nameof(FriendsJobs.StartBattle), new object[0]);
             string[] reminded = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.Reminded), new object[0]);
             Assert.Equal(new[] { playerA.data.nickName, "Free battle <a href=" + playerA.userId + ">[Join]</a>" }, reminded);
+
+            // A's snake has run into the wall and waits on the revive panel: B joins from the row, and
+            // B's rank list names each player.
+            Assert.True(TeamTests.Until(() => server.world.matches.Values.Single().players.Values.Any(mp => mp.player == playerA && !mp.alive), server));
+            string[] ranked = (string[])b(typeof(FriendsJobs), nameof(FriendsJobs.JoinFromTheRow), new object[0]);
+            lock (server.world)
+            {
+                Assert.Equal(server.world.matches.Values.Single().players.Values.Select(mp => mp.nickName).OrderBy(n => n), ranked.OrderBy(n => n));
+            }
+            b(typeof(FriendsJobs), nameof(FriendsJobs.BackToTheFollowTab), new object[0]);
+            lock (server.world)
+            {
+                server.world.mapSize = 60;
+            }
 
             // A starts a team battle: B, reminded, comes to help and plays on A's side.
             a(typeof(TeamJobs), nameof(TeamJobs.BackToTheTeam), new object[] { 1 });
@@ -173,6 +191,24 @@ public static class FriendsJobs
         ItemContent row = StartJobs.Window<FriendUI>(MyWndID.FriendUI).mPlaneContenArr[(int)FriendUI.eFriendToggle.care].mItemArr[0];
         StartJobs.RunUntil(() => row.mText1.text.Contains("[Join]"), 5f);
         return new[] { notice.mNameText.text, row.mText1.text };
+    }
+
+    /// <summary>
+    /// Jobs 10 and 21: the follow tab row's join link joins the followed player's battle. Gives the
+    /// names of its rank list once it ranks two players or more.
+    /// </summary>
+    public static string[] JoinFromTheRow()
+    {
+        ItemContent row = StartJobs.Window<FriendUI>(MyWndID.FriendUI).mPlaneContenArr[(int)FriendUI.eFriendToggle.care].mItemArr[0];
+        EngineHost.Click(row.mText1.gameObject);
+        InGameUI inGame = StartJobs.Window<InGameUI>(MyWndID.InGameUI);
+        Assert.True(StartJobs.RunUntil(() => inGame.IsActice && Ranked(inGame).Length >= 2, 10f));
+        return Ranked(inGame);
+    }
+
+    private static string[] Ranked(InGameUI inGame)
+    {
+        return inGame.GetComponentsInChildren<InGameRankContent>().Select(rc => MailJobs.Field<Text>(rc, "mName").text).ToArray();
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public static class VoiceJobs
 }
 
 /// <summary>
-/// Job 25 of JOBS.md against the game server stand-in on this machine.
+/// Job 25 of JOBS.md against the game server stand-in on this machine; its two players sign in at once.
 /// </summary>
 public class VoiceTests
 {
@@ -68,6 +68,10 @@ public class VoiceTests
         using (Stub.Server server = StartTests.StartServer())
         using (ManualResetEventSlim together = new ManualResetEventSlim())
         {
+            // the platform's accounts file is there but empty: both sign-ins reach the lobby and both are recorded
+            string accounts = Path.Combine((string)AppDomain.CurrentDomain.GetData("shared folder of " + server.Port), "MsdkAccounts.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(accounts));
+            File.WriteAllText(accounts, "");
             Task<object> listener = Task.Run(() => GameContext.Run(typeof(VoiceJobs), nameof(VoiceJobs.HearTheMic), StartTests.NewSaveFolder(), (uint)server.Port));
             Task<object> robber = Task.Run(() => GameContext.Run(typeof(VoiceJobs), nameof(VoiceJobs.RobTheMic), StartTests.NewSaveFolder(), (uint)server.Port, together));
             for (int i = 0; i < 600 && !together.IsSet; i++)
@@ -89,6 +93,8 @@ public class VoiceTests
                 Stub.Match match = server.world.matches.Values.Single();
                 Assert.Equal(match.players[match.talker].nickName, heard);
                 Assert.Equal(100u - Stub.Match.kRobCost, match.players[match.talker].player.data.currencys[Stub.World.kDiamond]);
+                Assert.Equal(2, server.world.playersByOpenId.Count);
+                Assert.All(server.world.playersByOpenId.Keys, openId => Assert.Contains(openId, File.ReadAllText(accounts)));
             }
         }
     }
