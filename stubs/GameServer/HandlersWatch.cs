@@ -60,9 +60,9 @@ namespace GameServer
             {
                 foreach (MatchPlayer mp in match.players.Values)
                 {
-                    player = mp;
                     if (!match.over && mp.ready && mp.player.userId == playerId)
                     {
+                        player = mp;
                         return match;
                     }
                 }
