@@ -86,15 +86,15 @@ namespace SkyNet {
 	
 	    protected virtual void Dispose(bool disposing)
         {    
-            if (disposing)
+            if (m_clientHandle != 0)
+            {
+                SkyNet_DestoryClient(m_clientHandle);
+                m_clientHandle = 0;
+            }
+            if (m_gcHandle.IsAllocated)
             {
                 m_gcHandle.Free();
-                if (m_clientHandle != 0)
-                {
-                    SkyNet_DestoryClient(m_clientHandle);
-                    m_clientHandle = 0;
-                }
-            }  
+            }
 	    }
 
 	    ~Client()
