@@ -65,7 +65,7 @@ namespace SkyNet {
       }
       for (int i = 0; i < length; ++i)
       {
-        T item = Activator.CreateInstance<T>();
+        T item = s_typeString == typeof(T) ? default(T) : Activator.CreateInstance<T>();
         doDeserialize(stream, ref item);
         arg.Add(item);
       }
@@ -86,8 +86,8 @@ namespace SkyNet {
       UInt32 length = stream.ReadUInt32();
       for (int i = 0; i < length; ++i)
       {
-        T1 key = Activator.CreateInstance<T1>();
-        T2 value = Activator.CreateInstance<T2>();
+        T1 key = s_typeString == typeof(T1) ? default(T1) : Activator.CreateInstance<T1>();
+        T2 value = s_typeString == typeof(T2) ? default(T2) : Activator.CreateInstance<T2>();
         doDeserialize<T1>(stream, ref key);
         doDeserialize<T2>(stream, ref value);
         arg.Add(key, value);
