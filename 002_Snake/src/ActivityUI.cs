@@ -168,9 +168,18 @@ public class ActivityUI : MyWndBase
 
     void SelectDefault()
     {
-        if (m_activityItemList.Count > 0)
+        if (m_activityItemList.Count > 0 && m_activityItemList[0].gameObject.activeSelf)
         {
             OnActivitySelect(m_activityItemList[0]);
+        }
+        else
+        {
+            if (null != m_selectdItem)
+                m_selectdItem.OnSelect(false);
+            m_selectdItem = null;
+            SetupSubActivityList(new List<SubActivity>(), 0);
+            m_activityTimeDesc.text = string.Empty;
+            m_activityInfoDesc.text = string.Empty;
         }
     }
 
