@@ -54,10 +54,12 @@ public class DatacontrollerMgr : BaseDataController
                 action(jsons);
 
             }
+            www.Dispose();
 
         }
         else
         {
+            www.Dispose();
             // Each retry starts a new coroutine with one fewer remaining. Example: connectNum 3
             // allows the first try plus three retries (3, 2, 1, 0); after the fourth failure the
             // callback receives null.
