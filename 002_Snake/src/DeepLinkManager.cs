@@ -74,9 +74,10 @@ public class DeepLinkManager
             {
                 case (DeepLinkKeyConfig.SHOW_USER_INFO):
                     string param = dataDic[str];
-                    // The param must be a decimal player id, or ulong.Parse throws and the entry
-                    // is never removed.
-                    ulong id = ulong.Parse(param);
+                    // The param must be a decimal player id; any other value is dropped without
+                    // opening the window.
+                    ulong id;
+                    if (!ulong.TryParse(param, out id)) break;
                     Debug.LogError("TriggerData = " + id);
                     MyWndManager.Instance.Open(MyWndID.CheckPlayerInfoUI, id);
                     break;
