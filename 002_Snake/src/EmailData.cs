@@ -87,7 +87,7 @@ public class EmailData : GameDataBase
             emailContent.Add(data.emailId, data);
         }
         //打开弹窗
-        if (data.attachment == null || data.attachment.Count != 0)
+        if (data.attachment != null && data.attachment.Count != 0)
         {
             MyWndManager.Instance.Open<EmailPopupWithAwardUI>(MyWndID.EmailPopupWithAwardUI, data);
         }
