@@ -62,6 +62,10 @@ public class FindPlayerPlane : MonoBehaviour
                 MyWndManager.Instance.Open<TipsUI>(MyWndID.TipsUI).ShowText("非法字符");
             }
         } 
+        else
+        {
+            mFindPlayerID = 0;
+        }
     }
 
     void OnCheckPlayerBtn(GameObject go)
@@ -164,7 +168,7 @@ public class FindPlayerPlane : MonoBehaviour
         // fetch, for the mainUI share type, which fills mRealyShareUrl.
         GlobalData.playerData.GetCurrentShareUrl((url) =>
             {
-                if( string.IsNullOrEmpty(url) && mShareCodeUrl == url )
+                if( string.IsNullOrEmpty(url) )
                 {
                     return;
                 }
