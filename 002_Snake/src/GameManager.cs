@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour {
     {
         // While the community page is open, all sound is muted; on return the player's saved
         // on/off choices are restored.
-        if (!isJoin)
+        if (isJoin)
         {
             SoundManager.Instance.SetBgmVolume(0f);
             SoundManager.Instance.SetSfxVolume(0f);
@@ -276,6 +276,7 @@ public class GameManager : MonoBehaviour {
         {
             TraceUtil.LogError(SystemModel.GameDataMgr, "Get MiroToActivity Error: " + www.error, null);
         }
+        www.Dispose();
     }
 
     private void OnStartGame(object obj) 

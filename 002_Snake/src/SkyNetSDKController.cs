@@ -129,7 +129,7 @@ public class SkyNetSDKController : MonoBehaviour
     }
 
     /// <summary>
-    /// "false" when the community page opens, "true" when the player is back in the game.
+    /// "true" when the community page opens, "false" when the player is back in the game.
     /// </summary>
     public void JoinBBS(string isJoin)
     {
