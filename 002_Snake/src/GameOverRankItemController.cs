@@ -90,6 +90,7 @@ public class GameOverRankItemController : MonoBehaviour
         
         if (avatarType == 0)
         {
+            m_avatarurl = avatarUrl;
             DynamicIconMgr.Instance.DownImage(avatarUrl, m_dynamicIcon.SetIcon);
         }
         else
@@ -163,8 +164,8 @@ public class GameOverRankItemController : MonoBehaviour
 
     public void ClearIcon()
     {
-        // Nothing in this class assigns the avatar URL field, so this only removes an image if it
-        // is set elsewhere.
+        // The avatar URL field is only assigned for downloaded avatars, so this only removes those
+        // images.
         if (!string.IsNullOrEmpty(m_avatarurl))
             DynamicIconMgr.Instance.RemoveImage(m_avatarurl);
     }
