@@ -1199,6 +1199,17 @@ public class GamePlayManager : MonoBehaviour
     {
         UnRegEvents();
         m_skillCDsys = null;
+        if (null != rt)
+        {
+            rt.Release();
+            Destroy(rt);
+            rt = null;
+        }
+        if (null != snapTexture)
+        {
+            Destroy(snapTexture);
+            snapTexture = null;
+        }
     }
 
     /// <summary>
