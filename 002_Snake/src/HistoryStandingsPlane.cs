@@ -87,6 +87,9 @@ public class HistoryStandingsPlane : MonoBehaviour {
         {
             mLoadimage.Close();
             mRoot.SetActive(true);
+            mCurrentPage = 1;
+            RefreshTurnPageBtn();
+            RefreshPage();
         }
         mNoDataTip_Text.gameObject.SetActive(false);
         // The retry text is built here with the player id so its link can feed
