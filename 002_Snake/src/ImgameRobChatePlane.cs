@@ -156,13 +156,17 @@ public class ImgameRobChatePlane : MonoBehaviour
                 int totleTime = (int)roomChatMgr._preTalkTime;
                 mSelfChatCountDownText.text = "" + totleTime;
 
-                // A new interval timer starts on each entry into self-chat, replacing the
-                // reference to any earlier one without clearing it.
-                mTimerData = MyTimer.Instance.AddIntervalTimer(roomChatMgr._preTalkTime, null, 1f, () =>
+                // A new interval timer starts on each entry into self-chat, clearing any
+                // earlier one first.
+                if (this.mTimerData != null)
+                {
+                    mTimerData.Clear();
+                    mTimerData = null;
+                }
+                mTimerData = MyTimer.Instance.AddIntervalTimer(roomChatMgr._preTalkTime, () => { mTimerData = null; }, 1f, () =>
                 {
                     totleTime--;
                     mSelfChatCountDownText.text = "" + totleTime;
-                    mTimerData = null;
                 }, false);
             }
             else if (roomChatMgr.robChatState == RobChatState.forbidRobChat)
