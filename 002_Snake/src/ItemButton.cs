@@ -49,6 +49,7 @@ public class ItemButton : Button
     /// </summary>
     protected override void OnEnable()
     {
+        base.OnEnable();
         SetButton();
     }
 
