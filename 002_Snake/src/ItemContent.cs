@@ -72,6 +72,7 @@ public class ItemContent : MonoBehaviour
         // built-in default icon by index.
         if (data.avatarType == 0)
         {
+            mIconImageUrl = data.avatarUrl;
             DynamicIconMgr.Instance.DownImage(data.avatarUrl, mIcon.SetIcon);
         }
         else
@@ -152,7 +153,7 @@ public class ItemContent : MonoBehaviour
 
     public void Open(eFriendType type)
     {
-        // mIconImageUrl is only cleared here, so Clear never has an image to remove.
+        // mIconImageUrl is cleared here and recorded when a downloaded avatar is shown.
         mIconImageUrl = string.Empty;
         base.gameObject.SetActive(true);
         mFriendType = type;
