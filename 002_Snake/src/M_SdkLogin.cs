@@ -51,6 +51,8 @@ public class M_SdkLogin : ILoginBase
         {
             return;
         }
+        SkyNetSDKController.OnLoginSuccess -= SDKConnectSuccess;
+        SkyNetSDKController.OnLoginFaile -= SDKConnectFaile;
         SkyNetSDKController.OnLoginSuccess += SDKConnectSuccess;
         SkyNetSDKController.OnLoginFaile += SDKConnectFaile;
         if (mode == LoginMode.auto)
