@@ -333,13 +333,14 @@ public class MapController : MonoBehaviour
                 {
                     if (pbc != null)
                     {
-                        // On an owner change the tile is swapped, but pbc still holds the old
-                        // released controller, so the visibility check below applies to that one.
+                        // On an owner change the tile is swapped, and pbc is re-read so the
+                        // visibility check below applies to the new one.
                         if (pbc.OwnerId != block.m_bodyOwnerId)
                         {
                             //需要更换对象
                             RemoveBodyObj(cood);
                             CreateBody(cood,block.m_bodyOwnerId,block.m_bodyHSVData,block.m_invisible,block.m_bodyPrefab);
+                            pbc = m_bodyObjList[i, j];
                         }
                         if(pbc.Invisible!=block.m_invisible)
                         {
@@ -922,9 +923,8 @@ public class MapController : MonoBehaviour
                 MapBlock block = m_mapDataManager.GetMapData(curr);
                 if (block.m_regionOwnerId != userId && block.m_bodyOwnerId != userId)
                 {
-                    // Dictionary.Add throws if the cell is already there, so a cell reached from
-                    // two seeds would throw.
-                    otherRegions.Add(curr, 0);
+                    // The indexer is used so a cell reached from two seeds is simply recorded again.
+                    otherRegions[curr] = 0;
                 }
             }
         }
