@@ -250,7 +250,7 @@ public class MapDataManager
         TeamMatchMapBlock block = m_teamMatchBlocks[cod.x, cod.y];
         if (block.m_teamRegionGroup.m_teamID == teamID)
         {
-            block.m_teamRegionGroup.m_teamID = TeamID.team_red;
+            block.m_teamRegionGroup.m_teamID = TeamID.team_none;
             block.m_teamRegionGroup.m_hsvData = null;
         }
     }
@@ -275,6 +275,8 @@ public class MapDataManager
             bodyGroup.m_hsvData = data;
             bodyGroup.m_invisible = invisible;
             bodyGroup.m_bodyPrefab = prafab;
+            bodyGroup.m_teamID = teamId;
+            block.m_bodyGroupList.Add(bodyGroup);
         }
     }
 
