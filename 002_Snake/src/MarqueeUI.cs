@@ -17,6 +17,7 @@ public class MarqueeUI : MyWndBase
 
 
     private bool mIsMarquee;//滚动中
+    private int mMarqueeSerial;
  
 
     //文字滚动方向向量
@@ -56,6 +57,7 @@ public class MarqueeUI : MyWndBase
     //滚动公告
     private void Marquee()
     {
+        var serial = ++mMarqueeSerial;
         if (mMarqueeQueues.Count <= 0)
         {
             mRoot.SetActive(false);
@@ -89,6 +91,8 @@ public class MarqueeUI : MyWndBase
         {
             //滚动文字右到左等待时间
             MyTimer.Instance.AddTimer(3f, () => {
+                if (serial != mMarqueeSerial)
+                    return;
                 mIsMove = true;
                 mStartPos = mContent.transform.localPosition;
                 // End x = -(text + mask)/2, where the text has fully left the mask on the left.
