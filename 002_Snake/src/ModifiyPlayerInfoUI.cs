@@ -98,11 +98,11 @@ public class ModifiyPlayerInfoUI : MyWndBase
     private void OnInputAgeEnd(object[] objArr)
     {
         string txt = (string)objArr[0];
-        // An empty age is ignored. ushort.Parse throws if the text is not a number from 0 to
-        // 65535.
-        if (!string.IsNullOrEmpty(txt))
+        // An empty age is ignored, as is text that is not a number from 0 to 65535.
+        ushort age;
+        if (!string.IsNullOrEmpty(txt) && ushort.TryParse(txt, out age))
         {
-            EventManager.Instance.TriggerEvent(EventType.cmdAge, ushort.Parse(txt));
+            EventManager.Instance.TriggerEvent(EventType.cmdAge, age);
         }
     }
 
