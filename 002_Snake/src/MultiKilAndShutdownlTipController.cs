@@ -281,6 +281,7 @@ public class MultiKilAndShutdownlTipController : MonoBehaviour
         isOnlyShutDownSHowing = true;
         // Uses the multi-kill length, not SHUTDOWN_ANI_LENGTH, so the shutdown tip blocks others
         // for 2.1 seconds.
+        CancelInvoke("ResetShutdownShowing");
         Invoke("ResetShutdownShowing", MULTIKILL_ANI_LENGTH);
 
         if (m_multiKillObj.activeSelf)
@@ -302,6 +303,7 @@ public class MultiKilAndShutdownlTipController : MonoBehaviour
         isMultiKillShowing = true;
         // The showing flag clears after the animation length, which ends the block on others'
         // kills.
+        CancelInvoke("ResetMultiShowing");
         Invoke("ResetMultiShowing", MULTIKILL_ANI_LENGTH);
         m_onlyShutdownObj.SetActive(false);
         m_multiKillObj.SetActive(true);
