@@ -834,6 +834,7 @@ public class MySkyNet
         byte[] res = tex.EncodeToPNG();
         tex.Compress(false);
         tex.Apply();
+        UnityEngine.Object.Destroy(tex);
         return res;
     }
 
