@@ -92,6 +92,10 @@ public class MyTimer : MonoBehaviour
         /// </summary>
         public void Clear()
         {
+            if (!instance.mUseTimerDatas.Contains(this))
+            {
+                return;
+            }
             // Callbacks are dropped before pooling, so a pooled timer holds no references to the
             // previous owner's code.
             endCallBack = null;
