@@ -211,7 +211,7 @@ public class NetWorkManager : MonoBehaviour
             case eServiceAddress.SkyNet_Client_Local:
                 return "127.0.0.1";
         }
-        return "SkyNet_Client_OuterNet_Dev";
+        return "dev.server.example";
     }
 
     // Get Port.
@@ -400,7 +400,9 @@ public class NetWorkManager : MonoBehaviour
     {
         if (m_client != null)
         {
-
+            m_client.removeSocketEvent(onSocketEvent);
+            m_client.close();
+            m_client = null;
         }
     }
 }
