@@ -162,7 +162,10 @@ public class NewplayerGuideBase : MonoBehaviour
         // frame 0.
         for (int i = 0; i < m_regions.Length; i++)
         {
-            m_regions[i].SetHSV(colorEntry.hsvData.hue, colorEntry.hsvData.saturation, colorEntry.hsvData.value);
+            if (colorEntry != null)
+            {
+                m_regions[i].SetHSV(colorEntry.hsvData.hue, colorEntry.hsvData.saturation, colorEntry.hsvData.value);
+            }
             m_regions[i].Play("Body_idle", null, 0, false);
         }
     }
@@ -190,7 +193,7 @@ public class NewplayerGuideBase : MonoBehaviour
                 int d = m_point[i + 1].x > m_point[i].x ? 1 : -1;
                 int max = m_point[i + 1].x;
                 int min = m_point[i].x + d;
-                while (max - min != 0)
+                while (d * (max - min) > 0)
                 {
                     m_pointList.Add(new PreviewPoint(min, m_point[i].y));
                     min += d;
@@ -201,7 +204,7 @@ public class NewplayerGuideBase : MonoBehaviour
                 int d = m_point[i + 1].y > m_point[i].y ? 1 : -1;
                 int max = m_point[i + 1].y;
                 int min = m_point[i].y + d;
-                while (max - min != 0)
+                while (d * (max - min) > 0)
                 {
                     m_pointList.Add(new PreviewPoint(m_point[i].x, min));
                     min += d;
