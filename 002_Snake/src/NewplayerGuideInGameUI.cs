@@ -93,10 +93,11 @@ public class NewplayerGuideInGameUI : MyWndBase
         }
         else
         {
-            // The fade is skipped if the tip is already hidden. The fade always starts from 1, so
-            // an already hidden tip would flash back.
+            // The fade is skipped if the tip is already hidden. A fade still running is replaced
+            // by one that continues from the current alpha.
             if (m_canvasGroup.alpha != 0)
             {
+                StopCoroutine("SetAlpha");
                 StartCoroutine("SetAlpha");
             }
         }
@@ -109,7 +110,7 @@ public class NewplayerGuideInGameUI : MyWndBase
 
     private IEnumerator SetAlpha()
     {
-        float alpha = 1;
+        float alpha = m_canvasGroup.alpha;
         while (alpha > 0)
         {
             // Alpha drops over 0.3 seconds whatever the frame rate. It is set to exactly 0
