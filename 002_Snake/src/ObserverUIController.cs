@@ -272,6 +272,11 @@ public class ObserverUIController : MonoBehaviour
 		}
 		
 
+		if( m_selectedPlayer != null && (m_playerList == null || !m_playerList.Contains(m_selectedPlayer)) )
+		{
+			m_selectedPlayer = null;
+		}
+
 		// With no selection yet, the player whose id matches mObserverPlayerID becomes the
 		// default; if none matches, nothing is selected and the camera is not retargeted.
 		if( m_selectedPlayer == null ) // 没有默认选项
