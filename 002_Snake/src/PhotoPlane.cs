@@ -206,7 +206,8 @@ public class PhotoPlane : MonoBehaviour
             PhotoData data = mPhotoList.data[mSelectItemIndex];
             DynamicIconMgr.Instance.DownImage(data.imgurl, (UnityEngine.Object tex) =>
             {
-                mBigPhoto.texture = (Texture2D)tex;
+                if (mPhotoList != null && mSelectItemIndex >= 0 && mSelectItemIndex < mPhotoList.data.Count && mPhotoList.data[mSelectItemIndex] == data)
+                    mBigPhoto.texture = (Texture2D)tex;
             });
             // The selection highlight is re-parented to the chosen slot, so it moves along with
             // the grid.
@@ -306,8 +307,13 @@ public class PhotoPlane : MonoBehaviour
             newData.imgurl = list.data.address.Replace("http://", "https://");
             newData.pre_imgurl = list.data.smalladdress.Replace("http://", "https://");
             newData.avatar_status = list.data.avatar_status;
-            // The upload reply is appended locally instead of reloading the list; this assumes
-            // mPhotoList was already loaded.
+            // The upload reply is appended locally instead of reloading the list; an empty list
+            // is created if none was loaded.
+            if (mPhotoList == null)
+            {
+                mPhotoList = new PhotoList();
+                mPhotoList.data = new List<PhotoData>();
+            }
             mPhotoList.data.Add(newData);
             RefresUI();
 			MySkyNet.OnDlogCustomEvent("personinfo-uploadphoto-success",string.Empty,string.Empty,string.Empty);
