@@ -1543,5 +1543,9 @@ public class Player : MonoBehaviour
         {
             Destroy(m_headBarController.gameObject);
         }
+        if (m_scoreObj != null)
+        {
+            Destroy(m_scoreObj);
+        }
     }
 }
