@@ -286,7 +286,7 @@ public class PlayerData : GameDataBase
     }
 
     /// <summary>
-    /// AddItems is not removed here even though RegisterEvents adds it.
+    /// Removes every handler that RegisterEvents adds, AddItems included.
     /// </summary>
     public override void RemoveEvents()
     {
@@ -295,6 +295,7 @@ public class PlayerData : GameDataBase
         EventManager.Instance.RemoveEventHandel(EventType.BuyItemReceiveEvent, BuyItemReceive);
         EventManager.Instance.RemoveEventHandel(EventType.UseItemReceiveEvent, UseItemReceive);
         EventManager.Instance.RemoveEventHandel(EventType.ChangeCurrencyEvent, CurrencyChangedReceive);
+        EventManager.Instance.RemoveEventHandel(EventType.AddItems, AddItemsReceive);
         EventManager.Instance.RemoveEventHandel(EventType.ChangeLanguegeType, ChangeLanguegeType);
         EventManager.Instance.RemoveEventHandel(EventType.ExchangeFrangmentResult, ExchangeFrangmentResult);
     }
