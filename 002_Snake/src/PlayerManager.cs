@@ -473,6 +473,7 @@ public class PlayerManager : MonoBehaviour
             {
                 playerSc.SetColor(selfColor);
                 playerSc.SetHSVData(selfHSV);
+                m_mainPlayer = playerSc;
                 EventManager.Instance.TriggerEvent(EventType.MainPlayerCreate);
             }
             else
