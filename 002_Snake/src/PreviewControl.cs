@@ -228,12 +228,15 @@ public class PreviewControl : NewplayerGuideBase
         m_speedEffectObj = GameObject.Instantiate(headAnimDataEntry.m_speedEffect);
         m_speedEffectObj.transform.SetParent(m_characterRoot.transform, false);
         TraceUtil.SetLayer(m_speedEffectObj.transform, LayerMask.NameToLayer("Preview"));
-        // Starts hidden; CheckSpeedUp turns it on if the preview is already past the speed-up
+        // Starts hidden; it is turned on below if the preview is already past the speed-up
         // point.
         m_speedEffectObj.SetActive(false);
 
 
-        this.CheckSpeedUp();
+        if (index >= this.speedUpIndex)
+        {
+            this.SetSpeed(true);
+        }
     }
 
     private void CheckSpeedUp()
