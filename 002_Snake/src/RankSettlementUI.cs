@@ -233,7 +233,7 @@ public class RankSettlementUI : MyWndBase
             {
                 animStar -= starToNextLevel;
 
-                currentStar = starToNextLevel;
+                currentStar += starToNextLevel;
                 m_animQueue.Enqueue(new RankDataTemple(eRankSettlememtType.star, starToNextLevel, currentGroup, currentLevel, currentStar));
 
                 // Level numbers count down toward a promotion, so level 1 is the last level of a
@@ -479,10 +479,11 @@ public class RankSettlementUI : MyWndBase
                 else
                 {
                     // The flight targets the slot of the previous step's star count. The star that
-                    // lands there is the next one to be filled. The slot index comes from the
-                    // previous step's star count, not from the layout offset SetPlayerInfoState
-                    // uses.
-                    m_starMovePath.myBezier.p3 = m_starSinglePos[preTemple.star].transform.position;
+                    // lands there is the next one to be filled. The slot index applies the same
+                    // layout offset and slot table that SetPlayerInfoState uses.
+                    int slotIndex = (2 - m_maxStar / 2) + preTemple.star;
+                    RectTransform[] slotTable = (m_maxStar % 2 == 1) ? m_starSinglePos : m_starDoublePos;
+                    m_starMovePath.myBezier.p3 = slotTable[slotIndex].transform.position;
                 }
                 PlayStarMove();
             }
