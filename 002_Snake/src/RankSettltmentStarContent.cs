@@ -50,6 +50,7 @@ public class RankSettltmentStarContent : MonoBehaviour {
     {
         gameObject.SetActive(true);
         m_star.SetActive(true);
+        m_bornScaleTween.ResetToBeginning();
         m_bornScaleTween.PlayForward();
         m_bornAlphaTween.PlayReverse();
 
