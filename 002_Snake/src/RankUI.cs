@@ -357,7 +357,7 @@ public class RankUI : MyWndBase
         m_hasShawAnim.Clear();
         // The close button adds this listener on each click, so it is taken off here to stop later
         // tweens from closing the window.
-        m_tweenPos.onFinished.RemoveListener(base.Close);
+        m_tweenPos.onFinished.RemoveListener(Close);
 
         preRankScoreType = m_temple.rankScoreType;
         // Resets the kind to nor so that toggle events fired while reopening do nothing until
@@ -494,10 +494,10 @@ public class RankUI : MyWndBase
         if (m_temple.rankScoreType == eRankScoreType.gradiong)
             return;
         m_temple.rankScoreType = eRankScoreType.gradiong;
-        // Turning the all-time toggle on calls HistoryToggle, which returns early, so the period
-        // is set on the next line.
-        SetToggleOn(eRankType.history, true);
+        // The period is set first, so turning the all-time toggle on calls HistoryToggle, which
+        // returns early.
         m_temple.rankType = eRankType.history;
+        SetToggleOn(eRankType.history, true);
 
         m_rankTypeToogleRoot.SetActive(false);
         m_helpButton.gameObject.SetActive(true);
@@ -650,7 +650,7 @@ public class RankUI : MyWndBase
     {
         m_tweenPos.ResetToReverse();
         m_tweenPos.PlayReverse();
-        m_tweenPos.onFinished.AddListener(base.Close);
+        m_tweenPos.onFinished.AddListener(Close);
     }
 
     public void OnClickHelpButton(GameObject go)
