@@ -150,11 +150,13 @@ public class ReconnectionUI : MyWndBase
                     // The response is a bare JSON array. It is wrapped as {"list": ...} so
                     // JsonMapper can map it onto MaintainNoticeDataList.
                     string jsonString = "{\"list\":" + jsons + "}";
-                    MaintainNoticeDataList dataList = JsonMapper.ToObject<MaintainNoticeDataList>(jsonString);
+                    MaintainNoticeDataList dataList = null;
+                    try { dataList = JsonMapper.ToObject<MaintainNoticeDataList>(jsonString); }
+                    catch (System.Exception) { }
                     // An empty list or a missing response means no maintenance, so the normal
                     // retry continues. Otherwise the first entry's text is shown and retrying
                     // stops until the pause handler or the button acts.
-                    if (dataList == null || dataList.list.Count <= 0)
+                    if (dataList == null || dataList.list == null || dataList.list.Count <= 0)
                     {
                         TryConnect();
                     }
@@ -239,8 +241,10 @@ public class ReconnectionUI : MyWndBase
         if (!string.IsNullOrEmpty(jsons))
         {
             string jsonString = "{\"list\":" + jsons + "}";
-            MaintainNoticeDataList dataList = JsonMapper.ToObject<MaintainNoticeDataList>(jsonString);
-            if (dataList == null || dataList.list.Count <= 0)
+            MaintainNoticeDataList dataList = null;
+            try { dataList = JsonMapper.ToObject<MaintainNoticeDataList>(jsonString); }
+            catch (System.Exception) { }
+            if (dataList == null || dataList.list == null || dataList.list.Count <= 0)
             {
                 TryConnect();
             }
