@@ -251,6 +251,7 @@ public class RoomChatMgr : MonoBehaviour {
             return;
         }
         this.enabled = false;
+        StopAllCoroutines();
 
         EventManager.Instance.RemoveEventHandel(EventType.ReceiveJoinChatRoom, JoinChatRoom);
         EventManager.Instance.RemoveEventHandel(EventType.ReceiveRobWheat, OnRobChat);
@@ -388,6 +389,10 @@ public class RoomChatMgr : MonoBehaviour {
 
         // After _preTalkTime seconds the mic and speaker are both closed. The state is not changed
         // here; the next CanRobChat or OnRobChat sets it.
+        if(mTimerData != null) {
+            mTimerData.Clear();
+            mTimerData = null;
+        }
         mTimerData = MyTimer.Instance.AddTimer(_preTalkTime, () =>
         {
             //重置为抢
