@@ -138,6 +138,10 @@ public class SignInUI : MyWndBase
     private void RefreshContents()
     {
         m_signInfo = m_signInData.GetSignInfo(m_signInType);
+        if (m_signInfo == null || m_signInfo.awards == null)
+        {
+            return;
+        }
 
         int awardCount = m_signInfo.awards.Count;
         int contentCount = m_contents.Count;
@@ -237,7 +241,7 @@ public class SignInUI : MyWndBase
 
     private void RefreshSignInIsOpen(object obj)
     {
-        if (m_signInfo.isOpen == false)
+        if (m_signInfo == null || m_signInfo.isOpen == false)
         {
             Close();
         }
