@@ -293,9 +293,13 @@ public class TeamRankSingleItemController : MonoBehaviour
         m_cancelFollowButton.onClick.AddListener(OnCancelFollowClick);
         m_itemButton.onClick.AddListener(OnItemClick);
 
-        // Registered in Start with no matching removal shown, so the handler stays registered
-        // after this object is destroyed.
+        // Registered in Start and removed in OnDestroy.
         EventManager.Instance.RegisteEvent(EventType.RefreshModificationPlayerFlag, RefreshFlagBtn);
+    }
+
+    void OnDestroy()
+    {
+        EventManager.Instance.RemoveEventHandel(EventType.RefreshModificationPlayerFlag, RefreshFlagBtn);
     }
 }
 
