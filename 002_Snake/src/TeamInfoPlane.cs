@@ -22,7 +22,7 @@ public class TeamInfoPlane : MonoBehaviour
         mTitle_text.text = string.Format(LanguageTextManager.GetString("IDS_TEAMUI_TEAMINFO"), captionInfo.nickName, teamData.GetCurrentMemberNum(), maxNum);
         List<TeamMemberInfo> infoList = teamData.GetTeamMenberInfos();
         // Seats beyond the member count get null and show the waiting text. Slots above a smaller
-        // maxNum are neither refreshed nor hidden.
+        // maxNum are hidden.
         for (int i = 0; i < maxNum; i++)
         {
             TeamInfoItem item;
@@ -38,8 +38,13 @@ public class TeamInfoPlane : MonoBehaviour
             else
             {
                 item = mTeamInfoList[i];
+                item.gameObject.SetActive(true);
             }
             item.Refresh(infoList.Count > i ? infoList[i] : null, captionInfo.playerId);
+        }
+        for (int i = maxNum; i < mTeamInfoList.Count; i++)
+        {
+            mTeamInfoList[i].gameObject.SetActive(false);
         }
     }
 }
