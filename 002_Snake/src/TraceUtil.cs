@@ -55,6 +55,8 @@ public class TraceUtil
             return;
         }
 
+        string message = (args == null || args.Length == 0) ? format : string.Format(format, args);
+
         switch (level)
         {
             case TraceLevel.Verbose:
@@ -62,11 +64,11 @@ public class TraceUtil
                 {
                     if (content == null)
                     {
-                        Debug.Log(string.Format(format, args));
+                        Debug.Log(message);
                     }
                     else
                     {
-                        Debug.Log(string.Format(format, args), content);
+                        Debug.Log(message, content);
                     }
                 }
                 break;
@@ -74,11 +76,11 @@ public class TraceUtil
                 {
                     if (content == null)
                     {
-                        Debug.LogError(string.Format(format, args));
+                        Debug.LogError(message);
                     }
                     else
                     {
-                        Debug.LogError(string.Format(format, args), content);
+                        Debug.LogError(message, content);
                     }
                 }
                 break;
@@ -86,17 +88,17 @@ public class TraceUtil
                 {
                     if (content == null)
                     {
-                        Debug.LogWarning(string.Format(format, args));
+                        Debug.LogWarning(message);
                     }
                     else
                     {
-                        Debug.LogWarning(string.Format(format, args), content);
+                        Debug.LogWarning(message, content);
                     }
                 }
                 break;
             case TraceLevel.Exception:
                 {
-                    Debug.LogException(new Exception(string.Format(format, args)));
+                    Debug.LogException(new Exception(message));
                 }
                 break;
         }
@@ -181,10 +183,11 @@ public class TraceUtil
 
     public static void SetLayer(Transform trans, int layer)
     {
-        if (trans != null)
+        if (trans == null)
         {
-            trans.gameObject.layer = layer;
+            return;
         }
+        trans.gameObject.layer = layer;
         for (int i = 0; i < trans.childCount; i++)
         {
             SetLayer(trans.GetChild(i), layer);
@@ -249,7 +252,10 @@ public class TraceUtil
         }
         else
         {
-            callBack(path, null);
+            if (callBack != null)
+            {
+                callBack(path, null);
+            }
         }
     }
 
@@ -283,7 +289,10 @@ public class TraceUtil
         }
         else
         {
-            callBack(false);
+            if (callBack != null)
+            {
+                callBack(false);
+            }
         }
     }
 
