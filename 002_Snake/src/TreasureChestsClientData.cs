@@ -140,7 +140,7 @@ public class TreasureChestsClientData : GameDataBase
     /// </summary>
     public void TreasureChestsChange(TreasureChestsChange_STC message)
     {
-        // A deleted chest keeps counting down if it is the one held in UnlockData.
+        // A deleted chest held in UnlockData stops counting down.
         if (message.code == (sbyte)TreasureChangeCode.add)
         {
             TreasureClientData t = new TreasureClientData(message.data);
@@ -151,6 +151,10 @@ public class TreasureChestsClientData : GameDataBase
             int index = mTreasureChestsDatas.FindIndex((TreasureClientData t) => { return t.data.id == message.data.id;});
             if (index != -1)
             {
+                if (UnlockData == mTreasureChestsDatas[index])
+                {
+                    UnlockData = null;
+                }
                 mTreasureChestsDatas.RemoveAt(index);
             }
         }
@@ -249,7 +253,7 @@ public class TreasureChestsClientData : GameDataBase
         bool CanPushTeasureOpen = false;
         for (int i = 0; i < mTreasureChestsDatas.Count; i++)
         {
-            if (mTreasureChestsDatas[i].state == TreasureChestsState.nor)
+            if (mTreasureChestsDatas[i].state == TreasureChestsState.open)
             {
                 CanPushTeasureOpen = true;
                 break;
@@ -265,7 +269,7 @@ public class TreasureChestsClientData : GameDataBase
     /// <returns></returns>
     public bool IsCanPushTeasureWaitUnlock(ref float time)
     {
-        // True only when chests exist but none is unlocking or in the nor state.
+        // True only when chests exist but none is unlocking or in the open state.
         if (IsCanPushTeasureUnlock(ref time) || IsCanPushTeasureOpen(ref time))//优先解锁宝箱
         {
             return false;
