@@ -28,6 +28,7 @@ public  class TreasureClientItem : MonoBehaviour
     private TreasureClientData mCurrentData;
     private uint mSetId;
     private GameObject mPrefab;
+    private int mPrefabQuality;
 
     public void Init(uint setId)
     {
@@ -120,11 +121,15 @@ public  class TreasureClientItem : MonoBehaviour
         }
         var treasureConfig = ConfigContainer.Instance.GetScriptableObject<TreasureDataBase>(eConfigType.treasure);
         var dic = treasureConfig.Get();
-        // The model is made only once and keeps its first quality even if the chest data later
-        // changes; only Close destroys it.
+        // The model is remade when the chest's quality changes; Close also destroys it.
+        if (mPrefab != null && mPrefabQuality != (int)mCurrentData.data.qualityId)
+        {
+            Reset();
+        }
         if (mPrefab == null)
         {
             mPrefab = GameObject.Instantiate(dic[(int)mCurrentData.data.qualityId].mIconPrefab); 
+            mPrefabQuality = (int)mCurrentData.data.qualityId;
         }
         MeshUV_Anim anim = mPrefab.GetComponentInChildren<MeshUV_Anim>(true);
         // A chest that is unlocking or waiting stays still, and an openable chest plays the
