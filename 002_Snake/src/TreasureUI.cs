@@ -196,6 +196,7 @@ public class TreasureUI : MyWndBase
             else
             {
                 CurrentBoxLevelExp = (int)(value * upExp);
+                CurrentSliderValue = value;
             }
 
             yield return 0;
@@ -209,6 +210,7 @@ public class TreasureUI : MyWndBase
             value = Mathf.Clamp(value, 0, 1);
 
             CurrentBoxLevelExp = (int)(value * upExp);
+            CurrentSliderValue = value;
 
             yield return 0;
         }
