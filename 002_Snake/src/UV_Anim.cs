@@ -229,7 +229,7 @@ public class MeshUV_Anim : MonoBehaviour
         UV_Anim_Data data = GetAnimData(animName);
         if (data != null) {
             // Example: startFrame 3 and endFrame 7 give 5 frames.
-            return Mathf.Abs(data.endFrame - data.startFrame + 1);
+            return Mathf.Abs(data.endFrame - data.startFrame) + 1;
         }
         return 0;
     }
@@ -246,7 +246,7 @@ public class MeshUV_Anim : MonoBehaviour
         
         playDir = (eFrame - sFrame) >=0 ? 1 : -1;
 
-        float frameLength = Mathf.Abs(eFrame -sFrame + 1);
+        float frameLength = Mathf.Abs(eFrame -sFrame) + 1;
         // Example: frames 1 to 10 with totalTime 0.5 give an intervalTime of 0.05 seconds per
         // frame.
         intervalTime = totalTime / frameLength;
