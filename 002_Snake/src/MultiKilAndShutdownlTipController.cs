@@ -292,8 +292,7 @@ public class MultiKilAndShutdownlTipController : MonoBehaviour
         m_onlyShutdownText.text = text;
         if (null != m_onlyShutDownAnimator)
         {
-            m_onlyShutDownAnimator.SetTime(0);
-            m_onlyShutDownAnimator.Play("UI_ani_ShutdownTip");
+            m_onlyShutDownAnimator.Play("UI_ani_ShutdownTip", -1, 0f);
         }
     }
 
@@ -321,8 +320,7 @@ public class MultiKilAndShutdownlTipController : MonoBehaviour
         }
         if (null != m_multiKillAnimator)
         {
-            m_multiKillAnimator.SetTime(0);
-            m_multiKillAnimator.Play("UI_ani_KillTip");
+            m_multiKillAnimator.Play("UI_ani_KillTip", -1, 0f);
         }
     }
 

@@ -15,10 +15,9 @@ public class PlayerScoreController : MonoBehaviour {
         // The animator is optional, so without it only the text changes.
         if (null != m_animator)
         {
-            // Rewinds first so that a new score restarts the pop-up even while the previous one is
+            // Plays from the start so that a new score restarts the pop-up even while the previous one is
             // still playing.
-            m_animator.SetTime(0);
-            m_animator.Play("UI_ani_Score");
+            m_animator.Play("UI_ani_Score", -1, 0f);
         }
     }
 
