@@ -102,6 +102,28 @@ public class FriendsTests
             }
         }
     }
+
+    [Fact]
+    public void RecordsOpenAgainOnTheirFirstPage()
+    {
+        using (Stub.Server server = StartTests.StartServer())
+        {
+            FriendsJobs.Start(server);
+            Stub.Player playerA = server.world.playersByOpenId.Values.Single();
+            lock (server.world)
+            {
+                // six games, two pages of records, the latest first: the oldest game had 1 kill, the latest 6
+                for (int i = 0; i < 6; i++)
+                {
+                    playerA.history.Add(new GameServerStub::Snake.Friend.PlayerHistoryStandingsData { killNum = (uint)(i + 1), ranking = 1, areaNum = 100, finalAreaNum = 50, time = Stub.World.Now - 600 + (uint)i * 60 });
+                }
+            }
+
+            string[] shown = (string[])GameContext.Run(typeof(FriendsJobs), nameof(FriendsJobs.RecordsTurnedAndOpenedAgain), NewSaveFolder(), (uint)server.Port, playerA.userId);
+
+            Assert.Equal(new[] { "2/2", "1", "1/2", "6" }, shown);
+        }
+    }
 }
 
 /// <summary>
@@ -144,6 +166,20 @@ public static class FriendsJobs
     /// </summary>
     public static string[] FindFollowAndAskForNotices(ulong playerId)
     {
+        // with the id typed and then cleared from the field, the search asks for an id and finds
+        // nobody
+        FindPlayerPlane find = OpenFriends().mFindPlayerPlane;
+        EngineHost.Click(StartJobs.Window<FriendUI>(MyWndID.FriendUI).mFindFriendsBtn);
+        StartJobs.RunUntil(() => false, 0.1f);
+        foreach (string text in new[] { playerId.ToString(), string.Empty })
+        {
+            find.mFindPlayerInput.ActivateInputField();
+            find.mFindPlayerInput.text = text;
+            find.mFindPlayerInput.DeactivateInputField();
+        }
+        EngineHost.Click(find.mCheckPlayerBtn);
+        Assert.True(StartJobs.RunUntil(() => StartJobs.TextsOf(StartJobs.Window<TipsUI>(MyWndID.TipsUI)).Contains("请输入玩家ID"), 5f));
+        Assert.False(StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).IsActice);
         PlayerInfoPlane info = FindPlayer(playerId);
         EngineHost.Click(info.mCareBtn);
         Assert.True(StartJobs.RunUntil(() => info.mCancleBtn.activeSelf && info.mSubscriptionBtn.activeSelf, 5f));
@@ -311,6 +347,29 @@ public static class FriendsJobs
         StartJobs.RunUntil(() => false, 0.2f);
         EngineHost.Click(StartJobs.Window<ComonTipUI>(MyWndID.commonTip).mYesBtn.gameObject);
         shown.Add(StartJobs.RunUntil(() => info.mCareBtn.activeSelf && !info.mCancleBtn.activeSelf, 5f).ToString());
+        StartJobs.Quit();
+        return shown.ToArray();
+    }
+
+    /// <summary>
+    /// Job 11, the records of a player found by id: the next page, then the photos tab and the
+    /// records tab again. Gives the page and first row's kills before and after.
+    /// </summary>
+    public static string[] RecordsTurnedAndOpenedAgain(string save, uint port, ulong playerId)
+    {
+        StartJobs.LogIn(save, port);
+        FindPlayer(playerId);
+        CheckPlayerInfoUI window = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI);
+        HistoryStandingsPlane records = window.mHistoryStandingsPlane;
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.historyStandings].isOn = true;
+        Assert.True(StartJobs.RunUntil(() => records.mPageText.text == "1/2", 5f));
+        EngineHost.Click(records.mNextPageBtn);
+        List<string> shown = new List<string> { records.mPageText.text, records.mItems[0].mKillNumText.text };
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.photo].isOn = true;
+        window.mCheckInfoToggles[(int)eCheckInfoToggle.historyStandings].isOn = true;
+        StartJobs.RunUntil(() => false, 0.2f);
+        shown.Add(records.mPageText.text);
+        shown.Add(records.mItems[0].mKillNumText.text);
         StartJobs.Quit();
         return shown.ToArray();
     }

@@ -43,6 +43,13 @@ public static class RankJobs
         Assert.True(MailJobs.Field<Toggle>(ranking, "m_dayToggle").isOn);
         Text noRank = MailJobs.Field<Text>(ranking, "m_noRankTipsTxt");
         Assert.True(StartJobs.RunUntil(() => noRank.gameObject.activeSelf, 5f));
+
+        // closed with its close button, the window opens again and stays open
+        EngineHost.Click(MailJobs.Field<Button>(ranking, "m_closeButton").gameObject);
+        Assert.True(StartJobs.RunUntil(() => !ranking.IsActice, 5f));
+        EngineHost.Click(lobby.mRankBtn);
+        StartJobs.RunUntil(() => false, 1f);
+        Assert.True(ranking.IsActice);
         StartJobs.Quit();
         return new[] { list, page, rules };
     }
