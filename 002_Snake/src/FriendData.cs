@@ -382,9 +382,8 @@ public class FriendData : GameDataBase
         {
             ClientFriendBaseData vData = new ClientFriendBaseData(message.friendData);
             mFriendDatas.Add(vData);
-            // friendType 1 is taken to mean a fan, so the new entry is flagged before it is added
-            // to the lists.
-            if (message.friendData.friendType == 1)
+            // A new fan is flagged before it is added to the lists.
+            if (message.friendData.friendType == (byte)eFriendType.fans)
             {
                 SetIsNewFans(message.friendData.playerId, true);
             }
