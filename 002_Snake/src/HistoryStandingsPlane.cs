@@ -75,6 +75,8 @@ public class HistoryStandingsPlane : MonoBehaviour {
     {
         gameObject.SetActive(true);
         EventManager.Instance.RegisteEvent(EventType.RefreshHistoryStandingsMessage, RefreshUI);
+        // Opening always starts on the first page, even when cached data is reused.
+        mCurrentPage = 1;
 
         // A new request is only sent when nothing is cached or the cache belongs to another
         // player.
@@ -87,7 +89,6 @@ public class HistoryStandingsPlane : MonoBehaviour {
         {
             mLoadimage.Close();
             mRoot.SetActive(true);
-            mCurrentPage = 1;
             RefreshTurnPageBtn();
             RefreshPage();
         }
@@ -95,8 +96,6 @@ public class HistoryStandingsPlane : MonoBehaviour {
         // The retry text is built here with the player id so its link can feed
         // AskHistoryStandingsInfo.
         mNoDataTip_Text.text = string.Format(LanguageTextManager.GetString("IDS_PLAYERINFO_REFRESHFAIL"), playerID);
-        // Opening always starts on the first page, even when cached data is reused.
-        mCurrentPage = 1;
     }
 
     void RefreshTurnPageBtn()
