@@ -168,16 +168,7 @@ public static class FriendsJobs
     {
         // with the id typed and then cleared from the field, the search asks for an id and finds
         // nobody
-        FindPlayerPlane find = OpenFriends().mFindPlayerPlane;
-        EngineHost.Click(StartJobs.Window<FriendUI>(MyWndID.FriendUI).mFindFriendsBtn);
-        StartJobs.RunUntil(() => false, 0.1f);
-        foreach (string text in new[] { playerId.ToString(), string.Empty })
-        {
-            find.mFindPlayerInput.ActivateInputField();
-            find.mFindPlayerInput.text = text;
-            find.mFindPlayerInput.DeactivateInputField();
-        }
-        EngineHost.Click(find.mCheckPlayerBtn);
+        EngineHost.Click(TypeIdToFind(playerId.ToString(), string.Empty).mCheckPlayerBtn);
         Assert.True(StartJobs.RunUntil(() => StartJobs.TextsOf(StartJobs.Window<TipsUI>(MyWndID.TipsUI)).Contains("请输入玩家ID"), 5f));
         Assert.False(StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).IsActice);
         PlayerInfoPlane info = FindPlayer(playerId);
@@ -415,18 +406,30 @@ public static class FriendsJobs
     }
 
     /// <summary>
-    /// The friends window's search by player id: the player's info.
+    /// The friends window's search by player id, with each text typed in turn into its field: the
+    /// search plane.
     /// </summary>
-    internal static PlayerInfoPlane FindPlayer(ulong playerId)
+    internal static FindPlayerPlane TypeIdToFind(params string[] texts)
     {
         FriendUI friends = OpenFriends();
         EngineHost.Click(friends.mFindFriendsBtn);
         StartJobs.RunUntil(() => false, 0.1f);
         InputField input = friends.mFindPlayerPlane.mFindPlayerInput;
-        input.ActivateInputField();
-        input.text = playerId.ToString();
-        input.DeactivateInputField();
-        EngineHost.Click(friends.mFindPlayerPlane.mCheckPlayerBtn);
+        foreach (string text in texts)
+        {
+            input.ActivateInputField();
+            input.text = text;
+            input.DeactivateInputField();
+        }
+        return friends.mFindPlayerPlane;
+    }
+
+    /// <summary>
+    /// The friends window's search by player id: the player's info.
+    /// </summary>
+    internal static PlayerInfoPlane FindPlayer(ulong playerId)
+    {
+        EngineHost.Click(TypeIdToFind(playerId.ToString()).mCheckPlayerBtn);
         PlayerInfoPlane info = StartJobs.Window<CheckPlayerInfoUI>(MyWndID.CheckPlayerInfoUI).mPlayerInfoPlane;
         Assert.True(StartJobs.RunUntil(() => info.mRoot.activeInHierarchy && info.mPlayerID.text.StartsWith(playerId.ToString()), 5f));
         // The info can come in the frame that opened it: the plane's buttons listen from its Start on.
