@@ -143,4 +143,9 @@ public class ActivityItemController : MonoBehaviour
     {
         RefreshTipCircle();
     }
+
+    void OnDestroy()
+    {
+        EventManager.Instance.RemoveEventHandel(EventType.UpdateSubActivityUI, OnSubActivityUpdate);
+    }
 }

@@ -85,6 +85,11 @@ public class GameOverShareUIController : MonoBehaviour
         }
         EventManager.Instance.RegisteEvent(EventType.shareDataCallBack, RefreshShareData);
     }
+
+    void OnDestroy()
+    {
+        EventManager.Instance.RemoveEventHandel(EventType.shareDataCallBack, RefreshShareData);
+    }
     
     void RefreshShareData(object obj)
     {

@@ -885,10 +885,10 @@ public class MapController : MonoBehaviour
     }
 
     /// <summary>
-    /// Looks at the four neighbours of point. Any neighbour outside minXY..maxXY means the cell
-    /// reaches past the player's bounds, and false is returned. Neighbours owned by neither region
-    /// nor body of userId are recorded in otherRegions. Near x or y = 0 the ushort wrap turns -1
-    /// into 65535, which fails the bounds check.
+    /// Fills tempRegions from point through the cells owned by neither region nor body of userId.
+    /// Any cell reached outside minXY..maxXY means the area reaches past the player's bounds, and
+    /// false is returned. Cells reached are recorded in otherRegions too. Near x or y = 0 the
+    /// ushort wrap turns -1 into 65535, which fails the bounds check.
     /// </summary>
     private bool floodSeedFill(Coordinate point, Dictionary<Coordinate, int> tempRegions, ulong userId, Coordinate minXY, Coordinate maxXY, Dictionary<Coordinate, int> otherRegions)
     {
@@ -897,6 +897,7 @@ public class MapController : MonoBehaviour
         {
             culs[k] = new Coordinate();
         }
+        tempRegions[point] = 0;
         culs[0].x = (ushort)(point.x - 1);
         culs[0].y = point.y;
         culs[1].x = (ushort)(point.x + 1);
@@ -925,6 +926,10 @@ public class MapController : MonoBehaviour
                 {
                     // The indexer is used so a cell reached from two seeds is simply recorded again.
                     otherRegions[curr] = 0;
+                    if (!floodSeedFill(curr, tempRegions, userId, minXY, maxXY, otherRegions))
+                    {
+                        return false;
+                    }
                 }
             }
         }

@@ -271,15 +271,22 @@ public class NetWorkManager : MonoBehaviour
 
     /// <summary>
     /// Rebuilds the client on every call but creates the services only on the first call. Once the
-    /// dictionary has entries, it returns right after InitClient. The client must exist before the
-    /// loop, because each service takes it in its constructor.
+    /// dictionary has entries, it hands the new client to them and adds their protocol handlers to
+    /// it. The client must exist before the loop, because each service takes it in its constructor.
     /// </summary>
     public void Init()
     {
         InitClient();
 
         if (mDicServices.Count > 0)
+        {
+            foreach (Service _service in mDicServices.Values)
+            {
+                _service.m_client = m_client;
+                _service.AddProtocals();
+            }
             return;
+        }
         // Walks the first 13 values of eNetWorkType by casting the loop index. For each service it
         // first adds protocol handlers to the client, then registers its EventManager handlers.
         for (var i = 0; i < 13; i++)

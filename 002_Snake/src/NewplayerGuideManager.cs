@@ -313,9 +313,11 @@ public class NewplayerGuideManager : MonoBehaviour
         // the guide.
         this.dicHandle.TryGetValue(step, out this.currentHandleEntry);
 
-        // On failure isWaitting and the distance stay unchanged.
+        // On failure (the script has run out) the distance stays unchanged, and isWaitting is
+        // cleared so IsPlayerAllowMove ends the guide.
         if (this.TryGetNewplayerGuideTemples(ref this.currentTemples, this.step) == false)
         {
+            isWaitting = false;
             return false;
         }
         // Plays the step's scripted server messages in config order.

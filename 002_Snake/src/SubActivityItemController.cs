@@ -122,4 +122,9 @@ public class SubActivityItemController : MonoBehaviour
     void OnUpdateSubActiviyUI(object obj)
     {
     }
+
+    void OnDestroy()
+    {
+        EventManager.Instance.RemoveEventHandel(EventType.UpdateSubActivityUI, OnUpdateSubActiviyUI);
+    }
 }

@@ -357,9 +357,9 @@ public class TraceUtil
             resultStr.Append("=");
             resultStr.Append(Convert.ToString(param[key]));
 
-            resultStr.Append("&");
-
-            if (isPost && i < paramKeys.Count - 1)
+            // Without isPost every pair ends with "&", so the caller can append one more pair; with
+            // it the pairs are only joined.
+            if (!isPost || i < paramKeys.Count - 1)
             {
                 resultStr.Append("&");
             }
